@@ -94,7 +94,7 @@ namespace NORTAVIO
             // Despite the documented error result, a failed status throws here, so any value that
             // is returned is a real count.
             int rc = NativeMethods.nortavio_hm_itemCount(readerHandle, out itemCount);
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_hm_itemCount");
             // The UIntPtr is widened to 64 bits, giving the same result type on 32-bit and 64-bit
             // processes.
@@ -112,7 +112,7 @@ namespace NORTAVIO
             // A failed status throws, so the returned type is never an error number despite the
             // summary.
             int rc = NativeMethods.nortavio_hm_getTagHandlerType(readerHandle, (UIntPtr)itemIndex, out tagHandlerType);
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_hm_getTagHandlerType");
             return tagHandlerType;
         }
@@ -149,7 +149,7 @@ namespace NORTAVIO
             UIntPtr max = UIntPtr.Zero;
             // Throws on a failed status; otherwise it returns the limit the native side reports.
             int rc = NativeMethods.nortavio_hm_queueMaxItemCount(readerHandle, out max);
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_hm_queueMaxItemCount");
             return max.ToUInt64();
         }
@@ -163,7 +163,7 @@ namespace NORTAVIO
             UIntPtr count = UIntPtr.Zero;
             // Throws on a failed status, so the returned count is never an error number.
             int rc = NativeMethods.nortavio_hm_queueItemCount(readerHandle, out count);
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_hm_queueItemCount");
             return count.ToUInt64();
         }
@@ -178,7 +178,7 @@ namespace NORTAVIO
             // The native call fills the new TagItem's struct in place through ref.
             TagItem tagItem = new TagItem();
             int rc = NativeMethods.nortavio_hm_tagItem(readerHandle, (UIntPtr)itemIndex, ref tagItem.internalTagItem);
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
             {
                 // A status of -187 is turned into IndexOutOfRangeException naming the index. Every
                 // other failure becomes UnexpectedReturnValueFromNativeMethodException carrying
@@ -204,7 +204,7 @@ namespace NORTAVIO
             // The native side hands back the new handler as a TagHandlerSafeHandle, which
             // TagHandlerHelper wraps in a ThBase. A failure throws instead of returning null.
             int rc = NativeMethods.nortavio_hm_createTagHandler(readerHandle, ref tagItem.internalTagItem, out handle);
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_hm_createTagHandler");
             return TagHandlerHelper.createTagHandler(handle);
         }
@@ -233,7 +233,7 @@ namespace NORTAVIO
             // The chosen driver goes to the native select together with the item's struct. A
             // failure throws rather than returning null as the summary says.
             int rc = NativeMethods.nortavio_hm_select(readerHandle, ref tagItem.internalTagItem, tagDriver, out handle);
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_hm_select");
             return TagHandlerHelper.createTagHandler(handle);
         }
@@ -262,7 +262,7 @@ namespace NORTAVIO
             // No tag item is involved: only the handler type decides what is created, and
             // getTagHandlerType can supply that type for an inventory item.
             int rc = NativeMethods.nortavio_hm_createNonAddressedTagHandler(readerHandle, tagHandlerType, out handle);
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_hm_createNonAddressedTagHandler");
             return TagHandlerHelper.createTagHandler(handle);
         }
@@ -275,7 +275,7 @@ namespace NORTAVIO
         {
             // Unlike the queue setters, a failed status here throws.
             int rc = NativeMethods.nortavio_hm_setUsageMode(readerHandle, mode);
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_hm_setUsageMode");
         }
 

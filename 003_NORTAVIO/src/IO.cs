@@ -122,7 +122,7 @@ namespace NORTAVIO
             int rc = NativeMethods.nortavio_io_inQueueMaxItemCount(readerHandle, out max);
             // Unlike the setters, the getters throw on a failed status, so a returned count is
             // never an error number.
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_io_inQueueMaxItemCount");
             return max.ToUInt64();
         }
@@ -135,7 +135,7 @@ namespace NORTAVIO
         {
             UIntPtr count = UIntPtr.Zero;
             int rc = NativeMethods.nortavio_io_inQueueItemCount(readerHandle, out count);
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_io_inQueueItemCount");
             return count.ToUInt64();
         }

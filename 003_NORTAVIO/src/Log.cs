@@ -60,7 +60,7 @@ namespace NORTAVIO
                     // The text pointer is fetched from the item. A failed status throws, but the
                     // item is still freed.
                     rc = NativeMethods.nortavio_log_popItemGetText(item, out message);
-                    if (rc != Reader.NoError)
+                    if (rc != ErrorCode.Ok)
                         throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_log_popItemGetText");
                     // The UTF-8 text is copied into a managed string before the finally block
                     // runs, so it is read while the item is still allocated.
@@ -127,7 +127,7 @@ namespace NORTAVIO
             UIntPtr max = UIntPtr.Zero;
             int rc = NativeMethods.nortavio_log_queueMaxItemCount(readerHandle, out max);
             // The getters throw on a failed status, so a returned count is never an error number.
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_log_queueMaxItemCount");
             return max.ToUInt64();
         }
@@ -140,7 +140,7 @@ namespace NORTAVIO
         {
             UIntPtr count = UIntPtr.Zero;
             int rc = NativeMethods.nortavio_log_queueItemCount(readerHandle, out count);
-            if (rc != Reader.NoError)
+            if (rc != ErrorCode.Ok)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_log_queueItemCount");
             return count.ToUInt64();
         }

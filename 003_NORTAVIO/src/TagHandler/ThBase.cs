@@ -3,7 +3,7 @@
  * transponder-specific classes derive from it. Internal code attaches the handle with
  * setNativeHandle, and after that every method passes its Ptr to a native function, so calls made
  * before that step dereference null. Query methods such as idd, tagHandlerType and transponderName
- * turn any status other than Error.OK into UnexpectedReturnValueFromNativeMethodException.
+ * turn any status other than ErrorCode.Ok into UnexpectedReturnValueFromNativeMethodException.
  * transponderType, lastIsoError and the block read and write calls instead return the native Int32
  * as is for the caller to check.
  */
@@ -98,7 +98,7 @@ namespace NORTAVIO.TagHandler
             using (DataBuffer iddData = new DataBuffer())
             {
                 int errorCode = NativeMethods.nortavio_TagHander_ThBase_idd(this.internalTagHandlerSafeHandle.Ptr, iddData.handle);
-                if (errorCode != (int)Error.OK)
+                if (errorCode != ErrorCode.Ok)
                 {
                     // Unexpected return value from stub method
                     throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHander_ThBase_idd");
@@ -114,9 +114,9 @@ namespace NORTAVIO.TagHandler
             Native_NORTAVIO_RssiItem[] items = new Native_NORTAVIO_RssiItem[8];
             UIntPtr count = new UIntPtr((UInt32)items.Length);
             int errorCode = NativeMethods.nortavio_TagHander_ThBase_rssiValues(this.internalTagHandlerSafeHandle.Ptr, items, ref count);
-            // Any status other than Error.OK throws, so a partly filled RSSI list is never
+            // Any status other than ErrorCode.Ok throws, so a partly filled RSSI list is never
             // returned.
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHander_ThBase_rssiValues");
@@ -140,7 +140,7 @@ namespace NORTAVIO.TagHandler
             // A failed call throws, so callers never receive the initial 0 as the result of a
             // failure.
             int errorCode = NativeMethods.nortavio_TagHandler_ThBase_tagHandlerType(this.internalTagHandlerSafeHandle.Ptr, out tagHandlerType);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThBase_tagHandlerType");
@@ -159,7 +159,7 @@ namespace NORTAVIO.TagHandler
             // is passed as the size, and a status other than OK throws. The method is virtual so
             // derived handlers can replace it.
             int errorCode = NativeMethods.nortavio_TagHandler_ThBase_transponderName(this.internalTagHandlerSafeHandle.Ptr, nameBuffer, (UIntPtr)nameBuffer.Capacity);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThBase_transponderName");
@@ -174,7 +174,7 @@ namespace NORTAVIO.TagHandler
         {
             StringBuilder iddBuffer = new StringBuilder(1024);
             int errorCode = NativeMethods.nortavio_TagHandler_ThBase_iddToHexString(this.internalTagHandlerSafeHandle.Ptr, iddBuffer, (UIntPtr)iddBuffer.Capacity);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThBase_iddToHexString");
@@ -187,7 +187,7 @@ namespace NORTAVIO.TagHandler
             // throws rather than returning false.
             bool isNonAddr = false;
             int errorCode = NativeMethods.nortavio_TagHandler_ThBase_isNonAddressed(this.internalTagHandlerSafeHandle.Ptr, out isNonAddr);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThBase_isNonAddressed");
@@ -202,7 +202,7 @@ namespace NORTAVIO.TagHandler
         {
             bool isAddr = false;
             int errorCode = NativeMethods.nortavio_TagHandler_ThBase_isAddressed(this.internalTagHandlerSafeHandle.Ptr, out isAddr);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThBase_isAddressed");
@@ -213,7 +213,7 @@ namespace NORTAVIO.TagHandler
         {
             bool isSelected = false;
             int errorCode = NativeMethods.nortavio_TagHandler_ThBase_isSelected(this.internalTagHandlerSafeHandle.Ptr, out isSelected);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThBase_isSelected");
@@ -229,7 +229,7 @@ namespace NORTAVIO.TagHandler
         {
             UIntPtr dbAddress = UIntPtr.Zero;
             int errorCode = NativeMethods.nortavio_TagHandler_ThBase_errorDBAddress(this.internalTagHandlerSafeHandle.Ptr, out dbAddress);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThBase_errorDBAddress");

@@ -1,7 +1,7 @@
 /*
  * Adds EPC Class 1 Gen2 operations to the base tag handler, using the same native handle. The
  * getters for protocol control, EPC and TID text and the mask designer name throw
- * UnexpectedReturnValueFromNativeMethodException on any status other than Error.OK. The memory,
+ * UnexpectedReturnValueFromNativeMethodException on any status other than ErrorCode.Ok. The memory,
  * select, lock, kill and authentication commands return the native Int32 status for the caller to
  * check. Most commands that take a password come in pairs: the shorter overload supplies
  * DataBuffer.emptyDataBufferForOptionalParameter() in the password slot and calls the longer one.
@@ -42,11 +42,11 @@ namespace NORTAVIO.TagHandler
         };
         public UInt16 protocolControl()
         {
-            // Out values like pc are returned only when the status is Error.OK; otherwise the
+            // Out values like pc are returned only when the status is ErrorCode.Ok; otherwise the
             // exception is thrown first.
             UInt16 pc;
             int errorCode = NativeMethods.nortavio_TagHandler_ThEpcClass1Gen2_protocolControl(this.internalTagHandlerSafeHandle.Ptr, out pc);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThEpcClass1Gen2_protocolControl");
@@ -57,7 +57,7 @@ namespace NORTAVIO.TagHandler
         {
             bool isExt;
             int errorCode = NativeMethods.nortavio_TagHandler_ThEpcClass1Gen2_isExtendedProtocolControlW1(this.internalTagHandlerSafeHandle.Ptr, out isExt);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThEpcClass1Gen2_isExtendedProtocolControlW1");
@@ -69,7 +69,7 @@ namespace NORTAVIO.TagHandler
         {
             UInt16 epc;
             int errorCode = NativeMethods.nortavio_TagHandler_ThEpcClass1Gen2_extendedProtocolControlW1(this.internalTagHandlerSafeHandle.Ptr, out epc);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThEpcClass1Gen2_extendedProtocolControlW1");
@@ -80,7 +80,7 @@ namespace NORTAVIO.TagHandler
         {
             bool isEpcTid;
             int errorCode = NativeMethods.nortavio_TagHandler_ThEpcClass1Gen2_isEpcAndTid(this.internalTagHandlerSafeHandle.Ptr, out isEpcTid);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThEpcClass1Gen2_isEpcAndTid");
@@ -93,7 +93,7 @@ namespace NORTAVIO.TagHandler
             // ThBase.transponderName.
             StringBuilder epcBuffer = new StringBuilder(1024);
             int errorCode = NativeMethods.nortavio_TagHandler_ThEpcClass1Gen2_epcToHexString(this.internalTagHandlerSafeHandle.Ptr, epcBuffer, (UIntPtr)epcBuffer.Capacity);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThEpcClass1Gen2_epcToHexString");
@@ -107,7 +107,7 @@ namespace NORTAVIO.TagHandler
         {
             StringBuilder tidBuffer = new StringBuilder(1024);
             int errorCode = NativeMethods.nortavio_TagHandler_ThEpcClass1Gen2_tidToHexString(this.internalTagHandlerSafeHandle.Ptr, tidBuffer, (UIntPtr)tidBuffer.Capacity);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThEpcClass1Gen2_tidToHexString");
@@ -128,7 +128,7 @@ namespace NORTAVIO.TagHandler
         {
             StringBuilder mdnBuffer = new StringBuilder(1024);
             int errorCode = NativeMethods.nortavio_TagHandler_ThEpcClass1Gen2_maskDesignerName(this.internalTagHandlerSafeHandle.Ptr, mdnBuffer, (UIntPtr)mdnBuffer.Capacity);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThEpcClass1Gen2_maskDesignerName");

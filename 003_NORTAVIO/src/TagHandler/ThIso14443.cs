@@ -15,7 +15,7 @@ namespace NORTAVIO.TagHandler
             // Uses the same 1024-character buffer and exception pattern as ThBase.transponderName.
             StringBuilder manufacturerBuffer = new StringBuilder(1024);
             int errorCode = NativeMethods.nortavio_TagHandler_ThIso14443_manufacturerName(this.internalTagHandlerSafeHandle.Ptr, manufacturerBuffer, (UIntPtr)manufacturerBuffer.Capacity);
-            if (errorCode != (int)Error.OK)
+            if (errorCode != ErrorCode.Ok)
             {
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_TagHandler_ThIso14443_manufacturerName");
