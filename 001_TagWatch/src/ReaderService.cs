@@ -108,7 +108,7 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
         _reader = new NORTAVIO.ReaderModule(NORTAVIO.RequestMode.Iso15693Mode);
         _reader.connect(connector);
 
-        if (_reader.lastError() == (int)NORTAVIO.ErrorCode.ErrorNone)
+        if (_reader.lastError() == (int)NORTAVIO.ErrorCode.Ok)
         {
             DeviceSerial = deviceSerial;
             _readerName = _reader.info().readerTypeToString();
@@ -183,7 +183,7 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
         var reader = _reader;
         if (reader is null) return;
 
-        reader.hm().setUsageMode(NORTAVIO.Hm.UsageMode.Scanning);
+        reader.hm().setUsageMode(NORTAVIO.Hm.UsageMode.UseQueue);
 
         while (!token.IsCancellationRequested)
         {
@@ -212,7 +212,7 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
 
         // While the reader answers busy, up to ten more inventories are tried with an
         // InventoryParam. The queue is then read whatever rc holds.
-        for (int busyRetry = 0; rc == (int)NORTAVIO.ErrorCode.ErrorDeviceBusy && busyRetry < 10; busyRetry++)
+        for (int busyRetry = 0; rc == (int)NORTAVIO.ReaderStatus.Busy && busyRetry < 10; busyRetry++)
         {
             var p = new NORTAVIO.InventoryParam();
             p.setMode(0x80, true);
@@ -273,7 +273,7 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
                         _ => (byte?)null
                     };
 
-                newTags.Add((idd, handler, isNew, afi, needPayloadWrite ? pendingPayload : null, !needFullRead));
+                newTags.Add((idd, handler, isNew, afi, needPayloadWrite ? pendingPayload : null, needFullRead));
             }
             else if (needPayloadWrite)
             {
@@ -352,7 +352,7 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
 
         foreach (var (idd, handler) in doFullReads)
         {
-            var result = _decoder.Decode(handler, idd, afiToWrite: null, doFullRead: false);
+            var result = _decoder.Decode(handler, idd, afiToWrite: null, doFullRead: true);
             handler.Dispose();
             Dispatch(() => OnTagDecoded?.Invoke(result));
         }

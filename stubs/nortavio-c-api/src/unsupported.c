@@ -1,0 +1,412 @@
+/*
+ * Stand-in for the reader vendor's nortavio-c-api (see README.md): every other entry point that
+ * the C# side declares. The stand-in does not simulate these yet: they answer
+ * ErrorCode.FunctionNotSupported (-122), 0 or NULL, and those without a result do nothing.
+ */
+#include "nortavio_sim.h"
+
+#define UNSUPPORTED { return SIM_ERR_NOT_SUPPORTED; }
+#define NONE { return 0; }
+
+int32_t nortavio_BluetoothLeManager_lastError(void) UNSUPPORTED
+int32_t nortavio_BluetoothLeManager_lastErrorText(char *buffer, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_BluetoothLeManager_popDiscover(Native_NORTAVIO_BluetoothLeScanInfo *internalBluetoothLeScanInfo) UNSUPPORTED
+size_t nortavio_BluetoothLeManager_readerCount(void) NONE
+int32_t nortavio_BluetoothLeManager_startDiscover(Native_NORTAVIO_IBluetoothLeListener *bleListener) UNSUPPORTED
+int32_t nortavio_BluetoothLeManager_stopDiscover(void) UNSUPPORTED
+void nortavio_BrmItem_SectorAntennas_clear(Native_NORTAVIO_BrmItem_SectorAntennas *internalSectorAntennas) {}
+void nortavio_BrmItem_SectorDataBlocks_clear(Native_NORTAVIO_BrmItem_SectorDataBlocks *internalSectorDataBlocks) {}
+void nortavio_BrmItem_SectorInput_clear(Native_NORTAVIO_BrmItem_SectorInput *internalSectorInput) {}
+void nortavio_BrmItem_SectorScannerId_clear(Native_NORTAVIO_BrmItem_SectorScannerId *internalSectorScannerId) {}
+int32_t nortavio_ComManager_lastError(void) UNSUPPORTED
+int32_t nortavio_ComManager_lastErrorText(char *buffer, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_DiagEventItem_AntennaState_toReport(Native_NORTAVIO_DiagEventItem_AntennaState *internalAntennaState, void *buffer) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorAlert_batteryEmpty(Native_NORTAVIO_DiagEventItem_SectorAlert *internalSectorAlert, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorAlert_batteryLow(Native_NORTAVIO_DiagEventItem_SectorAlert *internalSectorAlert, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorAlert_batteryVeryLow(Native_NORTAVIO_DiagEventItem_SectorAlert *internalSectorAlert, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorAlert_isValid(Native_NORTAVIO_DiagEventItem_SectorAlert *internalSectorAlert) NONE
+int32_t nortavio_DiagEventItem_SectorAlert_temperature(Native_NORTAVIO_DiagEventItem_SectorAlert *internalSectorAlert, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorAlert_toReport(Native_NORTAVIO_DiagEventItem_SectorAlert *internalSectorAlert, void *buffer) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_adc(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_dac(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_dcOut(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_eeprom1(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_eeprom2(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_filter(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_hardware(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_init(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_ioExp(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_isValid(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError) NONE
+int32_t nortavio_DiagEventItem_SectorError_ledC(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_pcC(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_rfDecoder(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_rtc(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_toReport(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, void *buffer) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorError_usbIMax(Native_NORTAVIO_DiagEventItem_SectorError *internalSectorError, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorWarning_hfDat(Native_NORTAVIO_DiagEventItem_SectorWarning *internalSectorWarning, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorWarning_hfHardware(Native_NORTAVIO_DiagEventItem_SectorWarning *internalSectorWarning, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorWarning_hfImpedance(Native_NORTAVIO_DiagEventItem_SectorWarning *internalSectorWarning, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorWarning_hfMux(Native_NORTAVIO_DiagEventItem_SectorWarning *internalSectorWarning, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorWarning_hfNoise(Native_NORTAVIO_DiagEventItem_SectorWarning *internalSectorWarning, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorWarning_hfPower(Native_NORTAVIO_DiagEventItem_SectorWarning *internalSectorWarning, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorWarning_hfSync(Native_NORTAVIO_DiagEventItem_SectorWarning *internalSectorWarning, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorWarning_isValid(Native_NORTAVIO_DiagEventItem_SectorWarning *internalSectorWarning) NONE
+int32_t nortavio_DiagEventItem_SectorWarning_temperature(Native_NORTAVIO_DiagEventItem_SectorWarning *internalSectorWarning, Native_NORTAVIO_FlagState *internalFlagState) UNSUPPORTED
+int32_t nortavio_DiagEventItem_SectorWarning_toReport(Native_NORTAVIO_DiagEventItem_SectorWarning *internalSectorWarning, void *buffer) UNSUPPORTED
+int32_t nortavio_DiagEventItem_toReport(Native_NORTAVIO_DiagEventItem *internalDiagEventItem, void *buffer) UNSUPPORTED
+int32_t nortavio_EpcC1G2_MaskDesignerId_toString(int32_t mdId, char *str, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_FileId_toString(uint32_t fileId, char *str, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_Iec7816_MfrCode_toString(int32_t mfrCode, char *title, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_authenticate(void *tagHandler, uint8_t authMode, uint8_t csi, uint8_t cryptoTime, void *message, void *response, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_blockPermalock(void *tagHandler, int32_t bank, size_t blockPointer, size_t blockRange, void *mask, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_challenge(void *tagHandler, uint8_t authMode, uint8_t csi, uint8_t cryptoTime, void *message) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_epcToHexString(void *tagHandler, char *epcBuffer, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_extendedProtocolControlW1(void *tagHandler, uint16_t *epc) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_isEpcAndTid(void *tagHandler, int32_t *isEpcTid) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_isExtendedProtocolControlW1(void *tagHandler, int32_t *isExt) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_kill(void *tagHandler, int32_t recomAssertedLsb, int32_t recomAsserted2sb, int32_t recomAsserted3sb, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_lock(void *tagHandler, int32_t lockKill, int32_t lockAccess, int32_t lockEpc, int32_t lockTid, int32_t lockUser, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_maskDesignerID(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_maskDesignerName(void *tagHandler, char *mdnBuffer, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_protocolControl(void *tagHandler, uint16_t *pc) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_readBuffer(void *tagHandler, size_t startAddr, size_t numOfBits, void *data, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_readCompleteBank(void *tagHandler, int32_t bank, void *data, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_readMultipleBlocks(void *tagHandler, int32_t bank, size_t firstDataBlock, size_t noOfDataBlocks, void *data, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_readPermalockStatus(void *tagHandler, int32_t bank, size_t blockPointer, size_t blockRange, void *mask, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_select(void *tagHandler, uint8_t target, uint8_t action, int32_t bank, size_t maskBitPointer, size_t maskBitLen, void *mask) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_tagModelNumber(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_tidToHexString(void *tagHandler, char *tidBuffer, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_untraceable(void *tagHandler, uint8_t uFlag, uint16_t hide, uint8_t range, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_writeEPC(void *tagHandler, void *newEpc, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThEpcClass1Gen2_writeMultipleBlocks(void *tagHandler, int32_t bank, size_t firstDataBlock, size_t noOfDataBlocks, void *data, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_ASK_CTx_appCode(void *tagHandler, uint8_t *appCode) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_ASK_CTx_embedderCode(void *tagHandler, uint8_t *embedderCode) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_ASK_CTx_fabCode(void *tagHandler, uint8_t *fabCode) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_ASK_CTx_productCode(void *tagHandler, uint8_t *productCode) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_access(void *tagHandler, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_compatibilityWriteCmd(void *tagHandler, size_t address, void *data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_decrement(void *tagHandler, size_t *counterValuePtr) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_read2Blocks(void *tagHandler, size_t address, void *data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_read4Blocks(void *tagHandler, size_t address, void *data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_setPassword(void *tagHandler, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_write1Block(void *tagHandler, size_t address, void *data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_write2Blocks(void *tagHandler, size_t address, void *data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_Infineon_Myd_authentication(void *tagHandler, size_t keyTagAddress, size_t authentCounterAddress, int32_t isEntireCardAuthentication, size_t keyAddressSam) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifareClassic_authenticate(void *tagHandler, size_t firstDataBlock, uint8_t keyType, size_t keyAddress) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifareClassic_authenticateWithKey(void *tagHandler, size_t firstDataBlock, uint8_t keyType, const uint8_t *key, size_t keyLen) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifareClassic_valueCommand(void *tagHandler, uint8_t command, size_t sourceAddress, uint32_t value, size_t destinationAddress) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifarePlusSL1_aesAuthenticate(void *tagHandler, uint8_t readerKeyIndex) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifarePlusSL2_aesAndCrypto1Authenticate(void *tagHandler, size_t dbAddr, uint8_t keyType, uint8_t keyNo, uint8_t readerKeyIndex) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifarePlusSL2_multiBlockRead(void *tagHandler, size_t firstBlock, size_t blockCount, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifarePlusSL2_multiBlockWrite(void *tagHandler, size_t firstBlock, size_t blockCount, void *requestData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifarePlus_lastErrorSource(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifareUltralight_authenticate(void *tagHandler, uint8_t readerKeyIndex) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifareUltralight_getVersion(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_getProtocolInfo(void *tagHandler, uint8_t *maxFrameSize, uint8_t *protocolType) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_3_halt(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_abortTransaction(void *tagHandler, uint8_t dataManipulationFlags) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_authenticate(void *tagHandler, uint8_t readerKeyIndex, uint8_t desFireKeyNo) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_changeFileSettings(void *tagHandler, uint8_t applicationLevelFlags, uint8_t fileNo, uint8_t newFileCommSettings, uint8_t newFileReadWriteAccessRights, uint8_t newFileChangeAccessRights, uint8_t newFileReadAccessRights, uint8_t newFileWriteAccessRights) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_changeKey(void *tagHandler, uint8_t keyNoToBeChanged, uint8_t aesNewKeyVersion, void *oldKey, void *newKey) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_changeKeySettings(void *tagHandler, uint8_t newKeySettings) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_clearRecordFile(void *tagHandler, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_commitTransaction(void *tagHandler, uint8_t dataManipulationFlags) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_createBackupDataFile(void *tagHandler, uint8_t applicationLevelFlags, uint8_t fileNo, uint16_t isoFileId, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, size_t fileSize) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_createCyclicRecordFile(void *tagHandler, uint8_t applicationLevelFlags, uint8_t fileNo, uint16_t isoFileId, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, size_t recordSize, size_t maxNoOfRecords) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_createLinearRecordFile(void *tagHandler, uint8_t applicationLevelFlags, uint8_t fileNo, uint16_t isoFileId, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, size_t recordSize, size_t maxNoOfRecords) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_createStdDataFile(void *tagHandler, uint8_t applicationLevelFlags, uint8_t fileNo, uint16_t isoFileId, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, size_t fileSize) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_createValueFile(void *tagHandler, uint8_t applicationLevelFlags, uint8_t fileNo, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, int32_t lowerLimit, int32_t upperLimit, int32_t value, uint8_t limitedCreditEnabled) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_credit(void *tagHandler, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, uint32_t creditValue) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_debit(void *tagHandler, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, uint32_t debitValue) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_deleteApplication(void *tagHandler, uint8_t piccLevelFlags, uint32_t applicationId) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_deleteFile(void *tagHandler, uint8_t applicationLevelFlags, uint8_t fileNo) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_formatPicc(void *tagHandler, uint8_t piccLevelFlags) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_freeMemory(void *tagHandler, uint8_t piccLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getApplicationIds(void *tagHandler, uint8_t piccLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getCardUid(void *tagHandler, uint8_t piccLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getDfNames(void *tagHandler, uint8_t piccLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getFileIds(void *tagHandler, uint8_t applicationLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getFileSettings(void *tagHandler, uint8_t applicationLevelFlags, uint8_t fileNo, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getIsoFileIds(void *tagHandler, uint8_t applicationLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getKeySettings(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getKeyVersion(void *tagHandler, uint8_t desFireKeyNo, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getValue(void *tagHandler, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, uint32_t *valuePtr) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getVersion(void *tagHandler, uint8_t piccLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_limitedCredit(void *tagHandler, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, uint32_t creditValue) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_readRecords(void *tagHandler, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, size_t recordOffset, size_t noOfRecords, size_t recordSize, void *recordData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_readStandardData(void *tagHandler, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, size_t fileOffset, size_t fileLen, void *fileData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_selectApplication(void *tagHandler, uint8_t piccLevelFlags, uint32_t applicationId) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_setConfiguration(void *tagHandler, uint8_t piccLevelFlags, void *requestData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_writeRecord(void *tagHandler, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, size_t fileOffset, void *recordData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_writeStandardData(void *tagHandler, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, size_t fileOffset, void *fileData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_abortTransaction(void *tagHandler, uint8_t samSlotNo, uint8_t ucDataManipulationFlags) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_authenticate(void *tagHandler, uint8_t samSlotNo, uint8_t desFireAuthMode, uint8_t desFireKeyNo, uint8_t samAuthMode, uint8_t samKeyNo, uint8_t samKeyVersion, void *divInput) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_changeFileSettings(void *tagHandler, uint8_t samSlotNo, uint8_t applicationLevelFlags, uint8_t fileNo, uint8_t newFileCommSettings, uint8_t newFileReadWriteAccessRights, uint8_t newFileChangeAccessRights, uint8_t newFileReadAccessRights, uint8_t newFileWriteAccessRights) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_changeKey(void *tagHandler, uint8_t samSlotNo, uint8_t samKeyCompilationMethod, uint8_t samCfg, uint8_t samKeyNoCurrentKey, uint8_t samKeyVersionCurrentKey, uint8_t samKeyNoNewKey, uint8_t samKeyVersionNewKey, void *samDiversificationInput) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_changeKeySettings(void *tagHandler, uint8_t samSlotNo, uint8_t newKeySettings) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_clearRecordFile(void *tagHandler, uint8_t samSlotNo, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_commitTransaction(void *tagHandler, uint8_t samSlotNo, uint8_t ucDataManipulationFlags) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_createBackupDataFile(void *tagHandler, uint8_t samSlotNo, uint8_t applicationLevelFlags, uint8_t fileNo, uint16_t isoFileId, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, size_t fileSize) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_createCyclicRecordFile(void *tagHandler, uint8_t samSlotNo, uint8_t applicationLevelFlags, uint8_t fileNo, uint16_t isoFileId, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, size_t recordSize, size_t maxNoOfRecords) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_createLinearRecordFile(void *tagHandler, uint8_t samSlotNo, uint8_t applicationLevelFlags, uint8_t fileNo, uint16_t isoFileId, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, size_t recordSize, size_t maxNoOfRecords) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_createStdDataFile(void *tagHandler, uint8_t samSlotNo, uint8_t applicationLevelFlags, uint8_t fileNo, uint16_t isoFileId, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, size_t fileSize) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_createValueFile(void *tagHandler, uint8_t samSlotNo, uint8_t applicationLevelFlags, uint8_t fileNo, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, int32_t lowerLimit, int32_t upperLimit, int32_t value, uint8_t limitedCreditEnabled) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_credit(void *tagHandler, uint8_t samSlotNo, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, uint32_t creditValue) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_debit(void *tagHandler, uint8_t samSlotNo, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, uint32_t debitValue) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_deleteApplication(void *tagHandler, uint8_t samSlotNo, uint8_t piccLevelFlags, uint32_t applicationId) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_deleteFile(void *tagHandler, uint8_t samSlotNo, uint8_t applicationLevelFlags, uint8_t fileNo) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_formatPicc(void *tagHandler, uint8_t samSlotNo, uint8_t piccLevelFlags) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_freeMemory(void *tagHandler, uint8_t samSlotNo, uint8_t piccLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getApplicationIds(void *tagHandler, uint8_t samSlotNo, uint8_t piccLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getCardUid(void *tagHandler, uint8_t samSlotNo, uint8_t piccLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getDfNames(void *tagHandler, uint8_t samSlotNo, uint8_t piccLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getFileIds(void *tagHandler, uint8_t samSlotNo, uint8_t applicationLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getFileSettings(void *tagHandler, uint8_t samSlotNo, uint8_t applicationLevelFlags, uint8_t fileNo, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getIsoFileIds(void *tagHandler, uint8_t samSlotNo, uint8_t applicationLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getKeySettings(void *tagHandler, uint8_t samSlotNo, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getKeyVersion(void *tagHandler, uint8_t samSlotNo, uint8_t desFireKeyNo, void *pucResponseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getValue(void *tagHandler, uint8_t samSlotNo, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, uint32_t *val_tmp) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getVersion(void *tagHandler, uint8_t samSlotNo, uint8_t piccLevelFlags, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_limitedCredit(void *tagHandler, uint8_t samSlotNo, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, uint32_t creditValue) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_readRecords(void *tagHandler, uint8_t samSlotNo, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, size_t recordOffset, size_t noOfRecords, size_t recordSize, void *recordData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_readStandardData(void *tagHandler, uint8_t samSlotNo, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, size_t fileOffset, size_t fileLen, void *fileData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_selectApplication(void *tagHandler, uint8_t samSlotNo, uint8_t piccLevelFlags, uint32_t applicationId) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_setConfiguration(void *tagHandler, uint8_t samSlotNo, uint8_t piccLevelFlags, void *requestData) UNSUPPORTED
+void nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_setTimeout(void *tagHandler, int32_t timeoutMilliseconds) {}
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_timeout(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_writeRecord(void *tagHandler, uint8_t samSlotNo, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, size_t fileOffset, void *recordData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_writeStandardData(void *tagHandler, uint8_t samSlotNo, uint8_t dataManipulationFlags, uint8_t fileNo, uint8_t fileCommSettings, size_t fileOffset, void *fileData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_abortTransaction(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_authenticate(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_changeFileSettings(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo, uint8_t fileNo, uint8_t newFileCommSettings, uint8_t newFileReadWriteAccessRights, uint8_t newFileChangeAccessRights, uint8_t newFileReadAccessRights, uint8_t newFileWriteAccessRights) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_changeKey(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo, uint8_t keyNoToBeChanged, uint8_t aesNewKeyVersion, void *oldKey, void *newKey) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_changeKeySettings(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t newKeySettings) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_clearRecordFile(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo, uint8_t fileNo, uint8_t fileCommSettings) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_commitTransaction(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_createBackupDataFile(void *tagHandler, uint8_t fileNo, int32_t withISOFileID, uint16_t isoFileID, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, size_t fileSize, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_createCyclicRecordFile(void *tagHandler, uint8_t fileNo, int32_t withIsoFileId, uint16_t isoFileId, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, size_t recordSize, size_t maxNoOfRecords, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_createLinearRecordFile(void *tagHandler, uint8_t fileNo, int32_t withIsoFileId, uint16_t isoFileId, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, size_t recordSize, size_t maxNoOfRecords, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_createStdDataFile(void *tagHandler, uint8_t fileNo, int32_t withIsoFileId, uint16_t isoFileId, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, size_t fileSize, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_createValueFile(void *tagHandler, uint8_t fileNo, uint8_t fileCommSettings, uint8_t fileReadWriteAccessRights, uint8_t fileChangeAccessRights, uint8_t fileReadAccessRights, uint8_t fileWriteAccessRights, int32_t lowerLimit, int32_t upperLimit, int32_t value, uint8_t limitedCreditEnabled, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_credit(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo, uint8_t fileNo, uint8_t fileCommSettings, uint32_t creditValue) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_debit(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo, uint8_t fileNo, uint8_t fileCommSettings, uint32_t debitValue) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_deleteApplication(void *tagHandler, uint32_t applicationId, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_deleteFile(void *tagHandler, uint8_t fileNo, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_formatPicc(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_freeMemory(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getApplicationIds(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getCardUid(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getDfNames(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getFileIds(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getFileSettings(void *tagHandler, uint8_t fileNo, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getIsoFileIds(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getKeySettings(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getKeyVersion(void *tagHandler, uint8_t desFireKeyNo, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getValue(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo, uint8_t fileNo, uint8_t fileCommSettings, uint32_t *valueTmp) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getVersion(void *tagHandler, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_limitedCredit(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo, uint8_t fileNo, uint8_t fileCommSettings, uint32_t creditValue) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_readRecords(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo, uint8_t fileNo, uint8_t fileCommSettings, size_t recordOffset, size_t noOfRecords, size_t recordSize, void *recordData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_readStandardData(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo, uint8_t fileNo, uint8_t fileCommSettings, size_t fileOffset, size_t fileLen, void *fileData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_selectApplication(void *tagHandler, uint32_t applicationId, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_setConfiguration(void *tagHandler, void *requestData, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_writeRecord(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo, uint8_t fileNo, uint8_t fileCommSettings, size_t fileOffset, void *recordData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_writeStandardData(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo, uint8_t fileNo, uint8_t fileCommSettings, size_t fileOffset, void *fileData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_lastErrorCode(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_lastErrorSource(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_decrementEncrypted(void *tagHandler, size_t sourceBlock, uint32_t data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_decrementEncryptedMaced(void *tagHandler, size_t sourceBlock, uint32_t data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_decrementTransferEncrypted(void *tagHandler, size_t sourceBlock, size_t destinationBlock, uint32_t data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_decrementTransferEncryptedMaced(void *tagHandler, size_t sourceBlock, size_t destinationBlock, uint32_t data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_incrementEncrypted(void *tagHandler, size_t sourceBlock, uint32_t data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_incrementEncryptedMaced(void *tagHandler, size_t sourceBlock, uint32_t data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_incrementTransferEncrypted(void *tagHandler, size_t sourceBlock, size_t destinationBlock, uint32_t data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_incrementTransferEncryptedMaced(void *tagHandler, size_t sourceBlock, size_t destinationBlock, uint32_t data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_readEncrypted(void *tagHandler, size_t firstBlock, size_t blockCount, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_readEncryptedMaced(void *tagHandler, size_t firstBlock, size_t blockCount, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_readEncryptedUnmaced(void *tagHandler, size_t firstBlock, size_t blockCount, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_readEncryptedUnmacedRespondMaced(void *tagHandler, size_t firstBlock, size_t blockCount, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_readPlain(void *tagHandler, size_t firstBlock, size_t blockCount, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_readPlainMaced(void *tagHandler, size_t firstBlock, size_t blockCount, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_readPlainUnmaced(void *tagHandler, size_t firstBlock, size_t blockCount, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_readPlainUnmacedRespondMaced(void *tagHandler, size_t firstBlock, size_t blockCount, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_resetAuthentication(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_restore(void *tagHandler, size_t sourceBlock) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_restoreMaced(void *tagHandler, size_t sourceBlock) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_transfer(void *tagHandler, size_t destinationBlock) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_transferMaced(void *tagHandler, size_t destinationBlock) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_writeEncrypted(void *tagHandler, size_t firstBlock, size_t blockCount, void *requestData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_writeEncryptedMaced(void *tagHandler, size_t firstBlock, size_t blockCount, void *requestData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_writePlain(void *tagHandler, size_t firstBlock, size_t blockCount, void *requestData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_writePlainMaced(void *tagHandler, size_t firstBlock, size_t blockCount, void *requestData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlus_firstAuthent(void *tagHandler, size_t aesKeyBlockNumber, void *pcdCap2, uint8_t readerKeyIndex) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlus_followingAuthent(void *tagHandler, size_t aesKeyBlockNumber, uint8_t readerKeyIndex) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlus_lastErrorSource(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_apdu(void *tagHandler, void *requestData, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_cid(void *tagHandler, uint8_t *cid) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_deselect(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_enableCid(void *tagHandler, int32_t enable) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_enableNad(void *tagHandler, int32_t enable) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_getTransponderInfo(void *tagHandler, Native_NORTAVIO_TagHandler_ThIso14443_4_Iso14443_4_TransponderInfo *internalIso14443_4_TransponderInfo) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_isCidEnabled(void *tagHandler, int32_t *isCidEnabled) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_isNadEnabled(void *tagHandler, int32_t *isNadEnabled) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_nad(void *tagHandler, uint8_t *nad) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_ping(void *tagHandler) UNSUPPORTED
+void nortavio_TagHandler_ThIso14443_4_setCid(void *tagHandler, uint8_t cid) {}
+void nortavio_TagHandler_ThIso14443_4_setNad(void *tagHandler, uint8_t nad) {}
+int32_t nortavio_TagHandler_ThIso14443_Innovatron_apdu(void *tagHandler, void *requestData, void *responseData) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_Innovatron_discard(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_Innovatron_getAtr(void *tagHandler, void *atr) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_Innovatron_getCardInfo(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_Innovatron_getConfig(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_Innovatron_getVerlog(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_manufacturerName(void *tagHandler, char *manufacturerBuffer, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_EM_EM4034_login(void *tagHandler, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_EM_EM4034_toggleEas(void *tagHandler, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_Fujitsu_MB89R1xx_eas(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_Fujitsu_MB89R1xx_kill(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_Fujitsu_MB89R1xx_refresh(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_Fujitsu_MB89R1xx_writeEas(void *tagHandler, int32_t setEasBit) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_Infineon_Myd_setAdvancedQuietBit(void *tagHandler, int32_t enabled) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_Infineon_read(void *tagHandler, size_t firstDataBlock, size_t noOfDataBlocks, size_t *outBlockSize, void *securityStatus, void *data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_Infineon_write(void *tagHandler, size_t firstDataBlock, size_t noOfDataBlocks, size_t blockSize, void *data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_Infineon_writeByte(void *tagHandler, size_t firstDataBlock, size_t noOfDataBlocks) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeDNA_getRandomNumber(void *tagHandler, size_t *outRandomNo) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeDNA_getSystemInformation(void *tagHandler, Native_NORTAVIO_TagHandler_ThIso15693_NXP_SystemInfo *internalSystemInfo) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeDNA_lockPageProtectionCondition(void *tagHandler, size_t pageNumber) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeDNA_passwordProtectAfi(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeDNA_passwordProtectEas(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeDNA_pickRandomId(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeDNA_protectPage(void *tagHandler, uint8_t ppa, uint8_t extProtectionStatus) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeDNA_readConfig(void *tagHandler, size_t blockAddr, size_t numOfBlocks, void *data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeDNA_readSignature(void *tagHandler, void *signature) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeDNA_writeConfig(void *tagHandler, size_t blockAddr, void *data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeDNA_writeEasId(void *tagHandler, void *easId) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX2_getSystemInformation(void *tagHandler, Native_NORTAVIO_TagHandler_ThIso15693_NXP_SystemInfo *internalSystemInfo) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX2_lockPageProtectionCondition(void *tagHandler, size_t pageNumber) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX2_passwordProtection(void *tagHandler, int32_t enable) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX2_protectPage(void *tagHandler, uint8_t ppa, uint8_t extProtectionStatus) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX2_readEpc(void *tagHandler, void *epc) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX2_readSignature(void *tagHandler, void *signature) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX_L_passwordProtectAfi(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX_S_passwordProtectAfi(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX_getRandomNumber(void *tagHandler, size_t *outRandomNo) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX_lockPassword(void *tagHandler, int32_t passwordIdentifier) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX_passwordProtectAfi(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX_passwordProtectEas(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX_setPassword(void *tagHandler, int32_t passwordIdentifier, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLIX_writePassword(void *tagHandler, int32_t passwordIdentifier, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_L_destroy(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_L_enablePrivacy(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_L_getRandomNumber(void *tagHandler, size_t *outRandomNo) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_L_lockPassword(void *tagHandler, int32_t passwordIdentifier) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_L_passwordProtectEas(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_L_setPassword(void *tagHandler, int32_t passwordIdentifier, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_L_writeEasId(void *tagHandler, void *easId) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_L_writePassword(void *tagHandler, int32_t passwordIdentifier, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_S_destroySLI_S(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_S_getMultipleBlockProtectionStatus(void *tagHandler, size_t firstDataBlock, size_t noOfDataBlocks, void *securityStatus) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_S_lockPageProtectionCondition(void *tagHandler, size_t pageNumber) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_S_passwordProtection(void *tagHandler, int32_t enable) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_S_protectPage(void *tagHandler, size_t pageNumber, int32_t protectionStatus) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_S_readEpc(void *tagHandler, void *epc) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_easAlarm(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_lockEas(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_resetEas(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_NXP_IcodeSLI_setEas(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_LRI2K_kill(void *tagHandler, void *killCode) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_LRI2K_lockKill(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_LRI2K_writeKill(void *tagHandler, void *killCode) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_LRIS2K_kill(void *tagHandler, void *killCode) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_LRIS2K_lockKill(void *tagHandler, uint8_t protectStatus) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_LRIS2K_lockMemoryArea(void *tagHandler, size_t blockNumber, uint8_t protectStatus) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_LRIS2K_lockPassword(void *tagHandler, int32_t passwordNumber, uint8_t protectStatus) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_LRIS2K_presentPassword(void *tagHandler, int32_t passwordNumber, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_LRIS2K_writeKill(void *tagHandler, void *killCode) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_LRIS2K_writePassword(void *tagHandler, int32_t passwordNumber, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_M24LR64R_lockSectorPassword(void *tagHandler, size_t sectorNumber, uint8_t sectorSecurityStatus) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_M24LR64R_presentSectorPassword(void *tagHandler, int32_t passwordNumber, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_M24LR64R_writeSectorPassword(void *tagHandler, int32_t passwordNumber, void *password) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_M24LRxxER_checkEHEn(void *tagHandler, uint8_t *data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_M24LRxxER_readCfg(void *tagHandler, uint8_t *data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_M24LRxxER_setRstEHEn(void *tagHandler, int32_t enabled) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_M24LRxxER_writeDOCfg(void *tagHandler, int32_t enableRfWipMode) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_STM_M24LRxxER_writeEHCfg(void *tagHandler, uint8_t data) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_authenticate(void *tagHandler, uint8_t authMode, uint8_t csi, uint8_t cryptoTime, size_t rspLen, void *msg, void *rsp) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_challenge(void *tagHandler, uint8_t authMode, uint8_t csi, uint8_t cryptoTime, size_t rspLen, void *msg) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_manufacturerName(void *tagHandler, char *manufacturerName, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso15693_readBuffer(void *tagHandler, void *data) UNSUPPORTED
+void nortavio_TagHandler_ThIso15693_setTransparentResponseTimeout(void *tagHandler, size_t usec) {}
+int32_t nortavio_TagHandler_ThIso15693_transparentCommand(void *tagHandler, uint8_t mode, size_t rspBitLen, size_t cmdRspDelay, size_t eofPulseDelay, size_t multiGrids, void *reqData, void *rspData) UNSUPPORTED
+int32_t nortavio_Utility_LibInfo_evaluateLibDependencies(void) NONE
+int32_t nortavio_Utility_LibInfo_getDependentLibVersions(char *depLibVersionsData, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_Utility_LibInfo_libVersion(char *libNameData, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_Utility_LibInfo_libVersionDevel(void) UNSUPPORTED
+int32_t nortavio_Utility_LibInfo_libVersionMajor(void) UNSUPPORTED
+int32_t nortavio_Utility_LibInfo_libVersionMinor(void) UNSUPPORTED
+int32_t nortavio_Utility_LibInfo_libVersionRevision(char *revisionData, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_async_clearEvent(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_async_eventCount(int32_t readerHandle, size_t *count) UNSUPPORTED
+int32_t nortavio_async_maxEventCount(int32_t readerHandle, size_t *max) UNSUPPORTED
+int32_t nortavio_async_popEvent(int32_t readerHandle, int32_t *eventType, int32_t *state, uint8_t *command) UNSUPPORTED
+int32_t nortavio_async_setMaxEventCount(int32_t readerHandle, size_t max) UNSUPPORTED
+int32_t nortavio_async_startNotification(int32_t readerHandle, Native_NORTAVIO_IReaderListener *readerListener) UNSUPPORTED
+int32_t nortavio_async_stopNotification(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_brm_clearQueue(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_brm_clearReaderBuffer(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_brm_initializeReaderBuffer(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_brm_popItem(int32_t readerHandle, Native_NORTAVIO_BrmItem *brmItem) UNSUPPORTED
+int32_t nortavio_brm_queueItemCount(int32_t readerHandle, size_t *count) UNSUPPORTED
+int32_t nortavio_brm_queueMaxItemCount(int32_t readerHandle, size_t *max) UNSUPPORTED
+int32_t nortavio_brm_readReaderBuffer(int32_t readerHandle, size_t dataSets) UNSUPPORTED
+int32_t nortavio_brm_readReaderBufferInfo(int32_t readerHandle, Native_NORTAVIO_BufferInfo *internalBufferInfo) UNSUPPORTED
+int32_t nortavio_brm_setQueueMaxItemCount(int32_t readerHandle, size_t max) UNSUPPORTED
+void nortavio_brm_setSendAcknowlegdeToBrmEvent_0x22(int32_t readerHandle, int32_t yes) {}
+int32_t nortavio_brm_triggerNotification(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_clock_getSystemClock(int32_t readerHandle, Native_NORTAVIO_DateTime *internalDateTime) UNSUPPORTED
+int32_t nortavio_clock_setSystemClock(int32_t readerHandle, Native_NORTAVIO_DateTime *internalDateTime) UNSUPPORTED
+int32_t nortavio_config_applyConfiguration(int32_t readerHandle, int32_t persistent) UNSUPPORTED
+int32_t nortavio_config_readCompleteConfiguration(int32_t readerHandle, int32_t persistent) UNSUPPORTED
+int32_t nortavio_config_readConfigurationPage(int32_t readerHandle, size_t page, int32_t persistent) UNSUPPORTED
+int32_t nortavio_config_resetCompleteConfiguration(int32_t readerHandle, int32_t persistent) UNSUPPORTED
+int32_t nortavio_config_resetCompleteConfigurationWithMode(int32_t readerHandle, int32_t resetMode) UNSUPPORTED
+int32_t nortavio_config_resetConfigurationPage(int32_t readerHandle, size_t page, int32_t persistent) UNSUPPORTED
+int32_t nortavio_config_setConfigurationProfile(int32_t readerHandle, int32_t profileId) UNSUPPORTED
+int32_t nortavio_config_writeCompleteConfiguration(int32_t readerHandle, int32_t persistent) UNSUPPORTED
+int32_t nortavio_config_writeConfigurationPage(int32_t readerHandle, size_t page, int32_t persistent) UNSUPPORTED
+int32_t nortavio_diagnostic_clearDiagnosticBuffer(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_diagnostic_clearQueue(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_diagnostic_dataWithReport(int32_t readerHandle, Native_NORTAVIO_ReaderDiagWithReport *readerDiagWithReport) UNSUPPORTED
+int32_t nortavio_diagnostic_popItem(int32_t readerHandle, Native_NORTAVIO_DiagEventItem *item) UNSUPPORTED
+int32_t nortavio_diagnostic_queueItemCount(int32_t readerHandle, size_t *count) UNSUPPORTED
+int32_t nortavio_diagnostic_queueMaxItemCount(int32_t readerHandle, size_t *max) UNSUPPORTED
+int32_t nortavio_diagnostic_readDiagnosticBuffer(int32_t readerHandle, size_t dataSets) UNSUPPORTED
+int32_t nortavio_diagnostic_readReaderDiagnostic(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_diagnostic_setQueueMaxItemCount(int32_t readerHandle, size_t max) UNSUPPORTED
+int32_t nortavio_fileIO_deleteFile(int32_t readerHandle, uint32_t fileId) UNSUPPORTED
+int32_t nortavio_fileIO_readFileToByteArray(int32_t readerHandle, uint32_t fileId, void *fileData) UNSUPPORTED
+int32_t nortavio_fileIO_writeFileFromByteArray(int32_t readerHandle, uint32_t fileId, void *fileData) UNSUPPORTED
+int32_t nortavio_io_clearInQueue(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_io_findReader(int32_t readerHandle, int32_t on) UNSUPPORTED
+int32_t nortavio_io_getInput(int32_t readerHandle, uint32_t *value) UNSUPPORTED
+int32_t nortavio_io_inQueueItemCount(int32_t readerHandle, size_t *count) UNSUPPORTED
+int32_t nortavio_io_inQueueMaxItemCount(int32_t readerHandle, size_t *max) UNSUPPORTED
+int32_t nortavio_io_popInItem(int32_t readerHandle, Native_NORTAVIO_InputEventItem *internalInputEventItem) UNSUPPORTED
+int32_t nortavio_io_setInQueueMaxItemCount(int32_t readerHandle, size_t max) UNSUPPORTED
+int32_t nortavio_io_setOutput(int32_t readerHandle, uint8_t mode, void *list) UNSUPPORTED
+int32_t nortavio_keyMng_writeTagAuthentKeyEpc(int32_t readerHandle, Native_NORTAVIO_KeyEpc *internalKeyEpc, int32_t persistent) UNSUPPORTED
+int32_t nortavio_keyMng_writeTagAuthentKeyIso14443(int32_t readerHandle, Native_NORTAVIO_KeyMifareDesfire *internalKeyMifareDesfire, uint8_t index, int32_t persistent) UNSUPPORTED
+int32_t nortavio_keyMng_writeTagAuthentKeyMifare(int32_t readerHandle, Native_NORTAVIO_KeyMifareClassic *internalKeyMifareClassic, uint8_t addr) UNSUPPORTED
+int32_t nortavio_keyMng_writeTagAuthentKeyUcodeDna(int32_t readerHandle, Native_NORTAVIO_KeyAes *internalKeyAes, uint8_t index, int32_t persistent) UNSUPPORTED
+int32_t nortavio_log_clearQueue(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_log_popItem(int32_t readerHandle, void **item) UNSUPPORTED
+void nortavio_log_popItemFree(void *item) {}
+int32_t nortavio_log_popItemGetText(void *item, void **message) UNSUPPORTED
+int32_t nortavio_log_queueItemCount(int32_t readerHandle, size_t *count) UNSUPPORTED
+int32_t nortavio_log_queueMaxItemCount(int32_t readerHandle, size_t *max) UNSUPPORTED
+int32_t nortavio_log_setQueueMaxItemCount(int32_t readerHandle, size_t max) UNSUPPORTED
+int32_t nortavio_log_startLogging(int32_t readerHandle, Native_NORTAVIO_AppLoggingParam *internalAppLoggingParam) UNSUPPORTED
+int32_t nortavio_log_stopLogging(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_userMng_addUser(int32_t handle, Native_NORTAVIO_User *user) UNSUPPORTED
+void nortavio_userMng_freeUserArray(void *userArray) {}
+int32_t nortavio_userMng_getUsers(int32_t handle, void **userArray, int32_t *userCount) UNSUPPORTED
+int32_t nortavio_userMng_readerLogout(int32_t handle) UNSUPPORTED
