@@ -117,3 +117,6 @@ int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_writeRecor
 int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_writeStandardData(void *tagHandler, uint32_t applicationId, uint8_t readerKeyIndex, uint8_t desFireKeyNo, uint8_t fileNo, uint8_t fileCommSettings, size_t fileOffset, void *fileData) UNSUPPORTED
 int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_lastErrorCode(void *tagHandler) UNSUPPORTED
 int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_lastErrorSource(void *tagHandler) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_createApplication(void *tagHandler, uint8_t piccLevelFlags, uint32_t applicationId, uint8_t keySetting1, uint8_t keySetting2, uint16_t isoFileId, const char *dfName) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_createApplication(void *tagHandler, uint8_t samSlotNo, uint8_t piccLevelFlags, uint32_t applicationId, uint8_t keySetting1, uint8_t keySetting2, uint16_t isoFileId, const char *dfName) UNSUPPORTED
+int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_createApplication(void *tagHandler, uint32_t applicationId, uint8_t keySetting1, uint8_t keySetting2, uint16_t isoFileId, const char *dfName, void *responseData) UNSUPPORTED

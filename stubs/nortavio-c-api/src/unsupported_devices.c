@@ -71,3 +71,12 @@ int32_t nortavio_userMng_addUser(int32_t handle, Native_NORTAVIO_User *user) UNS
 void nortavio_userMng_freeUserArray(void *userArray) {}
 int32_t nortavio_userMng_getUsers(int32_t handle, void **userArray, int32_t *userCount) UNSUPPORTED
 int32_t nortavio_userMng_readerLogout(int32_t handle) UNSUPPORTED
+int32_t nortavio_ComManager_comPortList(const char *portPrefix, int32_t fromPortNo, int32_t toPortNo, void *strings) UNSUPPORTED
+nortavio_bool nortavio_FeHelper_isSelretecMacAddress(const char *macAddress) NONE
+int32_t nortavio_FileId_defaultLocalFilename(uint32_t fileId, const char *readerType, uint32_t deviceId, char *str, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_fileIO_readFileToLocalFile(int32_t readerHandle, uint32_t fileId, const char *dirName, char *nativeFileName, size_t bufferSize) UNSUPPORTED
+int32_t nortavio_fileIO_writeFileFromLocalFile(int32_t readerHandle, uint32_t fileId, const char *fileName) UNSUPPORTED
+int32_t nortavio_keyMng_writeWpa2NetworkKey(int32_t readerHandle, const char *wpa2Key, const char *username, const char *password, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_userMng_changeUser(int32_t handle, const char *username, const char *password, uint32_t permissionFlags) UNSUPPORTED
+int32_t nortavio_userMng_readerLogin(int32_t handle, const char *username, const char *password, nortavio_bool forceLogin) UNSUPPORTED
+int32_t nortavio_userMng_removeUser(int32_t handle, const char *username) UNSUPPORTED

@@ -67,3 +67,26 @@ int32_t nortavio_log_queueMaxItemCount(int32_t readerHandle, size_t *max) UNSUPP
 int32_t nortavio_log_setQueueMaxItemCount(int32_t readerHandle, size_t max) UNSUPPORTED
 int32_t nortavio_log_startLogging(int32_t readerHandle, Native_NORTAVIO_AppLoggingParam *internalAppLoggingParam) UNSUPPORTED
 int32_t nortavio_log_stopLogging(int32_t readerHandle) UNSUPPORTED
+int32_t nortavio_clock_setSystemTimezone(int32_t readerHandle, const char *timezone) UNSUPPORTED
+int32_t nortavio_config_changeBooleanConfigPara(int32_t readerHandle, const char *param, nortavio_bool data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_changeByteArrayConfigPara(int32_t readerHandle, const char *param, void *data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_changeHexStringConfigPara(int32_t readerHandle, const char *param, const char *data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_changeUint32ConfigPara(int32_t readerHandle, const char *param, uint32_t data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_changeUint8ConfigPara(int32_t readerHandle, const char *param, uint8_t data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_deserializeFromFile(int32_t readerHandle, const char *fileName, Native_NORTAVIO_CustomXmlData *internalCustomXmlData) UNSUPPORTED
+int32_t nortavio_config_getBooleanConfigPara(int32_t readerHandle, const char *param, nortavio_bool *data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_getByteArrayConfigPara(int32_t readerHandle, const char *param, void *data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_getStringConfigPara(int32_t readerHandle, const char *param, char *val, size_t bufferSize, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_getUint32ConfigPara(int32_t readerHandle, const char *param, uint32_t *val, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_getUint8ConfigPara(int32_t readerHandle, const char *param, uint8_t *data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_hasConfigPara(int32_t readerHandle, const char *param, Native_NORTAVIO_ConfigParamInfo *internalConfigParamInfo, nortavio_bool *has) UNSUPPORTED
+int32_t nortavio_config_readerLoginA0(int32_t readerHandle, const char *password) UNSUPPORTED
+int32_t nortavio_config_serializeToFile(int32_t readerHandle, const char *fileName, Native_NORTAVIO_CustomXmlData *internalCustomXmlData) UNSUPPORTED
+int32_t nortavio_config_setBooleanConfigPara(int32_t readerHandle, const char *param, nortavio_bool data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_setByteArrayConfigPara(int32_t readerHandle, const char *param, void *data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_setHexStringConfigPara(int32_t readerHandle, const char *param, const char *data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_setUint32ConfigPara(int32_t readerHandle, const char *param, uint32_t data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_setUint8ConfigPara(int32_t readerHandle, const char *param, uint8_t data, nortavio_bool persistent) UNSUPPORTED
+int32_t nortavio_config_transferReaderCfgToXmlFile(int32_t readerHandle, const char *fileName, Native_NORTAVIO_CustomXmlData *internalCustomXmlData) UNSUPPORTED
+int32_t nortavio_config_transferXmlFileToReaderCfg(int32_t readerHandle, const char *fileName) UNSUPPORTED
+int32_t nortavio_log_appendLogMessage(int32_t readerHandle, const char *message) UNSUPPORTED
