@@ -25,7 +25,8 @@ enum { SIM_ISO_NOT_SUPPORTED = 0x01, SIM_ISO_BLOCK_NOT_AVAILABLE = 0x10, SIM_ISO
        SIM_ISO_LOCKED = 0x12 };
 
 enum { SIM_CONN_NONE = 0, SIM_CONN_USB = 2, SIM_CONN_TCP = 3 };   /* Connector.Connect* */
-enum { SIM_READY = 0, SIM_QUIET, SIM_SELECTED };                  /* ISO 15693 tag states */
+enum { SIM_CONN_COM = 1, SIM_CONN_TLS = 4, SIM_CONN_BLE = 5, SIM_CONN_SPP = 6 };
+enum { SIM_READY = 0, SIM_QUIET, SIM_SELECTED, SIM_GONE };        /* tag states; GONE: killed or mute */
 
 typedef struct sim_kv { char *key, *val; } sim_kv;
 
@@ -115,5 +116,23 @@ size_t sim_field_items(sim_rec *reader, sim_item **out);   /* tags in the field 
 sim_rec *sim_th_target(sim_th *th, int *status);  /* line of the tag a command reaches; NULL: see status */
 int sim_th_done(sim_th *th, int status);          /* records status as the reader's last error */
 int sim_th_iso(sim_th *th, int isoError, size_t block);   /* fails with an ISO error status */
+void sim_info_section(const Native_NORTAVIO_ReaderInfo *ri, int mode, char *out, size_t size);   /* texts.c */
+int sim_chip_access(sim_th *th, sim_tag *t, size_t first, size_t n, int write);   /* chip protection: OK or status */
+/* ISO 14443 chip rules (th_iso14443.c), OK for other tags: a read masks what the chip hides in data,
+ * a write may point *bytes at what the chip stores (lock and OTP bits add up); else a status */
+int sim_iso14443_read(sim_rec *r, size_t first, size_t n, sim_buffer *data);
+int sim_iso14443_write(sim_rec *r, size_t first, size_t n, const uint8_t **bytes);
+
+/* State a reader keeps beside its line (reader_state.c): one zeroed block per serial and part */
+void *sim_reader_state(const sim_rec *r, const char *part, size_t size);
+/* Connectors other than USB and TCP (com.c) */
+const char *sim_connector_addr(const Native_NORTAVIO_Connector *c);   /* address of its type; NULL: unknown */
+int sim_reader_at(const sim_rec *r, int conn, const char *addr, int port);   /* 1 if r answers there */
+/* The reader's key memory (keys.c): SIM_KEY_MIFARE by address, the others by index (EPC: 0), 0..15.
+ * Copies the key (at most 32 bytes) to out and its length to len; returns its type
+ * (KeyMifareClassic.KeyType, KeyMifareDesfire.AuthenticationMode, KeyAes.AesKeyType, 0 for EPC), or -1
+ * when m's reader holds none there (a key written without persistent serves only the module that wrote it). */
+enum { SIM_KEY_MIFARE = 1, SIM_KEY_ISO14443, SIM_KEY_AES, SIM_KEY_EPC };
+int sim_reader_key(sim_module *m, int kind, int index, uint8_t *out, size_t *len);
 
 #endif

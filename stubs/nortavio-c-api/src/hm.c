@@ -15,7 +15,7 @@ size_t sim_field_items(sim_rec *reader, sim_item **out)
     *out = malloc((sim_nrecs + 1) * sizeof **out);
     for (size_t i = 0; i < sim_nrecs; i++) {
         sim_rec *r = &sim_recs[i];
-        if (r->owner == reader - sim_recs && r->tag && r->tag->state != SIM_QUIET)
+        if (r->owner == reader - sim_recs && r->tag && r->tag->state != SIM_QUIET && r->tag->state != SIM_GONE)
             (*out)[n++] = (sim_item){ r->tag, r->antenna, r->rssi, r->hasRssi };
     }
     return n;
@@ -189,7 +189,7 @@ static sim_th *newTh(int handle, int mode, uint32_t type, const sim_tag *t)
     th->reader = handle;
     th->mode = mode;
     th->type = type;
-    th->trType = sim_type_tr(type);
+    th->trType = t ? t->trType : sim_type_tr(type);
     if (t) {
         memcpy(th->uid, t->uid, t->uidLen);
         th->uidLen = t->uidLen;
@@ -228,7 +228,7 @@ int32_t nortavio_hm_select(int32_t handle, const Native_NORTAVIO_TagItem *ti, in
     sim_tag *t = itemTag(ti, &type);
     int st = !r ? SIM_ERR_READER_HANDLE : !t ? SIM_ERR_CREATE_TH : SIM_ST_NO_TAG;
     for (size_t i = 0; t && r && i < sim_nrecs; i++)
-        if (sim_recs[i].owner == r - sim_recs && sim_recs[i].tag == t)
+        if (sim_recs[i].owner == r - sim_recs && sim_recs[i].tag == t && t->state != SIM_GONE)
             st = SIM_OK;
     *out = NULL;
     if (!st) {

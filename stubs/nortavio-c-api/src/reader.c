@@ -32,6 +32,19 @@ static const struct { int code; const char *text; } texts[] = {
     { 14, "General error" }, { 15, "Reader busy" }, { 128, "Unknown command" },
     { 129, "Protocol length error" }, { 130, "Command not available" }, { 131, "RF communication error" },
     { 149, "ISO error" }, { 150, "ISO 14443 error" },
+    { 12, "Weak transponder collision" }, { 16, "EEPROM error" }, { 17, "EEPROM range error" },
+    { 19, "EEPROM login request" }, { 20, "EEPROM login error" }, { 21, "EEPROM read protection" },
+    { 22, "EEPROM write protection" }, { 23, "Firmware activation required" }, { 24, "Wrong firmware" },
+    { 25, "Crypto processing error" }, { 32, "External device error" }, { 49, "No SAM" },
+    { 50, "SAM not active" }, { 51, "SAM is active" }, { 52, "SAM protocol not supported" },
+    { 53, "SAM communication error" }, { 54, "SAM timeout" }, { 64, "Data file not open" },
+    { 65, "Data file is open" }, { 66, "Data file I/O error" }, { 67, "Data file length error" },
+    { 68, "Data file certificate error" }, { 76, "User login blocked" }, { 77, "User login required" },
+    { 78, "User login error" }, { 79, "User logout error" }, { 132, "RF warning" },
+    { 133, "Synchronization error" }, { 134, "Unsupported command option" }, { 144, "Data table overrun" },
+    { 146, "Data table has no data" }, { 147, "Data table overflow" }, { 148, "More data" },
+    { 151, "Crypto processing error" }, { 241, "Hardware warning" }, { 242, "Initialization warning" },
+    { 248, "Internal process cancelled" },
 };
 
 /* Reader types the stand-in knows: (readerAssembly << 8) | swType, name, HF/UHF and standards */
@@ -166,19 +179,22 @@ int32_t nortavio_readerModule_connect(int32_t handle, const Native_NORTAVIO_Conn
     int st = SIM_ERR_READER_HANDLE;
     if (m) {
         m->connected = 0;
-        if (c->m_connectType != SIM_CONN_USB && c->m_connectType != SIM_CONN_TCP) {
+        const char *addr = sim_connector_addr(c);
+        if (!addr) {
             st = sim_module_status(m, SIM_ERR_NOT_SUPPORTED);
-        } else if (!sim_find_reader(c->m_connectType, c->m_usbDeviceId, c->m_tcpIpAddress, c->m_tcpPort)) {
+        } else if (!sim_find_reader(c->m_connectType, c->m_usbDeviceId, addr, c->m_tcpPort)) {
             st = sim_module_status(m, SIM_ERR_COMMAND_PARAMETER);
             if (c->m_connectType == SIM_CONN_USB)
                 snprintf(m->lastText, sizeof m->lastText, "No reader with USB device id %08X", c->m_usbDeviceId);
+            else if (c->m_connectType == SIM_CONN_TCP || c->m_connectType == SIM_CONN_TLS)
+                snprintf(m->lastText, sizeof m->lastText, "No reader at %.64s:%d", addr, c->m_tcpPort);
             else
-                snprintf(m->lastText, sizeof m->lastText, "No reader at %.64s:%d", c->m_tcpIpAddress, c->m_tcpPort);
+                snprintf(m->lastText, sizeof m->lastText, "No reader at %.64s", addr);
         } else {
             m->connected = 1;
             m->conn = c->m_connectType;
             m->usbId = c->m_usbDeviceId;
-            snprintf(m->host, sizeof m->host, "%.63s", c->m_tcpIpAddress);
+            snprintf(m->host, sizeof m->host, "%.63s", addr);
             m->port = c->m_tcpPort;
             m->ntable = m->nqueue = 0;
             st = sim_module_status(m, SIM_OK);
@@ -206,32 +222,6 @@ int32_t nortavio_readerModule_lastErrorStatusText(int32_t handle, char *buf, siz
     return st;
 }
 
-/* The text of one report section, or "" when the record does not hold it */
-static void section(const Native_NORTAVIO_ReaderInfo *ri, int mode, char *out, size_t size)
-{
-    const Native_NORTAVIO_ReaderInfo_RfcFw *f = &ri->m_rfcFw;
-    char t[64];
-    out[0] = 0;
-    if (mode == 0 && f->m_isValid) {
-        readerTypeText(((uint32_t)f->m_readerAssembly << 8) | f->m_swType, t, sizeof t);
-        snprintf(out, size, "RF controller firmware: %u.%u.%u\nReader type: %s\n", f->m_majVer, f->m_minVer,
-                 f->m_devVer, t);
-    } else if (mode == 2 && ri->m_usbFw.m_isValid) {
-        snprintf(out, size, "USB firmware: %u.%u.%u\n", ri->m_usbFw.m_majVer, ri->m_usbFw.m_minVer,
-                 ri->m_usbFw.m_devVer);
-    } else if (mode == 128 && ri->m_deviceInfo.m_isValid) {
-        snprintf(out, size, "Device ID: %08X\n", ri->m_deviceInfo.m_deviceId);
-    }
-}
-
-int32_t nortavio_readerInfo_getPartialReport(const Native_NORTAVIO_ReaderInfoWithReport *info, char *buf,
-                                             size_t size, int32_t mode)
-{
-    char t[512];
-    section(&info->readerInfo, mode, t, sizeof t);
-    return sim_text(buf, size, t);
-}
-
 int32_t nortavio_readerModule_info(int32_t handle, Native_NORTAVIO_ReaderInfoWithReport *info)
 {
     sim_lock();
@@ -241,7 +231,7 @@ int32_t nortavio_readerModule_info(int32_t handle, Native_NORTAVIO_ReaderInfoWit
     int st = SIM_ERR_READER_HANDLE;
     if (r) {
         Native_NORTAVIO_ReaderInfo *ri = &info->readerInfo;
-        char t[512];
+        char t[1024];
         memset(info, 0, sizeof *info);
         ri->m_rfcFw.m_isValid = 1;
         ri->m_rfcFw.m_majVer = 1;
@@ -253,7 +243,7 @@ int32_t nortavio_readerModule_info(int32_t handle, Native_NORTAVIO_ReaderInfoWit
         ri->m_deviceInfo.m_deviceId = r->conn == SIM_CONN_USB ? r->usbId : (uint32_t)strtoul(r->serial, NULL, 16);
         snprintf(info->report, sizeof info->report, "Simulated reader, serial number %s\n", r->serial);
         for (int mode = 0; mode <= 128; mode++) {
-            section(ri, mode, t, sizeof t);
+            sim_info_section(ri, mode, t, sizeof t);
             strncat(info->report, t, sizeof info->report - strlen(info->report) - 1);
         }
         st = SIM_OK;

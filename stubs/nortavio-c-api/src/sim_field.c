@@ -22,6 +22,10 @@ static struct stat curStat;
  * transponder type */
 static const struct { const char *kind; uint32_t thType, mask; int trType; } kinds[] = {
     { "iso15693", 0xE0000000u, 0xFF000000u, 3 },
+    { "epc", 10, 0xFFFFFFFFu, 132 },
+    /* ISO 14443: chips with transponder types of their own, then types 32..63 and 16..31 */
+    { "innovatron", 21, ~0u, 16 }, { "jewel", 31, ~0u, 8 }, { "sr176", 32, ~0u, 10 }, { "srixx", 33, ~0u, 11 },
+    { "askctx", 47, ~0u, 17 }, { "iso14443a", 40, ~31u, 4 }, { "iso14443a", 20, ~15u, 4 }, { "iso14443b", 50, ~0u, 5 },
 };
 
 void sim_lock(void) { pthread_mutex_lock(&mutex); }
@@ -41,7 +45,7 @@ int sim_tag_kind(const char *kind, uint32_t *thType, int *trType)
 int sim_type_tr(uint32_t thType)
 {
     for (size_t i = 0; i < sizeof kinds / sizeof kinds[0]; i++)
-        if ((thType & kinds[i].mask) == kinds[i].thType)
+        if ((thType & kinds[i].mask) == (kinds[i].thType & kinds[i].mask))
             return kinds[i].trType;
     return -1;
 }
@@ -106,7 +110,7 @@ static sim_tag *storeTag(sim_rec *r)
     uint8_t uid[32];
     uint32_t thType;
     int trType;
-    const char *u = sim_get(r, "uid");
+    const char *u = sim_get(r, "uid") ? sim_get(r, "uid") : sim_get(r, "epc");
     size_t len = u ? sim_hex(u, uid, sizeof uid) : 0;
     if (!len || !sim_tag_kind(r->sub, &thType, &trType))
         return NULL;
@@ -220,7 +224,7 @@ int sim_sync(void)
         size_t i = 0;
         while (i < sim_nrecs && sim_recs[i].tag != t)
             i++;
-        if (i == sim_nrecs)
+        if (i == sim_nrecs && t->state != SIM_GONE)
             t->state = SIM_READY;
     }
     return 1;
@@ -230,6 +234,8 @@ sim_rec *sim_find_reader(int conn, uint32_t usbId, const char *host, int port)
 {
     for (size_t i = 0; i < sim_nrecs; i++) {
         sim_rec *r = &sim_recs[i];
+        if (conn != SIM_CONN_USB && conn != SIM_CONN_TCP && !strcmp(r->kind, "reader") && sim_reader_at(r, conn, host, port))
+            return r;
         if (strcmp(r->kind, "reader") || r->conn != conn)
             continue;
         if (conn == SIM_CONN_USB ? r->usbId == usbId : (!strcmp(r->host, host) && r->port == port))

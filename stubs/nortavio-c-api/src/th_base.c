@@ -19,7 +19,7 @@ sim_rec *sim_th_target(sim_th *th, int *status)
     *status = reader ? SIM_ST_NO_TAG : SIM_ERR_READER_HANDLE;
     for (size_t i = 0; reader && i < sim_nrecs; i++) {
         sim_rec *r = &sim_recs[i];
-        if (r->owner != reader - sim_recs || !r->tag || (hit && hit->tag == r->tag))
+        if (r->owner != reader - sim_recs || !r->tag || r->tag->state == SIM_GONE || (hit && hit->tag == r->tag))
             continue;
         if (th->mode == SIM_TH_NON_ADDRESSED ? (r->tag->state != SIM_QUIET && sim_type_tr(r->tag->thType) == th->trType)
                                              : (r->tag->uidLen == th->uidLen && !memcmp(r->tag->uid, th->uid, th->uidLen) &&
@@ -122,7 +122,11 @@ int32_t nortavio_TagHandler_ThBase_readMultipleBlocks(sim_th *th, size_t first, 
     if (r && (first >= r->tag->blockCount || n > r->tag->blockCount - first))
         st = sim_th_iso(th, SIM_ISO_BLOCK_NOT_AVAILABLE, first);
     if (!st)
+        st = sim_chip_access(th, r->tag, first, n, 0);
+    if (!st)
         sim_buf_set(data, r->tag->data + first * r->tag->blockSize, n * r->tag->blockSize);
+    if (!st)
+        st = sim_iso14443_read(r, first, n, data);
     st = sim_th_done(th, st);
     sim_unlock();
     return st;
@@ -143,7 +147,12 @@ int32_t nortavio_TagHandler_ThBase_writeMultipleBlocks(sim_th *th, size_t first,
         if (t->locked[b])
             st = sim_th_iso(th, SIM_ISO_LOCKED, b);
     if (!st)
-        memcpy(t->data + first * blockSize, data->data, n * blockSize);
+        st = sim_chip_access(th, t, first, n, 1);
+    const uint8_t *bytes = data->data;
+    if (!st)
+        st = sim_iso14443_write(r, first, n, &bytes);
+    if (!st)
+        memcpy(t->data + first * blockSize, bytes, n * blockSize);
     st = sim_th_done(th, st);
     sim_unlock();
     return st;

@@ -1,10 +1,14 @@
 /*
  * Stand-in for the reader vendor's nortavio-c-api (see README.md): ISO 15693 commands of the
  * tag handlers (ThIso15693) on the simulated tags: system information, blocks with their security
- * status, AFI, DSFID, block locks and the quiet, selected and ready states.
+ * status, AFI, DSFID, block locks and the quiet, selected and ready states, the manufacturer name and
+ * the basic commands given as raw requests (transparentCommand).
  */
-#include "nortavio_sim.h"
+#include "th_tags.h"
+#include <stdlib.h>
 #include <string.h>
+
+int32_t nortavio_Iec7816_MfrCode_toString(int32_t code, char *buf, size_t size);
 
 typedef Native_NORTAVIO_TagHandler_ThIso15693_SystemInfo SystemInfo;
 
@@ -41,6 +45,8 @@ static int security(sim_th *th, size_t first, size_t n, size_t *blockSize, sim_b
         *blockSize = t ? t->blockSize : 0;
     if (t && (first >= t->blockCount || n > t->blockCount - first))
         st = sim_th_iso(th, SIM_ISO_BLOCK_NOT_AVAILABLE, first);
+    if (!st && data)
+        st = sim_chip_access(th, t, first, n, 0);
     if (!st) {
         sim_buf_set(sec, t->locked + first, n);
         if (data)
@@ -75,6 +81,8 @@ int32_t nortavio_TagHandler_ThIso15693_lockMultipleBlocks(sim_th *th, size_t fir
         if (t->locked[b])
             st = sim_th_iso(th, SIM_ISO_ALREADY_LOCKED, b);
     if (!st)
+        st = sim_chip_access(th, t, first, n, 1);
+    if (!st)
         memset(t->locked + first, 1, n);
     st = sim_th_done(th, st);
     sim_unlock();
@@ -90,7 +98,9 @@ static int idByte(sim_th *th, int afi, int value)
     if (!st) {
         sim_tag *t = r->tag;
         int *locked = afi ? &t->afiLocked : &t->dsfidLocked;
-        if (*locked)
+        if (afi && sim_chip_afi(th, t))
+            st = sim_chip_afi(th, t);
+        else if (*locked)
             st = sim_th_iso(th, value < 0 ? SIM_ISO_ALREADY_LOCKED : SIM_ISO_LOCKED, 0);
         else if (value < 0)
             *locked = 1;
@@ -121,3 +131,105 @@ static int setState(sim_th *th, int state)
 
 int32_t nortavio_TagHandler_ThIso15693_stayQuiet(sim_th *th) { return setState(th, SIM_QUIET); }
 int32_t nortavio_TagHandler_ThIso15693_resetToReady(sim_th *th) { return setState(th, SIM_READY); }
+
+int32_t nortavio_TagHandler_ThIso15693_manufacturerName(sim_th *th, char *buf, size_t size)
+{
+    /* the UID's second byte is its IC manufacturer code (ISO/IEC 7816-6) */
+    return th->uidLen > 1 ? nortavio_Iec7816_MfrCode_toString(th->uid[1], buf, size) : SIM_ERR_NO_DATA;
+}
+
+/* The simulated tags answer at once, so every response timeout is met */
+void nortavio_TagHandler_ThIso15693_setTransparentResponseTimeout(sim_th *th, size_t usec) {}
+
+int32_t nortavio_TagHandler_ThBase_writeMultipleBlocks(sim_th *th, size_t first, size_t n, size_t blockSize,
+                                                        sim_buffer *data);
+
+/* A basic ISO 15693 command as a raw request (flags, command code, UID when addressed, parameters; no
+ * CRC), carried out by the functions above; the raw response holds flags, then data or an error code.
+ * Other command codes fail with ISO error 01 (not supported). */
+int32_t nortavio_TagHandler_ThIso15693_transparentCommand(sim_th *th, uint8_t mode, size_t rspBitLen, size_t cmdRspDelay,
+                                                          size_t eofPulseDelay, size_t multiGrids, sim_buffer *req,
+                                                          sim_buffer *rsp)
+{
+    const uint8_t *q = req->data, *a = q + 2;
+    size_t n = req->size, left = n > 2 ? n - 2 : 0, bs = 0, cnt;
+    sim_th h = *th;
+    sim_buffer out = { 0 }, sec = { 0 };
+    SystemInfo si;
+    int st = SIM_ERR_COMMAND_PARAMETER;
+    if (n >= 10 && q[0] & 0x20) {
+        h.uidLen = 8;
+        for (int i = 0; i < 8; i++)
+            h.uid[i] = q[9 - i];
+        a += 8;
+        left -= 8;
+    }
+    h.mode = q && q[0] & 0x20 ? SIM_TH_ADDRESSED : q && q[0] & 0x10 ? SIM_TH_SELECTED : SIM_TH_NON_ADDRESSED;
+    switch (n < 2 || (q[0] & 0x20 && n < 10) ? -1 : q[1]) {
+    case -1:
+        break;
+    case 0x02: st = nortavio_TagHandler_ThIso15693_stayQuiet(&h); break;
+    case 0x26: st = nortavio_TagHandler_ThIso15693_resetToReady(&h); break;
+    case 0x27: st = left ? nortavio_TagHandler_ThIso15693_writeAFI(&h, a[0]) : st; break;
+    case 0x28: st = nortavio_TagHandler_ThIso15693_lockAFI(&h); break;
+    case 0x29: st = left ? nortavio_TagHandler_ThIso15693_writeDsfId(&h, a[0]) : st; break;
+    case 0x2A: st = nortavio_TagHandler_ThIso15693_lockDsfId(&h); break;
+    case 0x22: st = left ? nortavio_TagHandler_ThIso15693_lockMultipleBlocks(&h, a[0], 1) : st; break;
+    case 0x2C: st = left > 1 ? nortavio_TagHandler_ThIso15693_getMultipleBlockSecurityStatus(&h, a[0], a[1] + 1u, &out) : st; break;
+    case 0x20:
+    case 0x23:
+        cnt = q[1] == 0x20 ? 1 : left > 1 ? a[1] + 1u : 0;
+        if (!left || !cnt || (st = nortavio_TagHandler_ThIso15693_readMultipleBlocksWithSecurityStatus(&h, a[0], cnt, &bs, &sec, &out)))
+            break;
+        if (q[0] & 0x40) {   /* option flag: each block's security status before it */
+            sim_buffer data = out;
+            out = (sim_buffer){ 0 };
+            for (size_t i = 0; i < cnt; i++) {
+                sim_buf_append(&out, sec.data + i, 1);
+                sim_buf_append(&out, data.data + i * bs, bs);
+            }
+            free(data.data);
+        }
+        break;
+    case 0x21:
+    case 0x24:
+        cnt = q[1] == 0x21 ? 1 : left > 1 ? a[1] + 1u : 0;
+        if (cnt && left > (q[1] == 0x21 ? 1u : 2u) && (left - (q[1] == 0x21 ? 1u : 2u)) % cnt == 0) {
+            size_t len = left - (q[1] == 0x21 ? 1u : 2u);
+            sim_buffer data = { (uint8_t *)a + (left - len), len, len };
+            st = nortavio_TagHandler_ThBase_writeMultipleBlocks(&h, a[0], cnt, len / cnt, &data);
+        }
+        break;
+    case 0x2B:
+        if (!(st = nortavio_TagHandler_ThIso15693_getSystemInformation(&h, &si, 0))) {
+            uint8_t v[12] = { si.m_infoFlags };
+            for (size_t i = 0; i < 8 && i < si.m_iddSize; i++)
+                v[1 + i] = si.m_idd[si.m_iddSize - 1 - i];
+            v[9] = si.m_dsfId;
+            v[10] = si.m_afi;
+            sim_buf_set(&out, v, 11);
+            v[0] = (uint8_t)(si.m_blockCount - 1);
+            v[1] = (uint8_t)((si.m_blockSize - 1) & 0x1F);
+            sim_buf_append(&out, v, 2);
+        }
+        break;
+    default:
+        sim_lock();
+        sim_th_target(&h, &st);
+        st = sim_th_done(&h, st ? st : sim_th_iso(&h, SIM_ISO_NOT_SUPPORTED, 0));
+        sim_unlock();
+    }
+    th->lastIsoError = h.lastIsoError;
+    th->errorBlock = h.errorBlock;
+    if (st == SIM_ERR_COMMAND_PARAMETER)
+        sim_th_done(th, st);
+    uint8_t head[2] = { st ? 0x01 : 0x00, (uint8_t)h.lastIsoError };
+    sim_buf_set(rsp, head, !st ? 1 : st == SIM_ST_ISO_ERROR ? 2 : 0);
+    if (!st)
+        sim_buf_append(rsp, out.data, out.size);
+    while (rsp->size && 8 * rsp->size < rspBitLen)   /* padded to the expected response length */
+        sim_buf_append(rsp, "", 1);
+    free(out.data);
+    free(sec.data);
+    return st;
+}

@@ -1,0 +1,183 @@
+/*
+ * Stand-in for the reader vendor's nortavio-c-api (see README.md): the event queue (Async) of a
+ * ReaderModule. While notification runs, a thread of the stand-in looks at the field every 50 ms:
+ * a change of the reader's inputs queues an InputEvent, tags that entered the field are sent
+ * from the reader's buffer (a BrmEvent, or a TagEvent into the Hm queue in its queue mode), and
+ * the listener is called after each look that queued an event.
+ */
+#include "modules.h"
+#include <pthread.h>
+#include <stdlib.h>
+#include <string.h>
+#include <unistd.h>
+
+typedef struct event { int type, state; } event;
+
+typedef struct asyncState {
+    mod_node n;
+    int init, on, pending;
+    Native_NORTAVIO_IReaderListener listener;
+    event *q;
+    size_t nq, max;
+} asyncState;
+
+static mod_node *states;
+static int running, calling;
+static pthread_t thread;
+
+static asyncState *state(int handle)
+{
+    asyncState *s = mod_module_state(&states, handle, sizeof *s);
+    if (!s->init) {
+        s->init = 1;
+        s->max = MOD_QUEUE_MAX;
+    }
+    return s;
+}
+
+void mod_async_event(int handle, int type, int st)
+{
+    asyncState *s = state(handle);
+    if (!s->on)
+        return;
+    if (s->nq < s->max) {
+        s->q = realloc(s->q, (s->nq + 1) * sizeof *s->q);
+        s->q[s->nq++] = (event){ type, st };
+    }
+    s->pending = 1;
+}
+
+static void *run(void *arg)
+{
+    (void)arg;
+    for (;;) {
+        usleep(50000);
+        Native_NORTAVIO_IReaderListener *calls = NULL;
+        size_t ncalls = 0;
+        int any = 0;
+        sim_lock();
+        sim_sync();
+        for (mod_node *n = states; n; n = n->next) {
+            asyncState *s = (asyncState *)n;
+            sim_module *m = sim_module_get(n->handle);
+            sim_rec *r = sim_module_reader(m);
+            if (!s->on || !r) {
+                s->on = s->on && m;
+                continue;
+            }
+            any = 1;
+            mod_io_poll(m, r);
+            mod_brm_poll(m, r);
+            if (s->pending && s->listener.onNewRequest) {
+                calls = realloc(calls, (ncalls + 1) * sizeof *calls);
+                calls[ncalls++] = s->listener;
+            }
+            s->pending = 0;
+        }
+        running = any;
+        calling = ncalls > 0;
+        sim_unlock();
+        for (size_t i = 0; i < ncalls; i++)
+            calls[i].onNewRequest(calls[i].any);
+        free(calls);
+        sim_lock();
+        calling = 0;
+        sim_unlock();
+        if (!any)
+            return NULL;
+    }
+}
+
+int32_t nortavio_async_startNotification(int32_t handle, const Native_NORTAVIO_IReaderListener *listener)
+{
+    sim_lock();
+    sim_module *m;
+    sim_rec *r = mod_reader(handle, &m);
+    if (r) {
+        asyncState *s = state(handle);
+        memset(&s->listener, 0, sizeof s->listener);
+        if (listener)
+            s->listener = *listener;
+        s->on = 1;
+        mod_io_poll(m, r);
+        mod_brm_poll(m, r);
+        if (!running) {
+            running = 1;
+            pthread_create(&thread, NULL, run, NULL);
+            pthread_detach(thread);
+        }
+    }
+    int st = mod_done(m, r ? SIM_OK : SIM_ERR_READER_HANDLE, "startNotification");
+    sim_unlock();
+    return st;
+}
+
+/* Returns once the thread no longer calls this module's listener */
+int32_t nortavio_async_stopNotification(int32_t handle)
+{
+    sim_lock();
+    sim_module *m = sim_module_get(handle);
+    if (m)
+        state(handle)->on = 0;
+    while (calling && !pthread_equal(thread, pthread_self())) {
+        sim_unlock();
+        usleep(1000);
+        sim_lock();
+    }
+    int st = mod_done(m, m ? SIM_OK : SIM_ERR_READER_HANDLE, "stopNotification");
+    sim_unlock();
+    return st;
+}
+
+/* state: the number of items the event put in its queue; command: 0 */
+int32_t nortavio_async_popEvent(int32_t handle, int32_t *type, int32_t *st, uint8_t *command)
+{
+    sim_lock();
+    asyncState *s = sim_module_get(handle) ? state(handle) : NULL;
+    *type = *st = *command = 0;
+    if (s && s->nq) {
+        *type = s->q[0].type;
+        *st = s->q[0].state;
+        memmove(s->q, s->q + 1, --s->nq * sizeof *s->q);
+    }
+    sim_unlock();
+    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
+}
+
+int32_t nortavio_async_eventCount(int32_t handle, size_t *count)
+{
+    sim_lock();
+    asyncState *s = sim_module_get(handle) ? state(handle) : NULL;
+    *count = s ? s->nq : 0;
+    sim_unlock();
+    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
+}
+
+int32_t nortavio_async_maxEventCount(int32_t handle, size_t *max)
+{
+    sim_lock();
+    asyncState *s = sim_module_get(handle) ? state(handle) : NULL;
+    *max = s ? s->max : 0;
+    sim_unlock();
+    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
+}
+
+int32_t nortavio_async_setMaxEventCount(int32_t handle, size_t max)
+{
+    sim_lock();
+    asyncState *s = sim_module_get(handle) ? state(handle) : NULL;
+    if (s)
+        s->max = max;
+    sim_unlock();
+    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
+}
+
+int32_t nortavio_async_clearEvent(int32_t handle)
+{
+    sim_lock();
+    asyncState *s = sim_module_get(handle) ? state(handle) : NULL;
+    if (s)
+        s->nq = 0;
+    sim_unlock();
+    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
+}

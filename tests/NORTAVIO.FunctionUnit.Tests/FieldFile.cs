@@ -1,0 +1,51 @@
+/*
+ * Test helper: writes the field file of the stand-ins (a simulated reader with its function units
+ * and pdevices) and points NORTAVIO_FIELD_FILE at it in the native environment. Tests that use the
+ * stand-ins share their global state, so they run one at a time in the "Native" collection, and
+ * each uses a reader of its own.
+ */
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using Xunit;
+
+namespace NORTAVIO.FunctionUnit.Tests
+{
+    [CollectionDefinition("Native", DisableParallelization = true)]
+    public class NativeCollection { }
+
+    internal static class FieldFile
+    {
+        private static readonly string path = Path.Combine(Path.GetTempPath(), "nortavio-funit-field-" + Environment.ProcessId + ".txt");
+        private static int version;
+
+        [DllImport("libc")]
+        private static extern int setenv(string name, string value, int overwrite);
+
+        static FieldFile()
+        {
+            // Environment.SetEnvironmentVariable does not reach the native getenv on Linux.
+            setenv("NORTAVIO_FIELD_FILE", path, 1);
+        }
+
+        /// <summary>
+        /// Replaces the field file; a new modification time makes the stand-in read it again.
+        /// </summary>
+        internal static void Write(params string[] lines)
+        {
+            File.WriteAllLines(path + ".new", lines);
+            File.Move(path + ".new", path, true);
+            File.SetLastWriteTimeUtc(path, new System.DateTime(2000, 1, 1, 0, 0, 0, DateTimeKind.Utc).AddSeconds(++version));
+        }
+
+        /// <summary>
+        /// A reader connected over USB with the given device id.
+        /// </summary>
+        internal static ReaderModule Connect(uint usbId)
+        {
+            ReaderModule reader = new ReaderModule(RequestMode.Iso15693Mode);
+            Assert.Equal(ErrorCode.Ok, reader.connect(Connector.createUsbConnector(usbId)));
+            return reader;
+        }
+    }
+}
