@@ -5,6 +5,7 @@
  */
 using System;
 using System.Collections.Generic;
+using NORTAVIO.Tests;
 using Xunit;
 
 namespace NORTAVIO.FunctionUnit.Tests

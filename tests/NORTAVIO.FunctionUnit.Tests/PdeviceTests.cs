@@ -3,6 +3,7 @@
  * nortavio-funit-c-api stand-in: enumeration, info and diagnostics, people counter values and
  * events, LED outputs and CPU reset.
  */
+using NORTAVIO.Tests;
 using Xunit;
 
 namespace NORTAVIO.FunctionUnit.Tests

@@ -22,9 +22,7 @@ namespace NORTAVIO.Tests
         internal static ReaderModule Connect(uint deviceId, string keys = "", params string[] lines)
         {
             FieldFile.Write(new[] { Line(deviceId, keys) }.Concat(lines).ToArray());
-            ReaderModule reader = new ReaderModule(RequestMode.Iso15693Mode);
-            Assert.Equal(ErrorCode.Ok, reader.connect(Connector.createUsbConnector(deviceId)));
-            return reader;
+            return FieldFile.Connect(deviceId);
         }
     }
 

@@ -40,12 +40,12 @@ namespace NORTAVIO.Tests
         internal const string UsbReader = "reader usb=0001E240 type=0x0105 serial=SIM-0001";
 
         /// <summary>
-        /// A connected reader over the USB reader line.
+        /// A reader connected over USB, by default the one of the UsbReader line.
         /// </summary>
-        internal static ReaderModule Connect()
+        internal static ReaderModule Connect(uint usbId = 0x0001E240)
         {
             ReaderModule reader = new ReaderModule(RequestMode.Iso15693Mode);
-            Assert.Equal(ErrorCode.Ok, reader.connect(Connector.createUsbConnector(0x0001E240)));
+            Assert.Equal(ErrorCode.Ok, reader.connect(Connector.createUsbConnector(usbId)));
             return reader;
         }
     }
