@@ -165,22 +165,24 @@ int32_t nortavio_hm_queueMaxItemCount(int32_t handle, size_t *max)
     return m ? SIM_OK : SIM_ERR_READER_HANDLE;
 }
 
-void nortavio_hm_setQueueMaxItemCount(int32_t handle, size_t max)
+int32_t nortavio_hm_setQueueMaxItemCount(int32_t handle, size_t max)
 {
     sim_lock();
     sim_module *m = sim_module_get(handle);
     if (m)
         m->queueMax = max;
     sim_unlock();
+    return m ? SIM_OK : SIM_ERR_READER_HANDLE;
 }
 
-void nortavio_hm_clearQueue(int32_t handle)
+int32_t nortavio_hm_clearQueue(int32_t handle)
 {
     sim_lock();
     sim_module *m = sim_module_get(handle);
     if (m)
         m->nqueue = 0;
     sim_unlock();
+    return m ? SIM_OK : SIM_ERR_READER_HANDLE;
 }
 
 static sim_th *newTh(int handle, int mode, uint32_t type, const sim_tag *t)
