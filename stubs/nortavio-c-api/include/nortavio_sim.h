@@ -9,6 +9,7 @@
 #ifndef NORTAVIO_SIM_H
 #define NORTAVIO_SIM_H
 
+#include <pthread.h>
 #include <stddef.h>
 #include <stdint.h>
 #include "nortavio_records.h"
@@ -65,6 +66,14 @@ extern size_t sim_nrecs;
 /* An item of an inventory table or queue */
 typedef struct sim_item { sim_tag *tag; int antenna, rssi, hasRssi; } sim_item;
 
+/* A ReaderModule's bounded queue of items of size bytes (buffers.c): a new item is dropped while it
+ * holds max. pop and call take the lock and find the queue as of(handle), NULL: SIM_ERR_READER_HANDLE */
+typedef struct sim_queue { char *v; size_t size, n, max; } sim_queue;
+enum { SIM_Q_COUNT, SIM_Q_MAX, SIM_Q_SET_MAX, SIM_Q_CLEAR };
+int sim_queue_push(sim_queue *q, const void *item);   /* 1, or 0 when full */
+int sim_queue_pop(sim_queue *(*of)(int), int handle, void *item);   /* 1 and the first item, or 0 */
+int sim_queue_call(sim_queue *(*of)(int), int handle, int op, size_t *value);   /* SIM_Q_*; OK */
+
 /* DataBuffer, string buffer, string list and output setting list handles */
 typedef struct sim_buffer { uint8_t *data; size_t size, cap; } sim_buffer;
 typedef struct sim_strbuf { char *s; } sim_strbuf;
@@ -72,7 +81,7 @@ typedef struct sim_strlist { char **v; size_t n; } sim_strlist;
 typedef struct sim_outlist { Native_NORTAVIO_OutputSetting *v; size_t n; } sim_outlist;
 void sim_buf_set(sim_buffer *b, const void *data, size_t n);
 void sim_buf_append(sim_buffer *b, const void *data, size_t n);
-void sim_str_set(sim_strbuf *b, const char *s);
+int sim_str_set(sim_strbuf *b, const char *s);   /* OK, or SIM_ERR_POINTER for a NULL b */
 void sim_strlist_add(sim_strlist *l, const char *s);
 
 /* A ReaderModule handle */
@@ -81,8 +90,9 @@ typedef struct sim_module {
     uint32_t usbId;
     char host[64], lastText[256];
     int usageMode;                  /* Hm.UsageMode */
-    sim_item *table, *queue;
-    size_t ntable, nqueue, queueMax;
+    sim_item *table;
+    size_t ntable;
+    sim_queue queue;                /* Hm queue of sim_item */
 } sim_module;
 
 /* A tag handler (TagHandlerSafeHandle) */
@@ -134,5 +144,25 @@ int sim_reader_at(const sim_rec *r, int conn, const char *addr, int port);   /* 
  * when m's reader holds none there (a key written without persistent serves only the module that wrote it). */
 enum { SIM_KEY_MIFARE = 1, SIM_KEY_ISO14443, SIM_KEY_AES, SIM_KEY_EPC };
 int sim_reader_key(sim_module *m, int kind, int index, uint8_t *out, size_t *len);
+
+/* A reader discovery (usb.c, ble.c): a thread looks at the field every 100 ms, queues a record with
+ * state 1 (new) or 2 (gone) for each reader that came or went, then calls the listener. Records are
+ * size bytes with their int32_t state at stateAt; collect fills out with those of the readers in
+ * range (room for every line), same tells two of one reader. These functions take the lock. */
+typedef struct sim_disc {
+    size_t size, stateAt;
+    size_t (*collect)(void *out);
+    int (*same)(const void *a, const void *b);
+    pthread_t thread;
+    int running;
+    nortavio_listener_cb cb;
+    void *any;
+    char *queue, *known;
+    size_t nqueue, nknown;
+} sim_disc;
+int sim_disc_start(sim_disc *d, nortavio_listener_cb cb, void *any);
+int sim_disc_stop(sim_disc *d);
+size_t sim_disc_count(sim_disc *d);
+int sim_disc_pop(sim_disc *d, void *info);   /* OK, or SIM_ERR_NO_DATA with info zeroed */
 
 #endif

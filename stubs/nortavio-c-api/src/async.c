@@ -15,10 +15,8 @@ typedef struct event { int type, state; } event;
 
 typedef struct asyncState {
     mod_node n;
-    int init, on, pending;
+    int on, pending;
     Native_NORTAVIO_IReaderListener listener;
-    event *q;
-    size_t nq, max;
 } asyncState;
 
 static mod_node *states;
@@ -27,23 +25,17 @@ static pthread_t thread;
 
 static asyncState *state(int handle)
 {
-    asyncState *s = mod_module_state(&states, handle, sizeof *s);
-    if (!s->init) {
-        s->init = 1;
-        s->max = MOD_QUEUE_MAX;
-    }
-    return s;
+    return mod_module_state(&states, handle, sizeof(asyncState), sizeof(event));
 }
+
+static sim_queue *queueOf(int handle) { return sim_module_get(handle) ? &state(handle)->n.q : NULL; }
 
 void mod_async_event(int handle, int type, int st)
 {
     asyncState *s = state(handle);
     if (!s->on)
         return;
-    if (s->nq < s->max) {
-        s->q = realloc(s->q, (s->nq + 1) * sizeof *s->q);
-        s->q[s->nq++] = (event){ type, st };
-    }
+    sim_queue_push(&s->n.q, &(event){ type, st });
     s->pending = 1;
 }
 
@@ -132,52 +124,15 @@ int32_t nortavio_async_stopNotification(int32_t handle)
 /* state: the number of items the event put in its queue; command: 0 */
 int32_t nortavio_async_popEvent(int32_t handle, int32_t *type, int32_t *st, uint8_t *command)
 {
-    sim_lock();
-    asyncState *s = sim_module_get(handle) ? state(handle) : NULL;
-    *type = *st = *command = 0;
-    if (s && s->nq) {
-        *type = s->q[0].type;
-        *st = s->q[0].state;
-        memmove(s->q, s->q + 1, --s->nq * sizeof *s->q);
-    }
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
+    event e = { 0, 0 };
+    int r = sim_queue_pop(queueOf, handle, &e);
+    *type = e.type;
+    *st = e.state;
+    *command = 0;
+    return r < 0 ? r : SIM_OK;
 }
 
-int32_t nortavio_async_eventCount(int32_t handle, size_t *count)
-{
-    sim_lock();
-    asyncState *s = sim_module_get(handle) ? state(handle) : NULL;
-    *count = s ? s->nq : 0;
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_async_maxEventCount(int32_t handle, size_t *max)
-{
-    sim_lock();
-    asyncState *s = sim_module_get(handle) ? state(handle) : NULL;
-    *max = s ? s->max : 0;
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_async_setMaxEventCount(int32_t handle, size_t max)
-{
-    sim_lock();
-    asyncState *s = sim_module_get(handle) ? state(handle) : NULL;
-    if (s)
-        s->max = max;
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_async_clearEvent(int32_t handle)
-{
-    sim_lock();
-    asyncState *s = sim_module_get(handle) ? state(handle) : NULL;
-    if (s)
-        s->nq = 0;
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
+int32_t nortavio_async_eventCount(int32_t h, size_t *count) { return sim_queue_call(queueOf, h, SIM_Q_COUNT, count); }
+int32_t nortavio_async_maxEventCount(int32_t h, size_t *max) { return sim_queue_call(queueOf, h, SIM_Q_MAX, max); }
+int32_t nortavio_async_setMaxEventCount(int32_t h, size_t max) { return sim_queue_call(queueOf, h, SIM_Q_SET_MAX, &max); }
+int32_t nortavio_async_clearEvent(int32_t h) { return sim_queue_call(queueOf, h, SIM_Q_CLEAR, NULL); }

@@ -25,22 +25,17 @@ typedef struct brmReader {
 
 typedef struct brmModule {
     mod_node n;
-    int init, ack;
-    Native_NORTAVIO_BrmItem *q;
-    size_t nq, max;
+    int ack;
 } brmModule;
 
 static mod_node *modules;
 
 static brmModule *state(int handle)
 {
-    brmModule *s = mod_module_state(&modules, handle, sizeof *s);
-    if (!s->init) {
-        s->init = 1;
-        s->max = MOD_QUEUE_MAX;
-    }
-    return s;
+    return mod_module_state(&modules, handle, sizeof(brmModule), sizeof(Native_NORTAVIO_BrmItem));
 }
+
+static sim_queue *queueOf(int handle) { return sim_module_get(handle) ? &state(handle)->n.q : NULL; }
 
 static void record(brmReader *b, sim_rec *r, const sim_item *it)
 {
@@ -121,15 +116,8 @@ static size_t transfer(brmReader *b, sim_module *m, size_t max, int hmQueue)
     for (size_t i = 0; i < b->nsets && (!max || k < max); i++) {
         if (b->sets[i].read)
             continue;
-        if (hmQueue ? m->nqueue >= m->queueMax : s->nq >= s->max)
+        if (!(hmQueue ? sim_queue_push(&m->queue, &b->sets[i].src) : sim_queue_push(&s->n.q, &b->sets[i].item)))
             break;
-        if (hmQueue) {
-            m->queue = realloc(m->queue, (m->nqueue + 1) * sizeof *m->queue);
-            m->queue[m->nqueue++] = b->sets[i].src;
-        } else {
-            s->q = realloc(s->q, (s->nq + 1) * sizeof *s->q);
-            s->q[s->nq++] = b->sets[i].item;
-        }
         b->sets[i].read = 1;
         k++;
     }
@@ -212,56 +200,11 @@ void nortavio_brm_setSendAcknowlegdeToBrmEvent_0x22(int32_t handle, int32_t yes)
     sim_unlock();
 }
 
-int32_t nortavio_brm_popItem(int32_t handle, Native_NORTAVIO_BrmItem *item)
-{
-    sim_lock();
-    brmModule *s = sim_module_get(handle) ? state(handle) : NULL;
-    int st = !s ? SIM_ERR_READER_HANDLE : s->nq ? 1 : 0;
-    if (st == 1) {
-        *item = s->q[0];
-        memmove(s->q, s->q + 1, --s->nq * sizeof *s->q);
-    }
-    sim_unlock();
-    return st;
-}
-
-int32_t nortavio_brm_queueItemCount(int32_t handle, size_t *count)
-{
-    sim_lock();
-    brmModule *s = sim_module_get(handle) ? state(handle) : NULL;
-    *count = s ? s->nq : 0;
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_brm_queueMaxItemCount(int32_t handle, size_t *max)
-{
-    sim_lock();
-    brmModule *s = sim_module_get(handle) ? state(handle) : NULL;
-    *max = s ? s->max : 0;
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_brm_setQueueMaxItemCount(int32_t handle, size_t max)
-{
-    sim_lock();
-    brmModule *s = sim_module_get(handle) ? state(handle) : NULL;
-    if (s)
-        s->max = max;
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_brm_clearQueue(int32_t handle)
-{
-    sim_lock();
-    brmModule *s = sim_module_get(handle) ? state(handle) : NULL;
-    if (s)
-        s->nq = 0;
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
+int32_t nortavio_brm_popItem(int32_t h, Native_NORTAVIO_BrmItem *item) { return sim_queue_pop(queueOf, h, item); }
+int32_t nortavio_brm_queueItemCount(int32_t h, size_t *count) { return sim_queue_call(queueOf, h, SIM_Q_COUNT, count); }
+int32_t nortavio_brm_queueMaxItemCount(int32_t h, size_t *max) { return sim_queue_call(queueOf, h, SIM_Q_MAX, max); }
+int32_t nortavio_brm_setQueueMaxItemCount(int32_t h, size_t max) { return sim_queue_call(queueOf, h, SIM_Q_SET_MAX, &max); }
+int32_t nortavio_brm_clearQueue(int32_t h) { return sim_queue_call(queueOf, h, SIM_Q_CLEAR, NULL); }
 
 void nortavio_BrmItem_SectorDataBlocks_clear(Native_NORTAVIO_BrmItem_SectorDataBlocks *s) { memset(s, 0, sizeof *s); }
 void nortavio_BrmItem_SectorAntennas_clear(Native_NORTAVIO_BrmItem_SectorAntennas *s) { memset(s, 0, sizeof *s); }

@@ -1,6 +1,7 @@
 /*
  * Stand-in for the reader vendor's nortavio-c-api (see README.md): the data buffer
- * (DataBuffer), string buffer, string list and output setting list handles.
+ * (DataBuffer), string buffer, string list and output setting list handles, and the item queues
+ * of a ReaderModule.
  */
 #include "nortavio_sim.h"
 #include <stdlib.h>
@@ -53,10 +54,13 @@ size_t nortavio_Buffer_getData(void *h, const uint8_t **data)
     return h ? ((sim_buffer *)h)->size : 0;
 }
 
-void sim_str_set(sim_strbuf *b, const char *s)
+int sim_str_set(sim_strbuf *b, const char *s)
 {
+    if (!b)
+        return SIM_ERR_POINTER;
     free(b->s);
     b->s = strdup(s);
+    return SIM_OK;
 }
 
 void *nortavio_createStringBuffer(void) { return calloc(1, sizeof(sim_strbuf)); }
@@ -115,4 +119,40 @@ void nortavio_OutputSettingList_add(void *h, const Native_NORTAVIO_OutputSetting
         return;
     l->v = realloc(l->v, (l->n + 1) * sizeof *l->v);
     l->v[l->n++] = *s;
+}
+
+int sim_queue_push(sim_queue *q, const void *item)
+{
+    if (q->n >= q->max)
+        return 0;
+    q->v = realloc(q->v, (q->n + 1) * q->size);
+    memcpy(q->v + q->n++ * q->size, item, q->size);
+    return 1;
+}
+
+int sim_queue_pop(sim_queue *(*of)(int), int handle, void *item)
+{
+    sim_lock();
+    sim_queue *q = of(handle);
+    int st = !q ? SIM_ERR_READER_HANDLE : q->n ? 1 : 0;
+    if (st == 1) {
+        memcpy(item, q->v, q->size);
+        memmove(q->v, q->v + q->size, --q->n * q->size);
+    }
+    sim_unlock();
+    return st;
+}
+
+int sim_queue_call(sim_queue *(*of)(int), int handle, int op, size_t *value)
+{
+    sim_lock();
+    sim_queue *q = of(handle);
+    if (op == SIM_Q_COUNT || op == SIM_Q_MAX)
+        *value = !q ? 0 : op == SIM_Q_COUNT ? q->n : q->max;
+    else if (q && op == SIM_Q_SET_MAX)
+        q->max = *value;
+    else if (q)
+        q->n = 0;
+    sim_unlock();
+    return q ? SIM_OK : SIM_ERR_READER_HANDLE;
 }

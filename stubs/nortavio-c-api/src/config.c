@@ -96,7 +96,7 @@ static int begin(int32_t handle, ctx *c)
     if (!r)
         return SIM_ERR_READER_HANDLE;
     c->rd = reader(r);
-    c->ms = mod_module_state(&modules, handle, sizeof *c->ms);
+    c->ms = mod_module_state(&modules, handle, sizeof *c->ms, 0);
     return sim_get(r, "password") && !c->ms->login ? SIM_ST_LOGIN_REQUEST : SIM_OK;
 }
 
@@ -510,7 +510,7 @@ static int32_t copyFile(int32_t h, const char *file, Native_NORTAVIO_CustomXmlDa
     sim_module *m = sim_module_get(h);
     int st = SIM_ERR_READER_HANDLE;
     if (m) {
-        cfgModule *ms = mod_module_state(&modules, h, sizeof *ms);
+        cfgModule *ms = mod_module_state(&modules, h, sizeof *ms, 0);
         st = toFile ? save(file, cx, ms->host, ms->loaded) : load(file, cx, ms->host, ms);
     }
     st = mod_done(m, st, what);

@@ -6,7 +6,7 @@
  * new or changed. The flags are bits of the sector bytes (table below); the simulated readers
  * support each flag listed there.
  */
-#include "nortavio_sim.h"
+#include "modules.h"
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -104,19 +104,11 @@ static void antennaReport(const Native_NORTAVIO_DiagEventItem_AntennaState *a, c
     append(out, size, line);
 }
 
-static int report(void *buffer, const char *text)
-{
-    if (!buffer)
-        return SIM_ERR_POINTER;
-    sim_str_set(buffer, text);
-    return SIM_OK;
-}
-
 static int sectorToReport(const void *sec, int which, void *buffer)
 {
     char t[1024] = "";
     sectorReport(sec, which, t, sizeof t);
-    return report(buffer, t);
+    return sim_str_set(buffer, t);
 }
 
 int32_t nortavio_DiagEventItem_SectorError_toReport(const void *s, void *b) { return sectorToReport(s, ERR, b); }
@@ -127,7 +119,7 @@ int32_t nortavio_DiagEventItem_AntennaState_toReport(const Native_NORTAVIO_DiagE
 {
     char t[64] = "";
     antennaReport(a, t, sizeof t);
-    return report(b, t);
+    return sim_str_set(b, t);
 }
 
 int32_t nortavio_DiagEventItem_toReport(const item *e, void *buffer)
@@ -143,7 +135,7 @@ int32_t nortavio_DiagEventItem_toReport(const item *e, void *buffer)
     for (size_t i = 0; i < e->m_hfStateSize && i < NORTAVIO_DIAG_HF_STATE_LEN; i++)
         if (e->m_hfState[i].m_address)
             antennaReport(&e->m_hfState[i], t, sizeof t);
-    return report(buffer, t);
+    return sim_str_set(buffer, t);
 }
 
 /* A sector as the reader's line gives it */
@@ -200,32 +192,12 @@ static history *observe(const sim_rec *r, item *e)
 }
 
 /* The event queue of a reader module */
-typedef struct queue { struct queue *next; int handle; item *v; size_t n, max; } queue;
-static queue *queues;
+static mod_node *queues;
 
-static queue *queueOf(int handle)
+static sim_queue *queueOf(int handle)
 {
-    if (!sim_module_get(handle))
-        return NULL;
-    queue *q = queues;
-    while (q && q->handle != handle)
-        q = q->next;
-    if (!q) {
-        q = calloc(1, sizeof *q);
-        q->handle = handle;
-        q->max = 1000;
-        q->next = queues;
-        queues = q;
-    }
-    return q;
-}
-
-static void push(queue *q, const item *e)
-{
-    if (q->n < q->max) {
-        q->v = realloc(q->v, (q->n + 1) * sizeof *q->v);
-        q->v[q->n++] = *e;
-    }
+    mod_node *n = sim_module_get(handle) ? mod_module_state(&queues, handle, sizeof *n, sizeof(item)) : NULL;
+    return n ? &n->q : NULL;
 }
 
 static sim_rec *begin(int handle, sim_module **m)
@@ -251,7 +223,7 @@ int32_t nortavio_diagnostic_readReaderDiagnostic(int32_t handle)
     if (!r)
         return end(m, SIM_ERR_READER_HANDLE);
     observe(r, &e);
-    push(queueOf(handle), &e);
+    sim_queue_push(queueOf(handle), &e);
     return end(m, SIM_OK);
 }
 
@@ -263,9 +235,9 @@ int32_t nortavio_diagnostic_readDiagnosticBuffer(int32_t handle, size_t dataSets
     if (!r || !dataSets)
         return end(m, r ? SIM_ERR_COMMAND_PARAMETER : SIM_ERR_READER_HANDLE);
     history *h = observe(r, &e);
-    queue *q = queueOf(handle);
+    sim_queue *q = queueOf(handle);
     for (size_t i = h->n > dataSets ? h->n - dataSets : 0; i < h->n; i++)
-        push(q, &h->sets[i]);
+        sim_queue_push(q, &h->sets[i]);
     return end(m, h->n ? SIM_OK : SIM_ERR_NO_DATA);
 }
 
@@ -298,53 +270,8 @@ int32_t nortavio_diagnostic_dataWithReport(int32_t handle, Native_NORTAVIO_Reade
     return end(m, SIM_OK);
 }
 
-int32_t nortavio_diagnostic_popItem(int32_t handle, item *e)
-{
-    sim_lock();
-    queue *q = queueOf(handle);
-    int st = !q ? SIM_ERR_READER_HANDLE : q->n ? 1 : 0;
-    if (st == 1) {
-        *e = q->v[0];
-        memmove(q->v, q->v + 1, --q->n * sizeof *q->v);
-    }
-    sim_unlock();
-    return st;
-}
-
-int32_t nortavio_diagnostic_queueItemCount(int32_t handle, size_t *count)
-{
-    sim_lock();
-    queue *q = queueOf(handle);
-    *count = q ? q->n : 0;
-    sim_unlock();
-    return q ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_diagnostic_queueMaxItemCount(int32_t handle, size_t *max)
-{
-    sim_lock();
-    queue *q = queueOf(handle);
-    *max = q ? q->max : 0;
-    sim_unlock();
-    return q ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_diagnostic_setQueueMaxItemCount(int32_t handle, size_t max)
-{
-    sim_lock();
-    queue *q = queueOf(handle);
-    if (q)
-        q->max = max;
-    sim_unlock();
-    return q ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_diagnostic_clearQueue(int32_t handle)
-{
-    sim_lock();
-    queue *q = queueOf(handle);
-    if (q)
-        q->n = 0;
-    sim_unlock();
-    return q ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
+int32_t nortavio_diagnostic_popItem(int32_t h, item *e) { return sim_queue_pop(queueOf, h, e); }
+int32_t nortavio_diagnostic_queueItemCount(int32_t h, size_t *count) { return sim_queue_call(queueOf, h, SIM_Q_COUNT, count); }
+int32_t nortavio_diagnostic_queueMaxItemCount(int32_t h, size_t *max) { return sim_queue_call(queueOf, h, SIM_Q_MAX, max); }
+int32_t nortavio_diagnostic_setQueueMaxItemCount(int32_t h, size_t max) { return sim_queue_call(queueOf, h, SIM_Q_SET_MAX, &max); }
+int32_t nortavio_diagnostic_clearQueue(int32_t h) { return sim_queue_call(queueOf, h, SIM_Q_CLEAR, NULL); }

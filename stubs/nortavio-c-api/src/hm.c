@@ -77,10 +77,8 @@ int32_t nortavio_hm_inventory(int32_t handle, int32_t all, const Native_NORTAVIO
                 continue;
             tab[nt++] = found[i];
             added++;
-            if (m->usageMode == USE_QUEUE && m->nqueue < m->queueMax) {
-                m->queue = realloc(m->queue, (m->nqueue + 1) * sizeof *m->queue);
-                m->queue[m->nqueue++] = found[i];
-            }
+            if (m->usageMode == USE_QUEUE)
+                sim_queue_push(&m->queue, &found[i]);
         }
         free(found);
         free(m->table);
@@ -134,56 +132,27 @@ int32_t nortavio_hm_setUsageMode(int32_t handle, int32_t mode)
     return st;
 }
 
+static sim_queue *queueOf(int handle)
+{
+    sim_module *m = sim_module_get(handle);
+    return m ? &m->queue : NULL;
+}
+
 int32_t nortavio_hm_popItem(int32_t handle, Native_NORTAVIO_TagItem *ti)
 {
+    sim_item it;
     sim_lock();
-    sim_module *m = sim_module_get(handle);
-    int st = !m ? SIM_ERR_READER_HANDLE : m->nqueue ? 1 : 0;
-    if (st == 1) {
-        fillItem(ti, &m->queue[0]);
-        memmove(m->queue, m->queue + 1, --m->nqueue * sizeof *m->queue);
-    }
+    int st = sim_queue_pop(queueOf, handle, &it);
+    if (st == 1)
+        fillItem(ti, &it);
     sim_unlock();
     return st;
 }
 
-int32_t nortavio_hm_queueItemCount(int32_t handle, size_t *count)
-{
-    sim_lock();
-    sim_module *m = sim_module_get(handle);
-    *count = m ? m->nqueue : 0;
-    sim_unlock();
-    return m ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_hm_queueMaxItemCount(int32_t handle, size_t *max)
-{
-    sim_lock();
-    sim_module *m = sim_module_get(handle);
-    *max = m ? m->queueMax : 0;
-    sim_unlock();
-    return m ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_hm_setQueueMaxItemCount(int32_t handle, size_t max)
-{
-    sim_lock();
-    sim_module *m = sim_module_get(handle);
-    if (m)
-        m->queueMax = max;
-    sim_unlock();
-    return m ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_hm_clearQueue(int32_t handle)
-{
-    sim_lock();
-    sim_module *m = sim_module_get(handle);
-    if (m)
-        m->nqueue = 0;
-    sim_unlock();
-    return m ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
+int32_t nortavio_hm_queueItemCount(int32_t h, size_t *count) { return sim_queue_call(queueOf, h, SIM_Q_COUNT, count); }
+int32_t nortavio_hm_queueMaxItemCount(int32_t h, size_t *max) { return sim_queue_call(queueOf, h, SIM_Q_MAX, max); }
+int32_t nortavio_hm_setQueueMaxItemCount(int32_t h, size_t max) { return sim_queue_call(queueOf, h, SIM_Q_SET_MAX, &max); }
+int32_t nortavio_hm_clearQueue(int32_t h) { return sim_queue_call(queueOf, h, SIM_Q_CLEAR, NULL); }
 
 static sim_th *newTh(int handle, int mode, uint32_t type, const sim_tag *t)
 {

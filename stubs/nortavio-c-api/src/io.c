@@ -18,10 +18,8 @@ typedef struct ioReader {
 
 typedef struct ioModule {
     mod_node n;
-    int init, known;
+    int known;
     uint32_t last;
-    Native_NORTAVIO_InputEventItem *q;
-    size_t nq, max;
 } ioModule;
 
 static mod_node *modules;
@@ -35,12 +33,7 @@ uint32_t mod_inputs(sim_rec *r, int *has)
 
 static ioModule *state(int handle)
 {
-    ioModule *s = mod_module_state(&modules, handle, sizeof *s);
-    if (!s->init) {
-        s->init = 1;
-        s->max = MOD_QUEUE_MAX;
-    }
-    return s;
+    return mod_module_state(&modules, handle, sizeof(ioModule), sizeof(Native_NORTAVIO_InputEventItem));
 }
 
 void mod_io_poll(sim_module *m, sim_rec *r)
@@ -49,12 +42,9 @@ void mod_io_poll(sim_module *m, sim_rec *r)
     int has;
     uint32_t in = mod_inputs(r, &has);
     if (s->known && in != s->last) {
-        if (s->nq < s->max) {
-            s->q = realloc(s->q, (s->nq + 1) * sizeof *s->q);
-            mod_clock_now(r, &s->q[s->nq].m_dateTime);
-            s->q[s->nq].m_previousInput = s->last;
-            s->q[s->nq++].m_currentInput = in;
-        }
+        Native_NORTAVIO_InputEventItem e = { .m_previousInput = s->last, .m_currentInput = in };
+        mod_clock_now(r, &e.m_dateTime);
+        sim_queue_push(&s->n.q, &e);
         mod_async_event(m->handle, EV_INPUT, 1);
     }
     s->known = 1;
@@ -108,62 +98,19 @@ int32_t nortavio_io_findReader(int32_t handle, int32_t on)
 }
 
 /* The in-queue of a handle after a look at the reader's inputs; NULL for an unknown handle */
-static ioModule *queue(int handle)
+static sim_queue *polled(int handle)
 {
     sim_module *m;
     sim_rec *r = mod_reader(handle, &m);
     if (r)
         mod_io_poll(m, r);
-    return m ? state(handle) : NULL;
+    return m ? &state(handle)->n.q : NULL;
 }
 
-int32_t nortavio_io_popInItem(int32_t handle, Native_NORTAVIO_InputEventItem *item)
-{
-    sim_lock();
-    ioModule *s = queue(handle);
-    int st = !s ? SIM_ERR_READER_HANDLE : s->nq ? 1 : 0;
-    if (st == 1) {
-        *item = s->q[0];
-        memmove(s->q, s->q + 1, --s->nq * sizeof *s->q);
-    }
-    sim_unlock();
-    return st;
-}
+static sim_queue *queueOf(int handle) { return sim_module_get(handle) ? &state(handle)->n.q : NULL; }
 
-int32_t nortavio_io_inQueueItemCount(int32_t handle, size_t *count)
-{
-    sim_lock();
-    ioModule *s = queue(handle);
-    *count = s ? s->nq : 0;
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_io_inQueueMaxItemCount(int32_t handle, size_t *max)
-{
-    sim_lock();
-    ioModule *s = sim_module_get(handle) ? state(handle) : NULL;
-    *max = s ? s->max : 0;
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_io_setInQueueMaxItemCount(int32_t handle, size_t max)
-{
-    sim_lock();
-    ioModule *s = sim_module_get(handle) ? state(handle) : NULL;
-    if (s)
-        s->max = max;
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
-
-int32_t nortavio_io_clearInQueue(int32_t handle)
-{
-    sim_lock();
-    ioModule *s = sim_module_get(handle) ? state(handle) : NULL;
-    if (s)
-        s->nq = 0;
-    sim_unlock();
-    return s ? SIM_OK : SIM_ERR_READER_HANDLE;
-}
+int32_t nortavio_io_popInItem(int32_t h, Native_NORTAVIO_InputEventItem *item) { return sim_queue_pop(polled, h, item); }
+int32_t nortavio_io_inQueueItemCount(int32_t h, size_t *count) { return sim_queue_call(polled, h, SIM_Q_COUNT, count); }
+int32_t nortavio_io_inQueueMaxItemCount(int32_t h, size_t *max) { return sim_queue_call(queueOf, h, SIM_Q_MAX, max); }
+int32_t nortavio_io_setInQueueMaxItemCount(int32_t h, size_t max) { return sim_queue_call(queueOf, h, SIM_Q_SET_MAX, &max); }
+int32_t nortavio_io_clearInQueue(int32_t h) { return sim_queue_call(queueOf, h, SIM_Q_CLEAR, NULL); }

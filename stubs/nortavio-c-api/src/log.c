@@ -12,15 +12,13 @@
 
 typedef struct logState {
     mod_node n;
-    int on, init;
-    Native_NORTAVIO_AppLoggingParam p;
-    char **q;
-    size_t nq, max;
+    int on;
+    Native_NORTAVIO_AppLoggingParam p;   /* the queue holds strdup'ed lines */
 } logState;
 
 static mod_node *logs;
 
-void *mod_module_state(mod_node **list, int handle, size_t size)
+void *mod_module_state(mod_node **list, int handle, size_t size, size_t item)
 {
     mod_node *s = *list;
     while (s && s->handle != handle)
@@ -28,6 +26,7 @@ void *mod_module_state(mod_node **list, int handle, size_t size)
     if (!s) {
         s = calloc(1, size);
         s->handle = handle;
+        s->q = (sim_queue){ NULL, item, 0, MOD_QUEUE_MAX };
         s->next = *list;
         *list = s;
     }
@@ -53,13 +52,10 @@ int mod_done(sim_module *m, int status, const char *what)
 
 static logState *state(int handle)
 {
-    logState *s = mod_module_state(&logs, handle, sizeof *s);
-    if (!s->init) {
-        s->init = 1;
-        s->max = MOD_QUEUE_MAX;
-    }
-    return s;
+    return mod_module_state(&logs, handle, sizeof(logState), sizeof(char *));
 }
+
+static sim_queue *queueOf(int handle) { return sim_module_get(handle) ? &state(handle)->n.q : NULL; }
 
 void mod_log(int handle, const char *text)
 {
@@ -73,10 +69,8 @@ void mod_log(int handle, const char *text)
     localtime_r(&ts.tv_sec, &tm);
     strftime(stamp, sizeof stamp, "%Y-%m-%d %H:%M:%S", &tm);
     snprintf(line, sizeof line, "%s.%03ld %.1024s", stamp, ts.tv_nsec / 1000000, text);
-    if (s->p.m_logToQueue && s->nq < s->max) {
-        s->q = realloc(s->q, (s->nq + 1) * sizeof *s->q);
-        s->q[s->nq++] = strdup(line);
-    }
+    if (s->p.m_logToQueue && s->n.q.n < s->n.q.max)
+        sim_queue_push(&s->n.q, &(char *){ strdup(line) });
     FILE *f = s->p.m_logToFile[0] ? fopen(s->p.m_logToFile, "a") : NULL;
     if (f) {
         fprintf(f, "%s\n", line);
@@ -118,13 +112,7 @@ int32_t nortavio_log_appendLogMessage(int32_t handle, const char *message)
 int32_t nortavio_log_popItem(int32_t handle, void **item)
 {
     *item = NULL;
-    WITH_LOG(handle, {
-        if (s->nq) {
-            *item = s->q[0];
-            memmove(s->q, s->q + 1, --s->nq * sizeof *s->q);
-            st = 1;
-        }
-    })
+    return sim_queue_pop(queueOf, handle, item);
 }
 
 int32_t nortavio_log_popItemGetText(void *item, void **message)
@@ -138,11 +126,11 @@ void nortavio_log_popItemFree(void *item) { free(item); }
 int32_t nortavio_log_clearQueue(int32_t handle)
 {
     WITH_LOG(handle, {
-        while (s->nq)
-            free(s->q[--s->nq]);
+        while (s->n.q.n)
+            free(((char **)s->n.q.v)[--s->n.q.n]);
     })
 }
 
-int32_t nortavio_log_queueItemCount(int32_t handle, size_t *count) { WITH_LOG(handle, *count = s->nq) }
-int32_t nortavio_log_queueMaxItemCount(int32_t handle, size_t *max) { WITH_LOG(handle, *max = s->max) }
-int32_t nortavio_log_setQueueMaxItemCount(int32_t handle, size_t max) { WITH_LOG(handle, s->max = max) }
+int32_t nortavio_log_queueItemCount(int32_t handle, size_t *count) { WITH_LOG(handle, *count = s->n.q.n) }
+int32_t nortavio_log_queueMaxItemCount(int32_t handle, size_t *max) { WITH_LOG(handle, *max = s->n.q.max) }
+int32_t nortavio_log_setQueueMaxItemCount(int32_t handle, size_t max) { WITH_LOG(handle, s->n.q.max = max) }

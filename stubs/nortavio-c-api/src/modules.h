@@ -1,8 +1,9 @@
 /*
  * Stand-in for the reader vendor's nortavio-c-api (see README.md): what the simulated reader's
- * other modules (config.c, clock.c, io.c, async.c, brm.c, log.c) share. A reader's own state
- * (configuration memory, clock, outputs, buffer) is kept by sim_reader_state, a ReaderModule's
- * (queues, notification, logging) by its handle. Call everything here with sim_lock() held.
+ * other modules (config.c, clock.c, io.c, async.c, brm.c, log.c, diagnostic.c) share. A reader's
+ * own state (configuration memory, clock, outputs, buffer) is kept by sim_reader_state, a
+ * ReaderModule's (queues, notification, logging) by its handle. Call everything here with
+ * sim_lock() held.
  */
 #ifndef NORTAVIO_MODULES_H
 #define NORTAVIO_MODULES_H
@@ -15,9 +16,10 @@ enum { SIM_ERR_CONFIG_PARAMETER = -113, SIM_ERR_CONFIG_MEM = -114, SIM_ERR_FILE_
 enum { EV_TAG = 1, EV_INPUT = 2, EV_BRM = 3 };   /* EventType.cs */
 enum { MOD_QUEUE_MAX = 1000 };
 
-/* The first member of a ReaderModule's state record: the records of one kind form a list */
-typedef struct mod_node { struct mod_node *next; int handle; } mod_node;
-void *mod_module_state(mod_node **list, int handle, size_t size);   /* zeroed when new */
+/* The first member of a ReaderModule's state record: the records of one kind form a list; q is the
+ * module's queue of items of item bytes (MOD_QUEUE_MAX of them) */
+typedef struct mod_node { struct mod_node *next; int handle; sim_queue q; } mod_node;
+void *mod_module_state(mod_node **list, int handle, size_t size, size_t item);   /* zeroed when new */
 sim_rec *mod_reader(int handle, sim_module **m);   /* re-reads the field; the connected reader or NULL */
 int mod_done(sim_module *m, int status, const char *what);   /* last error, and a log line */
 void mod_log(int handle, const char *text);

@@ -153,7 +153,7 @@ int32_t nortavio_createReaderModule(int32_t mode)
     m->handle = nmodules;
     m->mode = mode;
     m->usageMode = 1;
-    m->queueMax = 1000;
+    m->queue = (sim_queue){ NULL, sizeof(sim_item), 0, 1000 };
     sim_unlock();
     return m->handle;
 }
@@ -164,7 +164,7 @@ void nortavio_destroyReaderModule(int32_t handle)
     sim_module *m = sim_module_get(handle);
     if (m) {
         free(m->table);
-        free(m->queue);
+        free(m->queue.v);
         free(m);
         modules[handle - 1] = NULL;
     }
@@ -196,7 +196,7 @@ int32_t nortavio_readerModule_connect(int32_t handle, const Native_NORTAVIO_Conn
             m->usbId = c->m_usbDeviceId;
             snprintf(m->host, sizeof m->host, "%.63s", addr);
             m->port = c->m_tcpPort;
-            m->ntable = m->nqueue = 0;
+            m->ntable = m->queue.n = 0;
             st = sim_module_status(m, SIM_OK);
         }
     }

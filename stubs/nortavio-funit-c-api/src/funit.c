@@ -314,11 +314,8 @@ int32_t nortavio_FunctionUnit_FunitAddress_toString(const Native_NORTAVIO_Functi
 {
     char t[6000];
     size_t k = a->m_channelsSize < 255 ? a->m_channelsSize : 255;
-    if (!s)
-        return SIM_ERR_POINTER;
     pathText(a->m_channels, k, t, sizeof t);
-    sim_str_set(s, t);
-    return SIM_OK;
+    return sim_str_set(s, t);
 }
 
 int32_t nortavio_FunctionUnit_FunitElement_address(int32_t h, void *e, Native_NORTAVIO_FunctionUnit_FunitAddress *a)
@@ -410,21 +407,15 @@ static const char *swTypeText(int swType)
 
 int32_t nortavio_FunctionUnit_FunitFirmwareVersion_swTypeToString(const Native_NORTAVIO_FunctionUnit_FunitFirmwareVersion *v, sim_strbuf *s)
 {
-    if (!s)
-        return SIM_ERR_POINTER;
-    sim_str_set(s, swTypeText(v->m_swType));
-    return SIM_OK;
+    return sim_str_set(s, swTypeText(v->m_swType));
 }
 
 int32_t nortavio_FunctionUnit_FunitFirmwareVersion_toString(const Native_NORTAVIO_FunctionUnit_FunitFirmwareVersion *v, sim_strbuf *s)
 {
     char t[256];
-    if (!s)
-        return SIM_ERR_POINTER;
     snprintf(t, sizeof t, "%s firmware %d.%d, hardware revision %d, DIP switches 0x%02X", swTypeText(v->m_swType),
              v->m_fwMajorRevision, v->m_fwMinorRevision, v->m_hwRevision, v->m_dipSwitches);
-    sim_str_set(s, t);
-    return SIM_OK;
+    return sim_str_set(s, t);
 }
 
 static int32_t firmware(int32_t h, void *e, int type, Native_NORTAVIO_FunctionUnit_FunitFirmwareVersion *v)

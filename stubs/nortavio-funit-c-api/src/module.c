@@ -36,10 +36,7 @@ int32_t nortavio_FunctionUnit_FunitErrorCode_toString(int32_t code, char *buf, s
 
 int32_t nortavio_FunctionUnit_libVersion(sim_strbuf *s)
 {
-    if (!s)
-        return SIM_ERR_POINTER;
-    sim_str_set(s, "1.0.0 (simulated)");
-    return SIM_OK;
+    return sim_str_set(s, "1.0.0 (simulated)");
 }
 
 fu_module *fu_get(int handle)
@@ -137,32 +134,19 @@ void nortavio_FunctionUnit_destroyExtensionModule(int32_t handle)
     sim_unlock();
 }
 
-int32_t nortavio_FunctionUnit_lastError(int32_t h)
+/* One of the module's last statuses: 0 error, 1 reader status, 2 function unit status */
+static int32_t last(int32_t h, int which)
 {
     sim_lock();
     fu_module *m = fu_get(h);
-    int st = m ? m->lastError : SIM_ERR_READER_HANDLE;
+    int st = !m ? SIM_ERR_READER_HANDLE : which == 0 ? m->lastError : which == 1 ? m->lastReaderStatus : m->lastUnitStatus;
     sim_unlock();
     return st;
 }
 
-int32_t nortavio_FunctionUnit_lastReaderStatus(int32_t h)
-{
-    sim_lock();
-    fu_module *m = fu_get(h);
-    int st = m ? m->lastReaderStatus : SIM_ERR_READER_HANDLE;
-    sim_unlock();
-    return st;
-}
-
-int32_t nortavio_FunctionUnit_lastFunctionUnitStatus(int32_t h)
-{
-    sim_lock();
-    fu_module *m = fu_get(h);
-    int st = m ? m->lastUnitStatus : SIM_ERR_READER_HANDLE;
-    sim_unlock();
-    return st;
-}
+int32_t nortavio_FunctionUnit_lastError(int32_t h) { return last(h, 0); }
+int32_t nortavio_FunctionUnit_lastReaderStatus(int32_t h) { return last(h, 1); }
+int32_t nortavio_FunctionUnit_lastFunctionUnitStatus(int32_t h) { return last(h, 2); }
 
 int32_t nortavio_FunctionUnit_lastErrorStatusText(int32_t h, sim_strbuf *s)
 {

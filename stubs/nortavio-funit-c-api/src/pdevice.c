@@ -319,11 +319,8 @@ void nortavio_FunctionUnit_pdevice_clearPeopleCounterQueue(int32_t h)
 int32_t nortavio_FunctionUnit_PdeviceAddress_toString(const Native_NORTAVIO_FunctionUnit_PdeviceAddress *a, sim_strbuf *s)
 {
     char t[64];
-    if (!s)
-        return SIM_ERR_POINTER;
     addrText(a, t, sizeof t);
-    sim_str_set(s, t);
-    return SIM_OK;
+    return sim_str_set(s, t);
 }
 
 int32_t nortavio_FunctionUnit_PdeviceElement_address(int32_t h, void *e, Native_NORTAVIO_FunctionUnit_PdeviceAddress *a)
@@ -486,43 +483,31 @@ static const char *swTypeText(int swType)
 
 int32_t nortavio_FunctionUnit_PdeviceInfo_swTypeToString(const Native_NORTAVIO_FunctionUnit_PdeviceInfo *i, sim_strbuf *s)
 {
-    if (!s)
-        return SIM_ERR_POINTER;
-    sim_str_set(s, swTypeText(i->m_swType));
-    return SIM_OK;
+    return sim_str_set(s, swTypeText(i->m_swType));
 }
 
 int32_t nortavio_FunctionUnit_PdeviceInfo_toString(const Native_NORTAVIO_FunctionUnit_PdeviceInfo *i, sim_strbuf *s)
 {
     char t[256], a[64];
-    if (!s)
-        return SIM_ERR_POINTER;
     addrText(&i->m_address, a, sizeof a);
     snprintf(t, sizeof t, "%s %d.%d.%d, hardware type %d, %s", swTypeText(i->m_swType), i->m_swMajorRevision,
              i->m_swMinorRevision, i->m_swDevelRevision, i->m_hwType, a);
-    sim_str_set(s, t);
-    return SIM_OK;
+    return sim_str_set(s, t);
 }
 
 int32_t nortavio_FunctionUnit_PdeviceHfPcDiag_toString(const Native_NORTAVIO_FunctionUnit_PdeviceHfPcDiag *g, sim_strbuf *s)
 {
     char t[256], a[64];
-    if (!s)
-        return SIM_ERR_POINTER;
     addrText(&g->m_address, a, sizeof a);
     snprintf(t, sizeof t, "%s: internal error %d, RF detect %d", a, g->m_intError, g->m_rfDetect);
-    sim_str_set(s, t);
-    return SIM_OK;
+    return sim_str_set(s, t);
 }
 
 int32_t nortavio_FunctionUnit_PdeviceLedDiag_toString(const Native_NORTAVIO_FunctionUnit_PdeviceLedDiag *g, sim_strbuf *s)
 {
     char t[256], a[64];
-    if (!s)
-        return SIM_ERR_POINTER;
     addrText(&g->m_address, a, sizeof a);
     snprintf(t, sizeof t, "%s: internal error %d, LED state %d, temperature %d, RF detect %d", a, g->m_intError,
              g->m_ledState, g->m_temperature, g->m_rfDetect);
-    sim_str_set(s, t);
-    return SIM_OK;
+    return sim_str_set(s, t);
 }
