@@ -28,11 +28,6 @@ namespace NORTAVIO
         /// <summary>
         /// Buffered read mode event (Brm queue).
         /// </summary>
-        BrmEvent = 3,
-
-        /// <summary>
-        /// Diagnostic event (Diagnostic queue).
-        /// </summary>
-        DiagEvent = 4
+        BrmEvent = 3
     }
 }
