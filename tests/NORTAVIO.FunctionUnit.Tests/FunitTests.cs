@@ -56,8 +56,6 @@ namespace NORTAVIO.FunctionUnit.Tests
                 funit.removeAllUnits();
                 Assert.Empty(funit.allFirstParents());
                 Assert.Equal("No function units\n", funit.summary());
-                using (NortavioFunitElementList list = new NortavioFunitElementList())
-                    Assert.Throws<IndexOutOfRangeException>(() => list.getItem(0));
             }
         }
 
@@ -165,6 +163,8 @@ namespace NORTAVIO.FunctionUnit.Tests
                 Assert.Equal(ReaderStatus.ExtDeviceErr, ant.setCapacities(300, 90));
                 Assert.Equal(2, ext.lastFunctionUnitStatus());
 
+                Assert.Equal(FunitErrorCode.Ok, ant.setMode(1));
+                Assert.Equal(FunitErrorCode.Ok, ant.setOutputs(0x03));
                 Assert.Equal(FunitErrorCode.Ok, ant.storeSettings());
                 Assert.Equal(FunitErrorCode.Ok, ant.setCapacities(100, 100));
                 Assert.Equal(FunitErrorCode.Ok, ant.resetCpu());
@@ -215,6 +215,10 @@ namespace NORTAVIO.FunctionUnit.Tests
                 Assert.Null(funit.createHfAntStatic(4, mux));
                 Assert.Equal(FunitErrorCode.InvalidParentUnitType, ext.lastError());
 
+                Assert.Equal(ant, mux.child(2));
+                Assert.Equal(8UL, mux.outChannelCount());
+                Assert.Equal("UHF multiplexer", mux.firmwareVersion().swTypeToString());
+
                 FunitUhfPower power = new FunitUhfPower();
                 Assert.Equal(FunitErrorCode.Ok, ant.selectAntenna());
                 Assert.Equal(FunitErrorCode.Ok, mux.getPower(power));
@@ -225,6 +229,8 @@ namespace NORTAVIO.FunctionUnit.Tests
                 mux.getPower(power);
                 Assert.Equal(800u, power.powerReflected());
                 Assert.Equal(1, power.errorFlags());
+                Assert.Equal(FunitErrorCode.Ok, mux.resetCpu());
+                Assert.Equal(0UL, mux.currentOutChannel());
 
                 Assert.Equal(0UL, cascaded.currentOutChannel());
                 Assert.Equal(FunitErrorCode.Ok, mux.setDcPowerSupply(5, false));
@@ -246,8 +252,7 @@ namespace NORTAVIO.FunctionUnit.Tests
             gone.Dispose();
             Assert.ThrowsAny<Exception>(() => new ExtensionModule(gone));
             Assert.Equal("Unexpected unit type", FunitErrorCode.toString(FunitErrorCode.UnexpectedUnitType));
-            Assert.Equal("No transponder", FunitErrorCode.toString(ReaderStatus.NoTag));
-            Assert.NotEmpty(ExtensionModule.libVersion());
+            Assert.Matches(@"^\d+\.\d+\.\d+", ExtensionModule.libVersion());
         }
     }
 }

@@ -15,7 +15,7 @@ namespace NORTAVIO.FunctionUnit.Tests
         public void DevicesAreFoundOnTheBusAndDescribeThemselves()
         {
             FieldFile.Write("reader usb=00F00101 type=0x0105 serial=PD-1",
-                "pdevice people-counter bus=3 sw=2.1.4 hw=7 rf=1", "pdevice led bus=5", "pdevice led port=rs232");
+                "pdevice people-counter bus=3 sw=2.1.4 hw=7 rf=1 error=4", "pdevice led bus=5", "pdevice led port=rs232");
             using (ReaderModule reader = FieldFile.Connect(0x00F00101))
             using (ExtensionModule ext = new ExtensionModule(reader))
             {
@@ -27,6 +27,7 @@ namespace NORTAVIO.FunctionUnit.Tests
                 Assert.Equal(PdeviceAddress.PortTypeRs232, pdevice.nextDevice().address().portType());
                 Assert.Null(pdevice.nextDevice());
                 Assert.Equal(counter, pdevice.deviceByAddress(PdeviceAddress.createRs485Address(3)));
+                Assert.Equal((PdeviceElement.TypeHfPeopleCounter, "HF people counter"), (counter.type(), counter.typeToString()));
                 Assert.Null(pdevice.deviceByAddress(PdeviceAddress.createRs485Address(4)));
                 Assert.Equal("RS485 bus address 3: HF people counter\nRS485 bus address 5: LED module\nRS232: LED module\n",
                     pdevice.summary());
@@ -34,10 +35,14 @@ namespace NORTAVIO.FunctionUnit.Tests
                 PdeviceInfo info = new PdeviceInfo();
                 Assert.Equal(ErrorCode.Ok, counter.readInfo(info));
                 Assert.Equal(PdeviceInfo.SwTypeHfPeopleCounter, info.swType());
+                Assert.Equal("HF people counter", info.swTypeToString());
                 Assert.Equal("HF people counter 2.1.4, hardware type 7, RS485 bus address 3", info.toString());
                 PdeviceHfPcDiag diag = new PdeviceHfPcDiag();
                 Assert.Equal(ErrorCode.Ok, counter.readDiagnostic(diag));
-                Assert.Equal("RS485 bus address 3: internal error 0, RF detect 1", diag.toString());
+                Assert.Equal("RS485 bus address 3: internal error 4, RF detect 1", diag.toString());
+                Assert.Equal(ErrorCode.Ok, counter.resetCpu());
+                counter.readDiagnostic(diag);
+                Assert.Equal(0, diag.intError());
 
                 pdevice.removeAllDevices();
                 Assert.Null(pdevice.firstDevice());
@@ -70,8 +75,13 @@ namespace NORTAVIO.FunctionUnit.Tests
                 Assert.Equal(1, item.address().busAddress());
                 Assert.True(item.dateTime().isValidDate());
                 Assert.Null(pdevice.popPeopleCounterItem());
+                FieldFile.Write("reader usb=00F00102 type=0x0105 serial=PD-2", "pdevice people-counter bus=1 counts=14/2/7/1");
+                Assert.Equal(1UL, pdevice.peopleCounterQueueCount());
+                pdevice.clearPeopleCounterQueue();
+                Assert.Equal(0UL, pdevice.peopleCounterQueueCount());
 
                 pdevice.setPeopleCounterQueueMaxCount(0);
+                Assert.Equal(0UL, pdevice.maxPeopleCounterQueueCount());
                 FieldFile.Write("reader usb=00F00102 type=0x0105 serial=PD-2", "pdevice people-counter bus=1 counts=15/2/7/1");
                 Assert.Equal(0UL, pdevice.peopleCounterQueueCount());
                 counter.getCounterValues(values);

@@ -4,7 +4,6 @@
  * listener; the event queue keeps its limit.
  */
 using System.Collections.Generic;
-using System.Threading;
 using Xunit;
 
 namespace NORTAVIO.Tests
@@ -12,12 +11,6 @@ namespace NORTAVIO.Tests
     [Collection("Native")]
     public class AsyncTests
     {
-        private class Listener : IReaderListener
-        {
-            internal readonly AutoResetEvent Event = new AutoResetEvent(false);
-            public void onNewRequest() { Event.Set(); }
-        }
-
         [Fact]
         public void NotificationReportsInputsAndTagsEnteringTheField()
         {

@@ -1,9 +1,11 @@
 /*
  * Tests of Brm through the library's classes against the nortavio-c-api stand-in: the reader's
  * buffer records tags entering its field with the sections the reader line, the tag line and the
- * configuration give; reading, clearing and the acknowledgement of notifications.
+ * configuration give; a handler for a recorded tag; reading, clearing and the acknowledgement of
+ * notifications.
  */
 using System.Threading;
+using NORTAVIO.TagHandler;
 using Xunit;
 
 namespace NORTAVIO.Tests
@@ -16,7 +18,7 @@ namespace NORTAVIO.Tests
         [Fact]
         public void TheBufferRecordsTagsEnteringTheField()
         {
-            using (ReaderModule reader = ModuleReader.Connect(0x00A40501, "inputs=05 mac=0A0B0C0D0E0F scannerid=GATE-7", Tag))
+            using (ReaderModule reader = ModuleReader.Connect(0x00A40501, "inputs=05 mac=024E560A0B0C scannerid=GATE-7", Tag))
             {
                 Brm brm = reader.brm();
                 BufferInfo info = new BufferInfo();
@@ -31,15 +33,12 @@ namespace NORTAVIO.Tests
                 Assert.True(item.dateTime().isValidDate());
                 Assert.Equal((2u, -50), (item.antennas().antennas(), item.antennas().rssiMax()));
                 Assert.Equal(5u, item.input().input());
-                Assert.Equal(new byte[] { 10, 11, 12, 13, 14, 15 }, item.mac().macAddress());
+                Assert.True(item.mac().isSelretecMacAddress());
                 Assert.Equal((BrmItem.SectorScannerId.TypeScannerId, "GATE-7"), (item.scannerId().type(), item.scannerId().scannerId()));
                 Assert.True(item.direction().isDirection1());
                 Assert.Null(brm.popItem());
-                item.dataBlocks().clear();
-                item.antennas().clear();
-                item.input().clear();
-                item.scannerId().clear();
-                Assert.False(item.dataBlocks().isValid() || item.antennas().isValid() || item.input().isValid() || item.scannerId().isValid());
+                using (ThBase th = brm.createTagHandler(item))
+                    Assert.Equal(new byte[] { 1, 2, 3, 4 }, Iso14443Tests.read(th, 0, 1));
 
                 Assert.Equal(ErrorCode.Ok, brm.clearReaderBuffer());
                 brm.readReaderBufferInfo(info);
@@ -51,7 +50,7 @@ namespace NORTAVIO.Tests
                 brm.readReaderBuffer(0);
                 item = brm.popItem();
                 Assert.Equal((3UL, 5, 8), (item.dataBlocks().blockCount(), item.dataBlocks().blocks()[0], item.dataBlocks().blocks()[3]));
-                Assert.False(item.input().isValid() || item.mac().isValid());
+                Assert.False(item.input().isValid() || item.mac().isSelretecMacAddress());
                 Assert.Equal((BrmItem.SectorScannerId.TypeDeviceId, "00A40501"), (item.scannerId().type(), item.scannerId().scannerId()));
                 Assert.Equal(ErrorCode.Ok, brm.initializeReaderBuffer());
                 brm.readReaderBufferInfo(info);

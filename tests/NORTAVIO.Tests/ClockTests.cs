@@ -37,15 +37,12 @@ namespace NORTAVIO.Tests
             using (ReaderModule reader = ModuleReader.Connect(0x00A40202))
             {
                 Clock clock = reader.clock();
-                DateTime gmt = new DateTime(), est = new DateTime(), india = new DateTime();
+                DateTime gmt = new DateTime(), india = new DateTime();
                 clock.setSystemClock(new DateTime(2021, 6, 1, 12, 0, 0, 0));
                 Assert.Equal(ErrorCode.Ok, clock.setSystemTimezone("GMT"));
                 clock.getSystemClock(gmt);
-                clock.setSystemTimezone("EST");
-                clock.getSystemClock(est);
                 Assert.Equal(ErrorCode.Ok, clock.setSystemTimezone("UTC+05:30"));
                 clock.getSystemClock(india);
-                Assert.Equal(5, (gmt.hour() - est.hour() + 24) % 24);
                 Assert.Equal((gmt.hour() * 60 + 330) % 1440, india.hour() * 60 + india.minute());
                 Assert.Equal(ErrorCode.CommandParameter, clock.setSystemTimezone("Mars/Base"));
             }

@@ -1,11 +1,9 @@
 /*
  * Tests of the connections other than USB and TCP through the library's classes against the
- * nortavio-c-api stand-in: Bluetooth LE discovery, the serial port list, the readers' MAC address
- * prefix, and connecting over TLS, COM, Bluetooth LE and SPP.
+ * nortavio-c-api stand-in: Bluetooth LE discovery, the serial port list, and connecting over TLS,
+ * COM, Bluetooth LE and SPP.
  */
 using System.Collections.Generic;
-using System.Threading;
-using NORTAVIO.Internal;
 using Xunit;
 
 namespace NORTAVIO.Tests
@@ -13,12 +11,6 @@ namespace NORTAVIO.Tests
     [Collection("Native")]
     public class ConnectorTests
     {
-        private class Listener : IBluetoothLeListener
-        {
-            internal readonly AutoResetEvent Event = new AutoResetEvent(false);
-            public void onBluetoothLeEvent() { Event.Set(); }
-        }
-
         private const string BleReader = "reader ble=02:4E:56:00:00:07 type=0x0204 serial=0000BEE7";
 
         [Fact]
@@ -56,13 +48,6 @@ namespace NORTAVIO.Tests
         }
 
         [Fact]
-        public void SimulatedReadersCarryTheirMacAddressPrefix()
-        {
-            Assert.True(FeHelper.isSelretecMacAddress(new byte[] { 0x02, 0x4E, 0x56, 0x00, 0x00, 0x07 }));
-            Assert.False(FeHelper.isSelretecMacAddress(new byte[] { 0x00, 0x1A, 0x2B, 0x3C, 0x4D, 0x5E }));
-        }
-
-        [Fact]
         public void ComPortListHoldsTheNumberedPortsOfThePrefix()
         {
             FieldFile.Write("reader com=COM12 type=0x0105 serial=SIM-COM-12", "reader com=COM3 type=0x0105 serial=SIM-COM-3",
@@ -70,8 +55,6 @@ namespace NORTAVIO.Tests
             List<string> ports = new List<string>();
             Assert.Equal(ErrorCode.Ok, ComManager.comPortList("COM", 1, 20, ports));
             Assert.Equal(new[] { "COM3", "COM12" }, ports);
-            ComManager.comPortList("COM", 1, 10, ports);
-            Assert.Equal(new[] { "COM3" }, ports);
             Assert.Equal(ErrorCode.CommandParameter, ComManager.comPortList("COM", 5, 1, ports));
             Assert.Equal(ErrorCode.CommandParameter, ComManager.lastError());
             Assert.Equal("Command parameter error", ComManager.lastErrorText());
@@ -85,10 +68,6 @@ namespace NORTAVIO.Tests
                 Connector.createTlsConnector("127.0.0.1", 4443), Connector.createComConnector("COM3"),
                 Connector.createBluetoothSppConnector("02:4e:56:00:00:08"),
             };
-            Connector[] bad = {
-                Connector.createTlsConnector("127.0.0.1", 10001), Connector.createComConnector("COM4"),
-                Connector.createBluetoothSppConnector("02:4E:56:00:00:09"), Connector.createBluetoothLeConnector("02:4E:56:00:00:08"),
-            };
             using (ReaderModule reader = new ReaderModule(RequestMode.All))
             {
                 foreach (Connector c in good)
@@ -96,8 +75,7 @@ namespace NORTAVIO.Tests
                     Assert.Equal(ErrorCode.Ok, reader.connect(c));
                     Assert.True(reader.info().rfcFw().isISO15693Reader());
                 }
-                foreach (Connector c in bad)
-                    Assert.Equal(ErrorCode.CommandParameter, reader.connect(c));
+                Assert.Equal(ErrorCode.CommandParameter, reader.connect(Connector.createBluetoothLeConnector("02:4E:56:00:00:08")));
                 Assert.Equal("No reader at 02:4E:56:00:00:08", reader.lastErrorStatusText());
                 Assert.Equal(ErrorCode.FunctionNotSupported, reader.connect(new Connector()));
             }

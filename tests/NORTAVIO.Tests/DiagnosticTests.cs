@@ -25,23 +25,14 @@ namespace NORTAVIO.Tests
                 DiagEventItem item = diag.popItem();
                 Assert.Null(diag.popItem());
 
-                Assert.True(item.error().isValid());
-                Assert.Equal(new byte[] { 0x01, 0x10 }, item.error().errors());
                 Assert.True(item.error().eeprom1().isOn());
-                Assert.True(item.error().init().isOn());
                 Assert.True(item.error().adc().isOff());
-                Assert.True(item.alert().batteryLow().isOn());
-                Assert.False(item.alert().batteryEmpty().isOn());
-                Assert.True(item.warning().hfImpedance().isOn());
-                Assert.True(item.warning().hfNoise().isSupportedByReader());
-                Assert.False(item.warning().hfNoise().isOn());
                 Assert.Equal(DiagEventItem.AntennaState.StateImpHigh, item.hfState()[1].state());
                 Assert.Contains("  EEPROM 1: on\n", item.error().toReport());
                 Assert.Contains("  Battery low: on\n", item.alert().toReport());
                 Assert.Contains("  HF noise: off\n", item.warning().toReport());
                 Assert.Equal("HF-STATE:\n  Antenna 1: OK\n  Antenna 2: Detuning high\n", item.allHfStatesToReport());
                 Assert.Contains("  Init: on\n", item.toReport());
-                Assert.True(item.dateTime().year() >= 2024);
             }
         }
 

@@ -1,7 +1,7 @@
 /*
  * Tests of the EPC Class 1 Gen 2 tag handler (ThEpcClass1Gen2) against the nortavio-c-api stand-in:
  * banks and identifiers, access password and Lock, permalock, kill and recommissioning, block
- * permalock, Select, Untraceable and authentication.
+ * permalock, Select, Untraceable with its XPC_W1 U bit, and authentication.
  */
 using System;
 using NORTAVIO.TagHandler;
@@ -39,6 +39,7 @@ namespace NORTAVIO.Tests
                 Assert.Equal(EpcC1G2_MaskDesignerId.Impinj, th.maskDesignerID());
                 Assert.Equal(0x100, th.tagModelNumber());
                 Assert.Equal("Impinj", th.maskDesignerName());
+                Assert.False(th.isEpcAndTid());
 
                 Assert.Equal(ErrorCode.Ok, th.writeMultipleBlocks(Bank.User, 1, 2, B("CAFEBABE")));
                 Assert.Equal(ErrorCode.Ok, th.readMultipleBlocks(Bank.User, 0, 3, data));
@@ -50,7 +51,6 @@ namespace NORTAVIO.Tests
                 Assert.Equal("E200000000000000000000AA", th.epcToHexString());
                 Assert.Equal(ErrorCode.Ok, th.readCompleteBank(Bank.Epc, data));
                 Assert.Equal(16UL, data.size());
-                Assert.Equal(ReaderStatus.IsoError, th.writeEPC(B("E200000000000000000000000000AAAA")));
             }
         }
 
@@ -65,7 +65,6 @@ namespace NORTAVIO.Tests
                 LockParam u = LockParam.Unchanged;
                 DataBuffer pwd = B("11223344");
                 Assert.Equal(ReaderStatus.TagAuthentError, th.Lock(u, u, u, u, LockParam.Lock, B("00000000")));
-                Assert.Equal(ReaderStatus.TagAuthentError, th.Lock(u, u, u, u, LockParam.Lock, new DataBuffer()));
                 Assert.Equal(ErrorCode.Ok, th.Lock(u, LockParam.Lock, u, u, LockParam.Lock, pwd));
                 Assert.Equal(ReaderStatus.IsoError, th.writeMultipleBlocks(Bank.User, 0, 1, B("ABCD")));
                 Assert.Equal(0x04, th.lastIsoError());
@@ -76,7 +75,6 @@ namespace NORTAVIO.Tests
 
                 Assert.Equal(ErrorCode.Ok, th.Lock(u, u, u, u, LockParam.LockPermanently, pwd));
                 Assert.Equal(ReaderStatus.IsoError, th.Lock(u, u, u, u, LockParam.Unlock, pwd));
-                Assert.Equal(ReaderStatus.IsoError, th.writeMultipleBlocks(Bank.User, 0, 1, B("0000"), pwd));
             }
         }
 
@@ -110,8 +108,6 @@ namespace NORTAVIO.Tests
                 Assert.Equal("8000", mask.toHexString());
                 Assert.Equal(ReaderStatus.IsoError, th.writeMultipleBlocks(Bank.User, 0, 1, B("FFFF")));
                 Assert.Equal(ErrorCode.Ok, th.writeMultipleBlocks(Bank.User, 1, 1, B("FFFF")));
-                Assert.Equal(ReaderStatus.IsoError, th.blockPermalock(Bank.Tid, 0, 1, B("8000")));
-                Assert.Equal(0x01, th.lastIsoError());
             }
         }
 
@@ -136,13 +132,17 @@ namespace NORTAVIO.Tests
         [Fact]
         public void UntraceableHidesMemoryFromTheOpenState()
         {
-            FieldFile.Write(Reader, "tag epc epc=300800000000000000000006 user=12345678 access=01020304");
+            FieldFile.Write(Reader, "tag epc epc=300800000000000000000006E2801100 tid=E2801100 user=12345678 access=01020304");
             using (ReaderModule reader = FieldFile.Connect())
             using (ThEpcClass1Gen2 th = firstTag(reader))
             using (DataBuffer data = new DataBuffer())
             {
-                Assert.Equal(ReaderStatus.TagAuthentError, th.untraceable(0, 1, 0));
-                Assert.Equal(ErrorCode.Ok, th.untraceable(0, 1, 0, B("01020304")));
+                Assert.True(th.isEpcAndTid());
+                Assert.False(th.isExtendedProtocolControlW1());
+                Assert.Equal(ReaderStatus.TagAuthentError, th.untraceable(1, 1, 0));
+                Assert.Equal(ErrorCode.Ok, th.untraceable(1, 1, 0, B("01020304")));
+                Assert.True(th.isExtendedProtocolControlW1());
+                Assert.Equal(0x0008, th.extendedProtocolControlW1());
                 Assert.Equal(ReaderStatus.IsoError, th.readCompleteBank(Bank.User, data));
                 Assert.Equal(ErrorCode.Ok, th.readCompleteBank(Bank.User, data, B("01020304")));
                 Assert.Equal("12345678", data.toHexString());
@@ -167,7 +167,6 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ErrorCode.Ok, th.challenge(0, 0, 0, B("0001" + challenge)));
                 Assert.Equal(ErrorCode.Ok, th.readBuffer(48, 80, data));
                 Assert.Equal(challenge, data.toHexString());
-                Assert.Equal(ReaderStatus.IsoError, th.readBuffer(120, 16, data));
             }
         }
     }

@@ -2,16 +2,26 @@
  * Test helper: writes the field file of the nortavio-c-api stand-in (its simulated readers and
  * tags) and points NORTAVIO_FIELD_FILE at it in the native environment. Tests that use the
  * stand-in share its global state, so they run one at a time in the "Native" collection.
+ * Listener signals each USB, Bluetooth LE and reader event.
  */
 using System;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Threading;
 using Xunit;
 
 namespace NORTAVIO.Tests
 {
     [CollectionDefinition("Native", DisableParallelization = true)]
     public class NativeCollection { }
+
+    internal class Listener : IUsbListener, IBluetoothLeListener, IReaderListener
+    {
+        internal readonly AutoResetEvent Event = new AutoResetEvent(false);
+        public void onUsbEvent() { Event.Set(); }
+        public void onBluetoothLeEvent() { Event.Set(); }
+        public void onNewRequest() { Event.Set(); }
+    }
 
     internal static class FieldFile
     {

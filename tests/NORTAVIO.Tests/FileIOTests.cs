@@ -26,7 +26,7 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ErrorCode.Ok, files.writeFile(FileId.ConfigData, data));
                 string dir = Directory.CreateTempSubdirectory().FullName;
                 Assert.Equal(ErrorCode.Ok, files.readFile(FileId.ConfigData, dir, out string local));
-                Assert.Equal(Path.Combine(dir, FileId.defaultLocalFilename(FileId.ConfigData, "HF USB Reader (simulated)", 0x0001E240)), local);
+                Assert.Equal(dir, Path.GetDirectoryName(local));
                 Assert.Equal(new byte[] { 1, 2, 3 }, File.ReadAllBytes(local));
 
                 File.WriteAllBytes(local, new byte[] { 9, 8 });

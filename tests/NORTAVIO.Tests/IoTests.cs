@@ -25,14 +25,13 @@ namespace NORTAVIO.Tests
                 Assert.True(item.dateTime().isValidDate());
                 Assert.Null(io.popInItem());
 
-                io.setInQueueMaxItemCount(0);
-                Assert.Equal(0UL, io.inQueueMaxItemCount());
                 FieldFile.Write(ModuleReader.Line(0x00A40301, "inputs=00"));
-                Assert.Equal(0UL, io.inQueueItemCount());
-                io.setInQueueMaxItemCount(1000);
-                FieldFile.Write(ModuleReader.Line(0x00A40301, "inputs=02"));
                 Assert.Equal(1UL, io.inQueueItemCount());
                 io.clearInQueue();
+                Assert.Equal(0UL, io.inQueueItemCount());
+                io.setInQueueMaxItemCount(0);
+                Assert.Equal(0UL, io.inQueueMaxItemCount());
+                FieldFile.Write(ModuleReader.Line(0x00A40301, "inputs=02"));
                 Assert.Equal(0UL, io.inQueueItemCount());
             }
         }

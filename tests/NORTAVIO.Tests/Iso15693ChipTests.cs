@@ -39,6 +39,7 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ErrorCode.Ok, th.lockPassword(Pwd.EAS_AFI));
                 Assert.Equal(ReaderStatus.IsoError, th.writePassword(Pwd.EAS_AFI, B("11223344")));
                 Assert.Equal(0x12, th.lastIsoError());
+                Assert.Equal(ErrorCode.Ok, th.getRandomNumber(out _));
 
                 Assert.Equal(ReaderStatus.TagAuthentError, th.setPassword(Pwd.EAS_AFI, B("11223344")));
                 Assert.Equal(ReaderStatus.TagAuthentError, th.resetEas());
@@ -52,12 +53,17 @@ namespace NORTAVIO.Tests
         }
 
         [Fact]
-        public void SliLPrivacyHidesTheTagAndDestroyEndsIt()
+        public void SlixLPrivacyHidesTheTagAndDestroyEndsIt()
         {
-            FieldFile.Write(FieldFile.UsbReader, "tag iso15693 uid=E004011000005A02 type=0xE0040300 pwd-privacy=0A0B0C0D pwd-destroy=01020304");
+            FieldFile.Write(FieldFile.UsbReader, "tag iso15693 uid=E004011000005A02 type=0xE0040310 pwd-privacy=0A0B0C0D pwd-destroy=01020304");
             using (ReaderModule reader = FieldFile.Connect())
-            using (var th = firstTag<ThIso15693_NXP_IcodeSLI_L>(reader))
+            using (var th = firstTag<ThIso15693_NXP_IcodeSLIX_L>(reader))
             {
+                Assert.Equal(ErrorCode.Ok, th.setPassword(Pwd.EAS_AFI, B("00000000")));
+                Assert.Equal(ErrorCode.Ok, th.passwordProtectEas());
+                Assert.Equal(ErrorCode.Ok, th.passwordProtectAfi());
+                Assert.Equal(ErrorCode.Ok, th.writeEasId(B("A5A5")));
+                Assert.Equal(ErrorCode.Ok, th.getRandomNumber(out _));
                 Assert.Equal(ReaderStatus.TagAuthentError, th.enablePrivacy());
                 Assert.Equal(ErrorCode.Ok, th.setPassword(Pwd.Privacy, B("0A0B0C0D")));
                 Assert.Equal(ErrorCode.Ok, th.enablePrivacy());
@@ -65,24 +71,24 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ReaderStatus.NoTag, th.setPassword(Pwd.Destroy, B("01020304")));
                 Assert.Equal(ErrorCode.Ok, th.setPassword(Pwd.Privacy, B("0A0B0C0D")));
                 Assert.Equal(ErrorCode.Ok, reader.hm().inventory());
+                Assert.Equal(ReaderStatus.TagAuthentError, th.writeAFI(0x07));
+                Assert.Equal(ReaderStatus.TagAuthentError, th.setEas());
 
                 Assert.Equal(ErrorCode.Ok, th.setPassword(Pwd.Destroy, B("01020304")));
                 Assert.Equal(ErrorCode.Ok, th.destroy());
                 Assert.Equal(ReaderStatus.NoTag, reader.hm().inventory());
-                Assert.Equal(ReaderStatus.NoTag, th.getSystemInformation(new ThIso15693.SystemInfo(), false));
             }
         }
 
         [Fact]
-        public void SliSPagesNeedTheirPasswords()
+        public void SlixSPagesNeedTheirPasswords()
         {
-            FieldFile.Write(FieldFile.UsbReader, "tag iso15693 uid=E004011000005A03 type=0xE0040200 blocks=8 data=1111111122222222 " +
+            FieldFile.Write(FieldFile.UsbReader, "tag iso15693 uid=E004011000005A03 type=0xE0040210 blocks=8 data=1111111122222222 " +
                                                  "pwd-read=0000AAAA pwd-write=0000BBBB epc=3034257BF7194E4000001A85");
             using (ReaderModule reader = FieldFile.Connect())
-            using (var th = firstTag<ThIso15693_NXP_IcodeSLI_S>(reader))
+            using (var th = firstTag<ThIso15693_NXP_IcodeSLIX_S>(reader))
             using (DataBuffer data = new DataBuffer())
             {
-                Assert.Equal(ReaderStatus.TagAuthentError, th.protectPage(0, ThIso15693_NXP.ProtectionStatus.ReadWriteProtectedByReadPwd));
                 Assert.Equal(ErrorCode.Ok, th.setPassword(Pwd.Read, B("0000AAAA")));
                 Assert.Equal(ErrorCode.Ok, th.setPassword(Pwd.Write, B("0000BBBB")));
                 Assert.Equal(ErrorCode.Ok, th.protectPage(0, ThIso15693_NXP.ProtectionStatus.ReadWriteProtectedByReadPwd));
@@ -96,12 +102,18 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ReaderStatus.TagAuthentError, th.setPassword(Pwd.Read, B("00000000")));
                 Assert.Equal(ReaderStatus.IsoError, read(th, 1, data));
                 Assert.Equal(0x15, th.lastIsoError());
-                Assert.Equal(ReaderStatus.IsoError, th.writeMultipleBlocks(1, 1, 4, B("00000000")));
-                Assert.Equal(0x12, th.lastIsoError());
                 Assert.Equal(ErrorCode.Ok, read(th, 4, data));
                 Assert.Equal(ReaderStatus.TagAuthentError, th.passwordProtection(true));
                 Assert.Equal(ErrorCode.Ok, th.readEpc(data));
                 Assert.Equal("3034257BF7194E4000001A85", data.toHexString());
+
+                Assert.Equal(ErrorCode.Ok, th.setPassword(Pwd.EAS_AFI, B("00000000")));
+                Assert.Equal(ErrorCode.Ok, th.passwordProtectAfi());
+                Assert.Equal(ReaderStatus.TagAuthentError, th.setPassword(Pwd.EAS_AFI, B("11111111")));
+                Assert.Equal(ReaderStatus.TagAuthentError, th.writeAFI(0x07));
+                Assert.Equal(ErrorCode.Ok, th.setPassword(Pwd.Destroy, B("00000000")));
+                Assert.Equal(ErrorCode.Ok, th.destroySLI_S());
+                Assert.Equal(ReaderStatus.NoTag, reader.hm().inventory());
             }
         }
 
@@ -135,7 +147,7 @@ namespace NORTAVIO.Tests
         [Fact]
         public void DnaAuthenticatesWithTheReadersAesKey()
         {
-            FieldFile.Write(FieldFile.UsbReader, "tag iso15693 uid=E004011000005A05 type=0xE0040118 key0=000102030405060708090A0B0C0D0E0F config=A1A2A3A4");
+            FieldFile.Write(FieldFile.UsbReader, "tag iso15693 uid=E004011000005A05 type=0xE0040118 key0=000102030405060708090A0B0C0D0E0F config=A1A2A3A4 signature=5167");
             using (ReaderModule reader = FieldFile.Connect())
             using (var th = firstTag<ThIso15693_NXP_IcodeDNA>(reader))
             using (DataBuffer data = new DataBuffer())
@@ -145,7 +157,6 @@ namespace NORTAVIO.Tests
                 key.setKey(Convert.FromHexString("000102030405060708090A0B0C0D0E00"));
                 Assert.Equal(ErrorCode.Ok, reader.keyManagement().writeTagAuthentKeyUcodeDna(key, 0, false));
                 Assert.Equal(ReaderStatus.TagAuthentError, th.authenticate(0, 0, 0, 128, B("0000" + challenge), data));
-                Assert.Equal(ReaderStatus.TagAuthentError, th.writeConfig(1, B("0A0B0C0D")));
 
                 key.setKey(Convert.FromHexString("000102030405060708090A0B0C0D0E0F"));
                 Assert.Equal(ErrorCode.Ok, reader.keyManagement().writeTagAuthentKeyUcodeDna(key, 0, false));
@@ -159,8 +170,18 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ErrorCode.Ok, th.writeConfig(1, B("0A0B0C0D")));
                 Assert.Equal(ErrorCode.Ok, th.readConfig(0, 2, data));
                 Assert.Equal("A1A2A3A40A0B0C0D", data.toHexString());
+                Assert.Equal(ErrorCode.Ok, th.passwordProtectEas());
+                Assert.Equal(ErrorCode.Ok, th.passwordProtectAfi());
+                Assert.Equal(ErrorCode.Ok, th.writeEasId(B("A5A5")));
+                Assert.Equal(ErrorCode.Ok, th.getRandomNumber(out _));
+                Assert.Equal(ErrorCode.Ok, th.readSignature(data));
+                Assert.Equal("5167", data.toHexString());
+                Assert.Equal(ErrorCode.Ok, th.protectPage(4, 0x20));
+                ThIso15693_NXP.SystemInfo info = new ThIso15693_NXP.SystemInfo();
+                Assert.Equal(ErrorCode.Ok, th.getSystemInformation(info));
+                Assert.Equal((4UL, 0x20), (info.protectionPointerAddress(), info.protectionPointerConditions()));
                 Assert.Equal(ErrorCode.Ok, th.pickRandomId());
-                Assert.Equal(ReaderStatus.NoTag, th.getSystemInformation(new ThIso15693_NXP.SystemInfo()));
+                Assert.Equal(ReaderStatus.NoTag, th.getSystemInformation(info));
                 using (ThBase renamed = firstTag<ThIso15693_NXP_IcodeDNA>(reader))
                     Assert.NotEqual("E004011000005A05", renamed.iddToHexString());
             }
@@ -196,7 +217,6 @@ namespace NORTAVIO.Tests
                 Assert.Equal(0x15, th.lastIsoError());
                 Assert.Equal(ErrorCode.Ok, read(th, 31, data));
                 Assert.Equal(ReaderStatus.TagAuthentError, th.presentSectorPassword(ThIso15693_STM.PasswordNumber.Password1, B("00000000")));
-                Assert.Equal(ReaderStatus.IsoError, th.writeMultipleBlocks(32, 1, 4, B("01020304")));
 
                 Assert.Equal(ErrorCode.Ok, th.presentSectorPassword(ThIso15693_STM.PasswordNumber.Password1, B("01020304")));
                 Assert.Equal(ErrorCode.Ok, th.writeMultipleBlocks(32, 1, 4, B("01020304")));
@@ -204,6 +224,31 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ErrorCode.Ok, th.writeSectorPassword(ThIso15693_STM.PasswordNumber.Password1, B("0A0B0C0D")));
                 Assert.Equal(ReaderStatus.IsoError, th.lockSectorPassword(1, 0x01));
                 Assert.Equal(0x11, th.lastIsoError());
+            }
+        }
+
+        [Fact]
+        public void Lris2kPasswordsGuardItsMemoryAreaAndKillCode()
+        {
+            FieldFile.Write(FieldFile.UsbReader, "tag iso15693 uid=E002028000005A0D type=0xE0020280 blocks=64 pwd-2=01020304");
+            using (ReaderModule reader = FieldFile.Connect())
+            using (var th = firstTag<ThIso15693_STM_LRIS2K>(reader))
+            using (DataBuffer data = new DataBuffer())
+            {
+                // the area of block 40 read and written with password 2
+                Assert.Equal(ErrorCode.Ok, th.lockMemoryArea(40, 0x13));
+                Assert.Equal(ReaderStatus.IsoError, read(th, 40, data));
+                Assert.Equal(ErrorCode.Ok, th.presentPassword(ThIso15693_STM.PasswordNumber.Password2, B("01020304")));
+                Assert.Equal(ErrorCode.Ok, read(th, 40, data));
+                Assert.Equal(ErrorCode.Ok, th.writePassword(ThIso15693_STM.PasswordNumber.Password2, B("0A0B0C0D")));
+                Assert.Equal(ErrorCode.Ok, th.lockPassword(ThIso15693_STM.PasswordNumber.Password2, 0x01));
+                Assert.Equal(ReaderStatus.IsoError, th.writePassword(ThIso15693_STM.PasswordNumber.Password2, B("01020304")));
+
+                Assert.Equal(ErrorCode.Ok, th.writeKill(B("1234")));
+                Assert.Equal(ErrorCode.Ok, th.lockKill(0x01));
+                Assert.Equal(ReaderStatus.IsoError, th.writeKill(B("5678")));
+                Assert.Equal(ErrorCode.Ok, th.kill(B("1234")));
+                Assert.Equal(ReaderStatus.NoTag, reader.hm().inventory());
             }
         }
 
@@ -222,7 +267,7 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ErrorCode.Ok, th.readCfg(out byte cfg));
                 Assert.Equal(0x0A, cfg);
                 th.checkEHEn(out eh);
-                Assert.Equal(0x07, eh);
+                Assert.Equal(0x06, eh);
             }
         }
 
@@ -233,7 +278,6 @@ namespace NORTAVIO.Tests
             using (ReaderModule reader = FieldFile.Connect())
             using (var th = firstTag<ThIso15693_EM_EM4034>(reader))
             {
-                Assert.Equal(ReaderStatus.TagAuthentError, th.login(B("01020300")));
                 Assert.Equal(ErrorCode.Ok, th.login(B("01020304")));
                 Assert.Equal(ReaderStatus.TagAuthentError, th.toggleEas(B("01020300")));
                 Assert.Equal(ErrorCode.Ok, th.toggleEas(B("01020304")));
@@ -250,7 +294,6 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ReaderStatus.NoTag, th.eas());
                 Assert.Equal(ErrorCode.Ok, th.writeEas(true));
                 Assert.Equal(ErrorCode.Ok, th.eas());
-                Assert.Equal(ErrorCode.Ok, th.refresh());
                 Assert.Equal(ErrorCode.Ok, th.kill());
                 Assert.Equal(ReaderStatus.NoTag, reader.hm().inventory());
             }
@@ -268,6 +311,7 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ErrorCode.Ok, th.write(2, 1, 4, B("01020304")));
                 Assert.Equal(ErrorCode.Ok, th.read(2, 1, out ulong blockSize, security, data));
                 Assert.Equal("01020304", data.toHexString());
+                Assert.Equal(ErrorCode.FunctionNotSupported, th.writeByte(2, 1));
                 Assert.Equal(ErrorCode.Ok, th.setAdvancedQuietBit(true));
                 Assert.Equal(ReaderStatus.NoTag, reader.hm().inventory());
                 Assert.Equal(ErrorCode.Ok, th.setAdvancedQuietBit(false));

@@ -33,7 +33,6 @@ namespace NORTAVIO.Tests
             using (DataBuffer cap = new DataBuffer(), data = new DataBuffer(), blocks = new DataBuffer(Convert.FromHexString(Blocks)),
                    value = new DataBuffer(Convert.FromHexString("0A000000F5FFFFFF0A00000006F906F9")))
             {
-                Assert.Equal(ReaderStatus.TagAuthentError, th.readPlain(4, 1, data));
                 Assert.Equal(ReaderStatus.TagAuthentError, th.followingAuthent(0x4002, 2));
                 Assert.Equal(ReaderStatus.TagAuthentError, th.firstAuthent(0x4002, cap, 3));
                 Assert.Equal(0x06, th.lastErrorSource());

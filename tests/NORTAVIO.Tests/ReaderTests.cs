@@ -1,10 +1,7 @@
 /*
  * Tests of the reader side through the library's classes against the nortavio-c-api stand-in:
- * data buffers, texts, USB discovery, connecting and the reader information.
+ * USB discovery, connecting and the reader information.
  */
-using System;
-using System.Threading;
-using NORTAVIO.Internal;
 using Xunit;
 
 namespace NORTAVIO.Tests
@@ -12,36 +9,6 @@ namespace NORTAVIO.Tests
     [Collection("Native")]
     public class ReaderTests
     {
-        private class Listener : IUsbListener
-        {
-            internal readonly AutoResetEvent Event = new AutoResetEvent(false);
-            public void onUsbEvent() { Event.Set(); }
-        }
-
-        [Fact]
-        public void DataBufferKeepsItsBytes()
-        {
-            using (DataBuffer buffer = new DataBuffer(new byte[] { 1, 2, 3 }))
-            {
-                Assert.Equal(new byte[] { 1, 2, 3 }, buffer.data());
-                buffer.clear();
-                Assert.Empty(buffer.data());
-            }
-        }
-
-        [Fact]
-        public void TextsComeFromTheNativeSide()
-        {
-            Assert.Equal("Index out of range", ErrorCode.toString(ErrorCode.WrpIndexOutOfRange));
-            Assert.Equal("No transponder", ReaderStatus.toString(ReaderStatus.NoTag));
-            using (NortavioStringBuffer buffer = new NortavioStringBuffer())
-            using (NortavioStringList list = new NortavioStringList())
-            {
-                Assert.Equal("", buffer.getString());
-                Assert.Equal(0UL, list.size());
-            }
-        }
-
         [Fact]
         public void DiscoveryReportsReadersComingAndGoing()
         {
@@ -55,6 +22,8 @@ namespace NORTAVIO.Tests
                 Assert.True(info.isNewReader());
                 Assert.Equal("0001E240", info.deviceIdToHexString());
                 Assert.Equal(0x0105u, info.readerType());
+                using (ReaderModule reader = new ReaderModule(RequestMode.Iso15693Mode))
+                    Assert.Equal(ErrorCode.Ok, reader.connect(info.connector()));
 
                 FieldFile.Write("# the reader was unplugged");
                 Assert.True(listener.Event.WaitOne(5000));

@@ -2,6 +2,7 @@
  * Tests of the tag handlers (ThBase, ThIso15693) through the library's classes against the
  * nortavio-c-api stand-in: blocks, system information, AFI and DSFID, locks and tag states.
  */
+using System;
 using NORTAVIO.TagHandler;
 using Xunit;
 
@@ -26,8 +27,10 @@ namespace NORTAVIO.Tests
             {
                 Assert.Equal(ThBase.TypeIso15693, th.tagHandlerType());
                 Assert.Equal("E004010000000301", th.iddToHexString());
+                Assert.Equal(Convert.FromHexString("E004010000000301"), th.idd());
                 Assert.Equal(TransponderType.Iso15693, th.transponderType());
                 Assert.Equal("ISO 15693", th.transponderName());
+                Assert.Equal("ISO 15693", TransponderType.toString(th.transponderType()));
                 Assert.True(th.isAddressed());
                 Assert.Equal(-50, th.rssiValues()[0].rssi());
 
@@ -60,6 +63,8 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ReaderStatus.IsoError, th.writeAFI(0x07));
                 Assert.Equal(0x12, th.lastIsoError());
                 Assert.Equal(ErrorCode.Ok, th.writeDsfId(0x00));
+                Assert.Equal(ErrorCode.Ok, th.lockDsfId());
+                Assert.Equal(ReaderStatus.IsoError, th.writeDsfId(0x01));
                 th.getSystemInformation(info, false);
                 Assert.Equal(0xC2, info.afi());
                 Assert.Equal(0x00, info.dsfId());
@@ -71,7 +76,10 @@ namespace NORTAVIO.Tests
                 using (ThBase selected = reader.hm().select(0))
                     Assert.True(selected.isSelected());
                 using (ThBase any = reader.hm().createNonAddressedTagHandler(ThBase.TypeIso15693))
+                {
+                    Assert.True(any.isNonAddressed());
                     Assert.Equal(ErrorCode.Ok, ((ThIso15693)any).getSystemInformation(info, false));
+                }
             }
         }
 
@@ -92,6 +100,8 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ErrorCode.Ok, th.readMultipleBlocks(0, 2, out ulong blockSize, security, data));
                 Assert.Equal(new byte[] { 0, 1 }, security.data());
                 Assert.Equal(new byte[] { 0x11, 0x11, 0x11, 0x11, 0, 0, 0, 0 }, data.data());
+                Assert.Equal(ErrorCode.Ok, th.getMultipleBlockSecurityStatus(1, 1, security));
+                Assert.Equal(new byte[] { 1 }, security.data());
             }
         }
     }

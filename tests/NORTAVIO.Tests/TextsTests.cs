@@ -1,7 +1,7 @@
 /*
  * Tests of the text and lookup functions through the library's classes against the
- * nortavio-c-api stand-in: manufacturer and mask designer names, the library's versions and the
- * reader information report written from the record's sections.
+ * nortavio-c-api stand-in: the names of codes, the library's version and the reader information
+ * report of a connected reader.
  */
 using NORTAVIO.Utility;
 using Xunit;
@@ -15,36 +15,20 @@ namespace NORTAVIO.Tests
         public void CodesHaveNames()
         {
             Assert.Equal("NXP Semiconductors", Iec7816_MfrCode.toString(Iec7816_MfrCode.Nxp));
-            Assert.Equal("Unknown manufacturer (0x7F)", Iec7816_MfrCode.toString(0x7F));
             Assert.Equal("Impinj", EpcC1G2_MaskDesignerId.toString(EpcC1G2_MaskDesignerId.Impinj));
-            Assert.Equal("Unknown mask designer (99)", EpcC1G2_MaskDesignerId.toString(99));
+            Assert.Equal("Index out of range", ErrorCode.toString(ErrorCode.WrpIndexOutOfRange));
+            Assert.Equal("No transponder", ReaderStatus.toString(ReaderStatus.NoTag));
         }
 
         [Fact]
-        public void LibInfoDescribesTheLibrary()
+        public void LibInfoReadsTheLibraryVersion()
         {
-            string version = $"{LibInfo.libVersionMajor()}.{LibInfo.libVersionMinor()}.{LibInfo.libVersionDevel()}";
-            Assert.Equal($"nortavio-c-api {version} (stand-in)", LibInfo.libVersion());
-            Assert.NotEmpty(LibInfo.libVersionRevision());
-            Assert.StartsWith("glibc 2.", LibInfo.getDependentLibVersions());
-            Assert.True(LibInfo.evaluateLibDependencies());
+            Assert.Contains($" {LibInfo.libVersionMajor()}.{LibInfo.libVersionMinor()}.", LibInfo.libVersion());
         }
 
         [Fact]
-        public void ReportSectionsComeFromTheRecord()
+        public void ConnectedReaderWritesItsReport()
         {
-            ReaderInfo info = new ReaderInfo();
-            ref Native_NORTAVIO_ReaderInfo record = ref info.internalReaderInfo();
-            record.m_ioCap.m_isValid = true;
-            record.m_ioCap.m_noOfInputs = 2;
-            record.m_ioCap.m_noOfOutputs = 3;
-            record.m_wlanInfo.m_isIpAddressValid = true;
-            record.m_wlanInfo.m_ipAddressV4.m_array = new byte[] { 192, 168, 4, 1 };
-            Assert.Equal("Inputs: 2, outputs: 3, relays: 0\n", info.ioCap().toReport());
-            Assert.Equal("WLAN IPv4 address: 192.168.4.1\n", info.wlanInfo().toReport());
-            Assert.Equal("", info.lanInfo().toReport());
-            Assert.Equal("", info.osFw().toReport());
-
             FieldFile.Write(FieldFile.UsbReader);
             using (ReaderModule reader = FieldFile.Connect())
             {

@@ -155,6 +155,7 @@ typedef struct sim_disc {
     int (*same)(const void *a, const void *b);
     pthread_t thread;
     int running;
+    unsigned gen;                   /* counts the starts; a thread of an earlier one ends */
     nortavio_listener_cb cb;
     void *any;
     char *queue, *known;

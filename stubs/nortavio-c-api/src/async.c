@@ -11,7 +11,8 @@
 #include <string.h>
 #include <unistd.h>
 
-typedef struct event { int type, state; } event;
+/* command: the reader's command the event stands for, buffered-read data (0x22) or an input change (0x74) */
+typedef struct event { int type, state; uint8_t command; } event;
 
 typedef struct asyncState {
     mod_node n;
@@ -20,8 +21,8 @@ typedef struct asyncState {
 } asyncState;
 
 static mod_node *states;
-static int running, calling;
-static pthread_t thread;
+static int running, calling;              /* calling: threads calling listeners now */
+static _Thread_local int inCall;          /* 1 in a thread while it calls listeners */
 
 static asyncState *state(int handle)
 {
@@ -35,7 +36,7 @@ void mod_async_event(int handle, int type, int st)
     asyncState *s = state(handle);
     if (!s->on)
         return;
-    sim_queue_push(&s->n.q, &(event){ type, st });
+    sim_queue_push(&s->n.q, &(event){ type, st, type == EV_INPUT ? 0x74 : 0x22 });
     s->pending = 1;
 }
 
@@ -67,13 +68,14 @@ static void *run(void *arg)
             s->pending = 0;
         }
         running = any;
-        calling = ncalls > 0;
+        calling += inCall = ncalls > 0;
         sim_unlock();
         for (size_t i = 0; i < ncalls; i++)
             calls[i].onNewRequest(calls[i].any);
         free(calls);
         sim_lock();
-        calling = 0;
+        calling -= inCall;
+        inCall = 0;
         sim_unlock();
         if (!any)
             return NULL;
@@ -94,6 +96,7 @@ int32_t nortavio_async_startNotification(int32_t handle, const Native_NORTAVIO_I
         mod_io_poll(m, r);
         mod_brm_poll(m, r);
         if (!running) {
+            pthread_t thread;
             running = 1;
             pthread_create(&thread, NULL, run, NULL);
             pthread_detach(thread);
@@ -104,31 +107,38 @@ int32_t nortavio_async_startNotification(int32_t handle, const Native_NORTAVIO_I
     return st;
 }
 
-/* Returns once the thread no longer calls this module's listener */
-int32_t nortavio_async_stopNotification(int32_t handle)
+/* Returns once no other thread calls a listener */
+void mod_async_stop(int handle)
 {
     sim_lock();
-    sim_module *m = sim_module_get(handle);
-    if (m)
+    if (sim_module_get(handle))
         state(handle)->on = 0;
-    while (calling && !pthread_equal(thread, pthread_self())) {
+    while (calling > inCall) {
         sim_unlock();
         usleep(1000);
         sim_lock();
     }
+    sim_unlock();
+}
+
+int32_t nortavio_async_stopNotification(int32_t handle)
+{
+    mod_async_stop(handle);
+    sim_lock();
+    sim_module *m = sim_module_get(handle);
     int st = mod_done(m, m ? SIM_OK : SIM_ERR_READER_HANDLE, "stopNotification");
     sim_unlock();
     return st;
 }
 
-/* state: the number of items the event put in its queue; command: 0 */
+/* state: the number of items the event put in its queue */
 int32_t nortavio_async_popEvent(int32_t handle, int32_t *type, int32_t *st, uint8_t *command)
 {
-    event e = { 0, 0 };
+    event e = { 0, 0, 0 };
     int r = sim_queue_pop(queueOf, handle, &e);
     *type = e.type;
     *st = e.state;
-    *command = 0;
+    *command = e.command;
     return r < 0 ? r : SIM_OK;
 }
 

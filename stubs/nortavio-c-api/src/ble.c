@@ -15,7 +15,13 @@ typedef Native_NORTAVIO_BluetoothLeScanInfo bleInfo;
 
 static int lastError;
 
-static int status(int st) { return lastError = st; }
+static int status(int st)
+{
+    sim_lock();
+    lastError = st;
+    sim_unlock();
+    return st;
+}
 
 static size_t collect(void *out)
 {

@@ -30,5 +30,6 @@ uint32_t mod_inputs(sim_rec *reader, int *has);
 void mod_io_poll(sim_module *m, sim_rec *reader);   /* queues an input event on a change */
 void mod_brm_poll(sim_module *m, sim_rec *reader);   /* records arrivals and sends them */
 void mod_async_event(int handle, int type, int state);   /* queued while notification runs */
+void mod_async_stop(int handle);   /* stops the module's notification; takes the lock */
 
 #endif

@@ -3,7 +3,7 @@
  * connect to a reader of the field file, last error, reader info and its report), the USB
  * connector, and the texts of error codes, reader statuses, reader types and transponder types.
  */
-#include "nortavio_sim.h"
+#include "modules.h"
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
@@ -160,6 +160,7 @@ int32_t nortavio_createReaderModule(int32_t mode)
 
 void nortavio_destroyReaderModule(int32_t handle)
 {
+    mod_async_stop(handle);
     sim_lock();
     sim_module *m = sim_module_get(handle);
     if (m) {

@@ -15,6 +15,7 @@ enum { RESERVED, EPCBANK, TID, USER, BANKS, EPC_TR = 132 };
 enum { E_OTHER = 0x00, E_NOT_SUPPORTED = 0x01, E_OVERRUN = 0x03, E_LOCKED = 0x04 };   /* Gen2 tag error codes */
 enum { L_PERMA = 1, L_LOCK = 2 };            /* lock bits of the kill, access, EPC, TID and user fields */
 enum { H_USER = 1, H_TID_SOME = 2, H_TID = 4, H_EPC = 8 };   /* untraceable: what the open state no longer sees */
+enum { XPC_U = 0x0008 };                     /* the U bit (21Ch) of XPC_W1 */
 
 typedef struct epc {
     struct epc *next;
@@ -22,7 +23,7 @@ typedef struct epc {
     uint8_t *bank[BANKS], lock[5], *perma;   /* perma: one flag per user word */
     size_t len[BANKS];
     int noPermalock, resultSt;
-    unsigned hide;
+    unsigned hide, u;                        /* u: XPC_U when Untraceable set it */
     sim_buffer result;                       /* what the last challenge left for readBuffer */
 } epc;
 
@@ -227,11 +228,14 @@ OP(permalock)   /* a: block pointer, b: range (16 one-word blocks each); p: thei
     return SIM_OK;
 }
 
-OP(untraceable)   /* a: what the open state no longer sees (H_*) */
+OP(untraceable)   /* a: what the open state no longer sees (H_*); b: the U bit */
 {
     if (!sec)
         return SIM_ST_AUTH;
     e->hide = (unsigned)a;
+    if (e->len[EPCBANK] >= 0x44)
+        e->bank[EPCBANK][0x43] &= (uint8_t)~XPC_U;
+    e->u = b ? XPC_U : 0;
     return SIM_OK;
 }
 
@@ -272,7 +276,7 @@ static epc *known(sim_th *th)
     return t ? epcOf(t) : NULL;
 }
 
-enum { Q_PC, Q_XI, Q_XPC, Q_MDID, Q_TMN };
+enum { Q_PC, Q_XI, Q_XPC, Q_MDID, Q_TMN, Q_EPC_TID };
 
 static int query(sim_th *th, int what, int *v)
 {
@@ -280,8 +284,10 @@ static int query(sim_th *th, int what, int *v)
     epc *e = known(th);
     if (e) {
         const uint8_t *m = e->bank[EPCBANK], *tid = e->bank[TID];
-        int pc = m[2] << 8 | m[3];
-        *v = what == Q_PC ? pc : what == Q_XI ? pc >> 9 & 1 : what == Q_XPC ? (e->len[EPCBANK] >= 0x44 ? m[0x42] << 8 | m[0x43] : 0)
+        int pc = m[2] << 8 | m[3], xpc = (e->len[EPCBANK] >= 0x44 ? m[0x42] << 8 | m[0x43] : 0) | (int)e->u;
+        size_t n = e->len[TID];   /* the IDD holds EPC and TID when it ends with the TID */
+        *v = what == Q_PC ? pc : what == Q_XI ? (pc >> 9 & 1) | (e->u != 0) : what == Q_XPC ? xpc
+           : what == Q_EPC_TID ? n && th->uidLen > n && !memcmp(th->uid + th->uidLen - n, tid, n)
            : e->len[TID] < 4 ? 0 : what == Q_MDID ? (tid[1] << 4 | tid[2] >> 4) & 0x1FF : (tid[2] & 0x0F) << 8 | tid[3];
     }
     sim_unlock();
@@ -316,11 +322,7 @@ TH(extendedProtocolControlW1)(sim_th *th, uint16_t *xpc)
     *xpc = (uint16_t)v;
     return st;
 }
-TH(isEpcAndTid)(sim_th *th, int32_t *yes)
-{
-    *yes = 0;   /* the IDD holds the EPC alone */
-    return SIM_OK;
-}
+TH(isEpcAndTid)(sim_th *th, int32_t *yes) { return query(th, Q_EPC_TID, yes); }
 TH(epcToHexString)(sim_th *th, char *buf, size_t size) { return hex(th, 0, buf, size); }
 TH(tidToHexString)(sim_th *th, char *buf, size_t size) { return hex(th, 1, buf, size); }
 TH(tagModelNumber)(sim_th *th)
@@ -371,7 +373,7 @@ TH(readPermalockStatus)(sim_th *th, int32_t bank, size_t ptr, size_t range, sim_
 }
 TH(untraceable)(sim_th *th, uint8_t uFlag, uint16_t hide, uint8_t range, sim_buffer *pw)
 {
-    return run(th, pw, untraceable, 0, hide, 0, NULL);
+    return run(th, pw, untraceable, 0, hide, uFlag, NULL);
 }
 TH(authenticate)(sim_th *th, uint8_t authMode, uint8_t csi, uint8_t cryptoTime, sim_buffer *msg, sim_buffer *rsp, sim_buffer *pw)
 {

@@ -106,6 +106,8 @@ static int writeRule(c14 *c, size_t first, size_t n, const uint8_t **bytes)
                 return st;
         } else if (ul && bs == 4) {
             uint8_t *m = merged + (b - first) * 4;
+            if (t->blockCount < 3)
+                return SIM_ST_TAG_ADDR;   /* no lock page */
             if (b < 2 || (b >= 3 && b < 16 && ((t->data[10] | t->data[11] << 8) >> b) & 1))
                 return SIM_ST_TAG_WRITE;
             if ((ulc(t) && b >= t->data[0x2A * 4] && !c->keyAuth) || (t->thType == 42 && c->hasPwd && !c->access))

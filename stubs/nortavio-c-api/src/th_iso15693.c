@@ -219,16 +219,16 @@ int32_t nortavio_TagHandler_ThIso15693_transparentCommand(sim_th *th, uint8_t mo
         st = sim_th_done(&h, st ? st : sim_th_iso(&h, SIM_ISO_NOT_SUPPORTED, 0));
         sim_unlock();
     }
+    sim_lock();
     th->lastIsoError = h.lastIsoError;
     th->errorBlock = h.errorBlock;
     if (st == SIM_ERR_COMMAND_PARAMETER)
         sim_th_done(th, st);
+    sim_unlock();
     uint8_t head[2] = { st ? 0x01 : 0x00, (uint8_t)h.lastIsoError };
     sim_buf_set(rsp, head, !st ? 1 : st == SIM_ST_ISO_ERROR ? 2 : 0);
     if (!st)
         sim_buf_append(rsp, out.data, out.size);
-    while (rsp->size && 8 * rsp->size < rspBitLen)   /* padded to the expected response length */
-        sim_buf_append(rsp, "", 1);
     free(out.data);
     free(sec.data);
     return st;

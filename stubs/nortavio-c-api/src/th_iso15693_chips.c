@@ -29,7 +29,7 @@ typedef struct chip {
     sim_key key[KEYS];
     unsigned shown, keyLocked;      /* key places presented and locked, one bit each */
     int eas, easLocked, easProt, afiProt, privacy, pwd64, killLocked, auth, cfg, eh, resultSt;
-    uint8_t easId[2], ppa, ppCond, *prot, *sector, config[CONFIG];
+    uint8_t easId[2], ppa, ppCond, *prot, *sector, config[CONFIG], keySt[KEYS];
     sim_buffer result;              /* what the last challenge left for readBuffer */
 } chip;
 
@@ -111,14 +111,21 @@ static int allowed(const chip *c, int k)
     return c->auth || (shown(c, k) && (!c->pwd64 || (shown(c, PW_READ) && shown(c, PW_WRITE))));
 }
 
+/* An STM protect status s (bit 0 lock, 1-2 read/write, 3-4 password) refuses a read or a write */
+static int stmDenied(const chip *c, int s, int write)
+{
+    int rw = s >> 1 & 3, pw = s >> 3 & 3, ok = pw && shown(c, PW_STM + pw);
+    return s & 1 && ((rw & 1 && !ok) || (write && (rw & 2 || !ok)));
+}
+
 int sim_chip_access(sim_th *th, sim_tag *t, size_t first, size_t n, int write)
 {
     chip *c = find(t);
     for (size_t b = first; c && b < first + n; b++) {
-        int p = c->prot[b], s = c->sector[b / SECTOR], rw = s >> 1 & 3, pw = s >> 3 & 3, ok = pw && shown(c, PW_STM + pw);
-        if ((p & P_READ && !allowed(c, PW_READ)) || (s & 1 && rw & 1 && !ok))
+        int p = c->prot[b], s = c->sector[b / SECTOR];
+        if ((p & P_READ && !allowed(c, PW_READ)) || stmDenied(c, s, 0))
             return sim_th_iso(th, write ? SIM_ISO_LOCKED : ISO_READ_PROTECTED, b);
-        if (write && ((p & P_WRITE && !allowed(c, PW_WRITE)) || (s & 1 && (rw & 2 || !ok))))
+        if (write && ((p & P_WRITE && !allowed(c, PW_WRITE)) || stmDenied(c, s, 1)))
             return sim_th_iso(th, SIM_ISO_LOCKED, b);
     }
     return SIM_OK;
@@ -163,6 +170,8 @@ OP(present)
         return SIM_ERR_COMMAND_PARAMETER;
     if (c->privacy && a != PW_PRIVACY)
         return SIM_ST_NO_TAG;
+    if (stmDenied(c, c->keySt[a], 0))
+        return sim_th_iso(th, ISO_READ_PROTECTED, 0);
     c->shown &= ~(1u << a);
     if (!sim_key_eq(&c->key[a], p))
         return SIM_ST_AUTH;
@@ -193,7 +202,7 @@ OP(writeKey)   /* a: key place (presented first unless it is the kill code); p: 
         return SIM_ERR_COMMAND_PARAMETER;
     if (a != KILL && !shown(c, a))
         return SIM_ST_AUTH;
-    if (a == KILL ? c->killLocked : (int)(c->keyLocked >> a & 1))
+    if ((a == KILL ? c->killLocked : (int)(c->keyLocked >> a & 1)) || stmDenied(c, c->keySt[a], 1))
         return sim_th_iso(th, SIM_ISO_LOCKED, 0);
     memcpy(c->key[a].b, k->data, k->size);
     c->key[a].n = k->size;
@@ -212,6 +221,18 @@ OP(lockKey)   /* a: key place */
         c->killLocked = 1;
     else
         c->keyLocked |= 1u << a;
+    return SIM_OK;
+}
+
+OP(lockKeyStatus)   /* STM: locks key place a; b: its read/write and password bits, applied as lockSector's */
+{
+    if (a < 0)
+        return SIM_ERR_COMMAND_PARAMETER;
+    if (a != KILL && !shown(c, a))
+        return SIM_ST_AUTH;
+    if (c->keySt[a] & 1)
+        return sim_th_iso(th, SIM_ISO_ALREADY_LOCKED, 0);
+    c->keySt[a] = (uint8_t)(b | 1);
     return SIM_OK;
 }
 
@@ -273,6 +294,8 @@ OP(killTag)   /* a: key place of the password needed, -1 none; p: the password *
 {
     if (a >= 0 && (a == KILL ? !sim_key_eq(&c->key[KILL], p) : !shown(c, a)))
         return SIM_ST_AUTH;
+    if (a == KILL && stmDenied(c, c->keySt[KILL], 0))
+        return sim_th_iso(th, ISO_READ_PROTECTED, 0);
     c->t->state = SIM_GONE;
     return SIM_OK;
 }
@@ -417,7 +440,7 @@ OP(writeCfg)   /* a: configuration bits to write (EH 0-2, DO 3), b: their value 
 {
     c->cfg = (c->cfg & ~(int)a) | ((int)b & (int)a);
     if (a == 0x07 && c->eh)
-        c->eh = 0x07;
+        c->eh = 0x06 | ((int)b >> 2 & 1);   /* WR_EH received; 07h when it set EHCfg2 */
     return SIM_OK;
 }
 
@@ -548,9 +571,12 @@ TH(STM_LRI2K_writeKill)(sim_th *th, sim_buffer *code) { return run(th, writeKey,
 TH(STM_LRI2K_lockKill)(sim_th *th) { return run(th, lockKey, KILL, 0, NULL); }
 TH(STM_LRIS2K_kill)(sim_th *th, sim_buffer *code) { return run(th, killTag, KILL, 0, code); }
 TH(STM_LRIS2K_writeKill)(sim_th *th, sim_buffer *code) { return run(th, writeKey, KILL, 0, code); }
-TH(STM_LRIS2K_lockKill)(sim_th *th, uint8_t status) { return run(th, lockKey, KILL, 0, NULL); }
+TH(STM_LRIS2K_lockKill)(sim_th *th, uint8_t status) { return run(th, lockKeyStatus, KILL, status, NULL); }
 TH(STM_LRIS2K_writePassword)(sim_th *th, int32_t n, sim_buffer *pw) { return run(th, writeKey, stmPlace(n, 0), 0, pw); }
-TH(STM_LRIS2K_lockPassword)(sim_th *th, int32_t n, uint8_t status) { return run(th, lockKey, stmPlace(n, 0), 0, NULL); }
+TH(STM_LRIS2K_lockPassword)(sim_th *th, int32_t n, uint8_t status)
+{
+    return run(th, lockKeyStatus, stmPlace(n, 0), status, NULL);
+}
 TH(STM_LRIS2K_presentPassword)(sim_th *th, int32_t n, sim_buffer *pw) { return run(th, present, stmPlace(n, 0), 0, pw); }
 TH(STM_LRIS2K_lockMemoryArea)(sim_th *th, size_t block, uint8_t status)
 {

@@ -43,16 +43,21 @@ static size_t scan(sim_disc *d)
     return d->nqueue - before;
 }
 
+/* A discovery thread, which ends once a later start made another one */
+typedef struct discRun { sim_disc *d; unsigned gen; } discRun;
+
 static void *run(void *arg)
 {
-    sim_disc *d = arg;
+    discRun a = *(discRun *)arg;
+    sim_disc *d = a.d;
+    free(arg);
     for (;;) {
         usleep(100000);
         sim_lock();
-        size_t queued = d->running ? scan(d) : 0;
+        int go = d->running && d->gen == a.gen;
+        size_t queued = go ? scan(d) : 0;
         nortavio_listener_cb cb = d->cb;
         void *any = d->any;
-        int go = d->running;
         sim_unlock();
         if (!go)
             return NULL;
@@ -70,7 +75,9 @@ int sim_disc_start(sim_disc *d, nortavio_listener_cb cb, void *any)
         d->nknown = d->nqueue = 0;
         scan(d);
         d->running = 1;
-        pthread_create(&d->thread, NULL, run, d);
+        discRun *a = malloc(sizeof *a);
+        *a = (discRun){ d, ++d->gen };
+        pthread_create(&d->thread, NULL, run, a);
     }
     sim_unlock();
     return SIM_OK;

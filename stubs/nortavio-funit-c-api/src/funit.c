@@ -21,6 +21,7 @@ static const struct { const char *name, *text; int type, outputs, swType, uhf; }
     { "uhf-ant-static", "UHF antenna", UHF_ANT, 0, -1, 1 },
 };
 #define KIND(n) kinds[(n)->kind]
+enum { DEPTH = 64 };   /* units from a reader channel to the deepest one */
 
 static fu_node *node(fu_module *m, void *p)
 {
@@ -38,7 +39,7 @@ static fu_node *childAt(fu_module *m, fu_node *parent, size_t ch)
     return NULL;
 }
 
-/* The channels from the reader to n: reader channel, then the output of each unit on the way */
+/* The channels from the reader to n (at most DEPTH): reader channel, then the output of each unit on the way */
 static size_t channels(fu_node *n, size_t *ch)
 {
     size_t k = 0, i;
@@ -98,7 +99,7 @@ static fu_hw *reach(fu_module *m, fu_node *n, int *st, sim_rec **line)
 {
     sim_module *rm;
     sim_rec *r = fu_reader(m, &rm), *l;
-    size_t ch[64], k = channels(n, ch);
+    size_t ch[DEPTH], k = channels(n, ch);
     char path[256];
     int created;
     if (!r) {
@@ -171,10 +172,15 @@ static void *create(int32_t h, size_t ch, void *parent, int kind)
     sim_module *rm;
     sim_rec *r = m ? fu_reader(m, &rm) : NULL;
     int st = SIM_OK;
+    size_t depth = 1;
+    for (fu_node *q = p; q; q = q->parent)
+        depth++;
     if (!r)
         st = SIM_ERR_READER_HANDLE;
     else if (parent && !p)
         st = SIM_ERR_POINTER;
+    else if (depth > DEPTH)
+        st = FU_INVALID_PARENT_TYPE;
     else if (p ? !KIND(p).outputs || KIND(p).uhf != kinds[kind].uhf
                : (nortavio_ReaderType_isUhfReader(r->type) != 0) != kinds[kind].uhf)
         st = FU_INVALID_PARENT_TYPE;
@@ -290,7 +296,7 @@ int32_t nortavio_FunctionUnit_funit_summary(int32_t h, sim_strbuf *s)
     int st = !m ? SIM_ERR_READER_HANDLE : !s ? SIM_ERR_POINTER : SIM_OK;
     if (!st) {
         fu_list all = { 0 };
-        size_t ch[64], k, len = 0;
+        size_t ch[DEPTH], k, len = 0;
         char *t = calloc(1, 1), path[256];
         treeOrder(m, NULL, &all);
         for (size_t i = 0; i < all.n; i++) {
@@ -330,7 +336,9 @@ int32_t nortavio_FunctionUnit_FunitElement_address(int32_t h, void *e, Native_NO
     if (!st) {
         char *d = a->m_description;
         size_t size = sizeof a->m_description;
-        a->m_channelsSize = channels(n, a->m_channels);
+        size_t ch[DEPTH], k = channels(n, ch), max = sizeof a->m_channels / sizeof a->m_channels[0];
+        a->m_channelsSize = k < max ? k : max;
+        memcpy(a->m_channels, ch, a->m_channelsSize * sizeof *ch);
         a->m_idx = (size_t)-1;
         snprintf(d, size, "%s on RF channel %zu", KIND(n).text, a->m_channels[0]);
         for (size_t i = 1; i < a->m_channelsSize; i++)
@@ -342,7 +350,7 @@ int32_t nortavio_FunctionUnit_FunitElement_address(int32_t h, void *e, Native_NO
 int32_t nortavio_FunctionUnit_FunitElement_elementPath(int32_t h, void *e, fu_list *list)
 {
     fu_module *m;
-    fu_node *n, *way[64];
+    fu_node *n, *way[DEPTH];
     int st;
     size_t k = 0;
     sim_lock();
@@ -561,8 +569,8 @@ int32_t nortavio_FunctionUnit_FunitHfMuxSingle_writeConfig(int32_t h, void *e, s
 static int32_t selectAntenna(int32_t h, void *e, int type)
 {
     fu_module *m;
-    fu_node *n, *way[64];
-    fu_hw *hw[64];
+    fu_node *n, *way[DEPTH];
+    fu_hw *hw[DEPTH];
     sim_module *rm;
     int st;
     size_t k = 0;
