@@ -104,6 +104,7 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
 
     private void Connect(NORTAVIO.Connector connector, string deviceSerial)
     {
+        StopInventoryLoop();
         _reader?.Dispose();
         _reader = new NORTAVIO.ReaderModule(NORTAVIO.RequestMode.Iso15693Mode);
         _reader.connect(connector);

@@ -83,7 +83,9 @@ public class TagDecoder
         int blocks = (bytes.Length + blockSize - 1) / blockSize;
         System.Array.Resize(ref bytes, blocks * blockSize);
         using var buffer = new NORTAVIO.DataBuffer(bytes);
-        return handler.writeMultipleBlocks(0, (ulong)blocks, (ulong)blockSize, buffer) == NORTAVIO.ErrorCode.Ok;
+        if (handler.writeMultipleBlocks(0, (ulong)blocks, (ulong)blockSize, buffer) != NORTAVIO.ErrorCode.Ok) return false;
+        // NisoTagParser decodes DSFID 6 only, so a blank or non-library tag gets that DSFID too.
+        return info.dsfId() == 6 || handler.writeDsfId(6) == NORTAVIO.ErrorCode.Ok;
     }
 
     public static bool WriteAfi(NORTAVIO.TagHandler.ThIso15693 handler, byte afi) => handler.writeAFI(afi) == NORTAVIO.ErrorCode.Ok;

@@ -58,16 +58,16 @@ namespace NORTAVIO
         /// <returns>The input event item if an item is available, else null.</returns>
         public InputEventItem popInItem()
         {
-            InputEventItem inputEventItem = new InputEventItem();
-            int rc = NativeMethods.nortavio_io_popInItem(readerHandle, ref inputEventItem.internalInputEventItem);
+            Native_NORTAVIO_InputEventItem nativeInputEventItem = new Native_NORTAVIO_InputEventItem();
+            int rc = NativeMethods.nortavio_io_popInItem(readerHandle, ref nativeInputEventItem);
             // A negative status throws, zero means no event was queued and null is returned, and a
-            // positive value means the struct was filled in place.
+            // positive value means the record was filled and the item is built over it.
             if (rc < 0)
                 throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_io_popInItem");
             else if (rc == 0)
                 return null;
             else
-                return inputEventItem;
+                return new InputEventItem(ref nativeInputEventItem);
         }
 
         /// <summary>

@@ -1,8 +1,7 @@
 /*
  * Wraps one native input-change record: the input values before and after the change, plus a
- * DateTime wrapper over the record's time field. IO.popInItem creates one with the default
- * constructor and has the native side fill its struct in place. The ref constructor copies an
- * existing native record instead.
+ * DateTime wrapper over the record's time field. IO.popInItem builds one with the ref
+ * constructor from the record that the native side filled.
  */
 using System;
 
@@ -18,8 +17,7 @@ namespace NORTAVIO
 
         internal InputEventItem()
         {
-            // The struct is still its default value here; IO.popInItem later fills it in place
-            // through ref.
+            // The struct keeps its default value, so the time wrapper reads zero.
             m_dateTime = new DateTime(ref internalInputEventItem.m_dateTime);
         }
 

@@ -18,11 +18,12 @@ namespace NORTAVIO.Tests
                 IO io = reader.io();
                 Assert.Equal(ErrorCode.Ok, io.getInput(out uint input));
                 Assert.Equal(1u, input);
+                reader.clock().setSystemClock(new DateTime(2030, 11, 12, 13, 14, 15, 0));
                 FieldFile.Write(ModuleReader.Line(0x00A40301, "inputs=03"));
                 Assert.Equal(1UL, io.inQueueItemCount());
                 InputEventItem item = io.popInItem();
                 Assert.Equal((1u, 3u), (item.previousInput(), item.currentInput()));
-                Assert.True(item.dateTime().isValidDate());
+                Assert.Equal("2030-11-12T13:14", item.dateTime().toString().Substring(0, 16));
                 Assert.Null(io.popInItem());
 
                 FieldFile.Write(ModuleReader.Line(0x00A40301, "inputs=00"));

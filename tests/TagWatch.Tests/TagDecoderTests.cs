@@ -88,10 +88,9 @@ public class TagDecoderTests : System.IDisposable
     }
 
     [Fact]
-    public void WrittenPayloadDecodes()
+    public void WrittenPayloadDecodesOnABlankTag()
     {
-        string data = System.Convert.ToHexString(NisoTagEncoder.Encode(Book));
-        var handler = Tag("E004010000000004", $"dsfid=06 blocksize=8 blocks=8 data={data}");
+        var handler = Tag("E004010000000004", "dsfid=00 blocksize=8 blocks=8");
         var payload = new TagDataModel { NisoElements = new() { [1] = NisoTagEncoder.EncodeElement(1, "30400124") } };
 
         Assert.True(TagDecoder.WritePayload(handler, payload));
