@@ -162,6 +162,8 @@ namespace NORTAVIO.FunctionUnit.Tests
                 Assert.Equal(FunitErrorCode.Ok, ant.retune());
                 Assert.Equal(ReaderStatus.ExtDeviceErr, ant.setCapacities(300, 90));
                 Assert.Equal(2, ext.lastFunctionUnitStatus());
+                Assert.Equal(FunitErrorCode.InvalidUnitAddress, ant.changeTunerAddress(0));
+                Assert.Equal((0, 0), (ext.lastReaderStatus(), ext.lastFunctionUnitStatus()));
 
                 Assert.Equal(FunitErrorCode.Ok, ant.setMode(1));
                 Assert.Equal(FunitErrorCode.Ok, ant.setOutputs(0x03));
@@ -171,7 +173,6 @@ namespace NORTAVIO.FunctionUnit.Tests
                 ant.getAntennaValues(values);
                 Assert.Equal(120u, values.c1());
 
-                Assert.Equal(FunitErrorCode.InvalidUnitAddress, ant.changeTunerAddress(16));
                 Assert.Equal(FunitErrorCode.Ok, ant.changeTunerAddress(5));
                 Assert.Equal(5UL, ant.tunerAddress());
                 Assert.Equal(FunitErrorCode.Ok, ant.detect());

@@ -145,6 +145,20 @@ namespace NORTAVIO.Tests
         }
 
         [Fact]
+        public void ReadersWithoutSerialKeepTheirOwnConfiguration()
+        {
+            FieldFile.Write("reader usb=00A40105 type=0x0105", "reader usb=00A40106 type=0x0105");
+            using (ReaderModule first = FieldFile.Connect(0x00A40105))
+            using (ReaderModule second = FieldFile.Connect(0x00A40106))
+            {
+                Assert.Equal(ErrorCode.Ok, first.config().changeConfigPara(Power, (byte)2));
+                second.config().readCompleteConfiguration();
+                second.config().getConfigPara(Power, out byte power);
+                Assert.Equal(8, power);
+            }
+        }
+
+        [Fact]
         public void APasswordReaderNeedsTheLogin()
         {
             using (ReaderModule reader = ModuleReader.Connect(0x00A40105, "password=1234ABCD"))

@@ -48,13 +48,15 @@ namespace NORTAVIO.Tests
         }
 
         [Fact]
-        public void ComPortListHoldsTheNumberedPortsOfThePrefix()
+        public void ComPortListHoldsTheNumberedPortsOfThePrefixOrAll()
         {
             FieldFile.Write("reader com=COM12 type=0x0105 serial=SIM-COM-12", "reader com=COM3 type=0x0105 serial=SIM-COM-3",
                 "reader com=/dev/ttyUSB0 type=0x0105 serial=SIM-COM-USB");
             List<string> ports = new List<string>();
             Assert.Equal(ErrorCode.Ok, ComManager.comPortList("COM", 1, 20, ports));
             Assert.Equal(new[] { "COM3", "COM12" }, ports);
+            Assert.Equal(ErrorCode.Ok, ComManager.comPortList(null, 0, 5, ports));
+            Assert.Equal(new[] { "/dev/ttyUSB0", "COM3" }, ports);
             Assert.Equal(ErrorCode.CommandParameter, ComManager.comPortList("COM", 5, 1, ports));
             Assert.Equal(ErrorCode.CommandParameter, ComManager.lastError());
             Assert.Equal("Command parameter error", ComManager.lastErrorText());

@@ -20,10 +20,12 @@ namespace NORTAVIO.Tests
             using (ReaderModule reader = FieldFile.Connect())
             {
                 Diagnostic diag = reader.diagnostic();
+                reader.clock().setSystemClock(new DateTime(2031, 3, 4, 5, 6, 7, 0));
                 Assert.Equal(ErrorCode.Ok, diag.readReaderDiagnostic());
                 Assert.Equal(1UL, diag.queueItemCount());
                 DiagEventItem item = diag.popItem();
                 Assert.Null(diag.popItem());
+                Assert.Equal("2031-03-04T05:06", item.dateTime().toString().Substring(0, 16));
 
                 Assert.True(item.error().eeprom1().isOn());
                 Assert.True(item.error().adc().isOff());

@@ -73,8 +73,8 @@ namespace NORTAVIO.Tests
                 using (ThIso14443 nxp = (ThIso14443)reader.hm().createTagHandler(0))
                 using (ThIso14443 st = (ThIso14443)reader.hm().createTagHandler(3))
                 {
-                    Assert.Equal("NXP Semiconductors", nxp.manufacturerName());
-                    Assert.Equal("STMicroelectronics", st.manufacturerName());
+                    Assert.Equal("NXP", nxp.manufacturerName());
+                    Assert.Equal("STM Microelectronics", st.manufacturerName());
                 }
             }
         }

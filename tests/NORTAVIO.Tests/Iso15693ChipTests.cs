@@ -312,6 +312,7 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ErrorCode.Ok, th.read(2, 1, out ulong blockSize, security, data));
                 Assert.Equal("01020304", data.toHexString());
                 Assert.Equal(ErrorCode.FunctionNotSupported, th.writeByte(2, 1));
+                Assert.Equal(ErrorCode.FunctionNotSupported, reader.lastError());
                 Assert.Equal(ErrorCode.Ok, th.setAdvancedQuietBit(true));
                 Assert.Equal(ReaderStatus.NoTag, reader.hm().inventory());
                 Assert.Equal(ErrorCode.Ok, th.setAdvancedQuietBit(false));
@@ -327,7 +328,7 @@ namespace NORTAVIO.Tests
             using (var th = firstTag<ThIso15693>(reader))
             using (DataBuffer rsp = new DataBuffer())
             {
-                Assert.Equal("NXP Semiconductors", th.manufacturerName());
+                Assert.Equal("NXP", th.manufacturerName());
                 th.setTransparentResponseTimeout(5000);
                 string uid = "0C5A0000100104E0";
                 Assert.Equal(ErrorCode.Ok, th.transparentCommand(0, 8, 0, 0, 8, B("2221" + uid + "01CAFEBABE"), rsp));

@@ -21,6 +21,8 @@ namespace NORTAVIO.Tests
                     Log log = reader.log();
                     AppLoggingParam param = AppLoggingParam.createQueueLogger();
                     param.useFileLogging(file);
+                    Assert.Equal(ErrorCode.FunctionNotSupported, log.startLogging(AppLoggingParam.createAndroidLogCatLogger()));
+                    Assert.Equal(ErrorCode.FunctionNotSupported, reader.lastError());
                     Assert.Equal(ErrorCode.Ok, log.startLogging(param));
                     log.appendLogMessage("shelf 3 scanned");
                     reader.clock().setSystemTimezone("Nowhere");

@@ -98,6 +98,7 @@ namespace NORTAVIO.Tests
                 Assert.Equal(1UL, th.errorDBAddress());
 
                 Assert.Equal(ErrorCode.Ok, th.readMultipleBlocks(0, 2, out ulong blockSize, security, data));
+                Assert.Equal(0UL, th.errorDBAddress());
                 Assert.Equal(new byte[] { 0, 1 }, security.data());
                 Assert.Equal(new byte[] { 0x11, 0x11, 0x11, 0x11, 0, 0, 0, 0 }, data.data());
                 Assert.Equal(ErrorCode.Ok, th.getMultipleBlockSecurityStatus(1, 1, security));

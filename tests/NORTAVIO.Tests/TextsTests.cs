@@ -14,9 +14,9 @@ namespace NORTAVIO.Tests
         [Fact]
         public void CodesHaveNames()
         {
-            Assert.Equal("NXP Semiconductors", Iec7816_MfrCode.toString(Iec7816_MfrCode.Nxp));
-            Assert.Equal("Impinj", EpcC1G2_MaskDesignerId.toString(EpcC1G2_MaskDesignerId.Impinj));
-            Assert.Equal("Index out of range", ErrorCode.toString(ErrorCode.WrpIndexOutOfRange));
+            Assert.Equal("en:Hitachi Ltd., Japan", Iec7816_MfrCode.toString(Iec7816_MfrCode.Hitachi));
+            Assert.Equal("Tego", EpcC1G2_MaskDesignerId.toString(EpcC1G2_MaskDesignerId.Tego));
+            Assert.Equal("Java internal error", ErrorCode.toString(ErrorCode.WrpJavaInternalError));
             Assert.Equal("No transponder", ReaderStatus.toString(ReaderStatus.NoTag));
         }
 

@@ -115,6 +115,7 @@ int sim_type_tr(uint32_t thType);              /* transponder type of a simulate
 size_t sim_hex(const char *s, uint8_t *out, size_t max);             /* hex text to bytes */
 void sim_hexstr(const uint8_t *b, size_t n, char *out, size_t size); /* bytes to hex text */
 int sim_text(char *buf, size_t size, const char *s);                 /* copies text; OK or -181 */
+const char *sim_mfr_name(int code);   /* texts.c: the maker of an IC manufacturer code (ISO/IEC 7816-6) */
 
 const char *sim_status_text(int code);                /* ErrorCode and ReaderStatus texts */
 const char *sim_transponder_name(int trType);
@@ -133,7 +134,7 @@ int sim_chip_access(sim_th *th, sim_tag *t, size_t first, size_t n, int write); 
 int sim_iso14443_read(sim_rec *r, size_t first, size_t n, sim_buffer *data);
 int sim_iso14443_write(sim_rec *r, size_t first, size_t n, const uint8_t **bytes);
 
-/* State a reader keeps beside its line (reader_state.c): one zeroed block per serial and part */
+/* State a reader keeps beside its line (reader_state.c): one zeroed block per serial (else connection) and part */
 void *sim_reader_state(const sim_rec *r, const char *part, size_t size);
 /* Connectors other than USB and TCP (com.c) */
 const char *sim_connector_addr(const Native_NORTAVIO_Connector *c);   /* address of its type; NULL: unknown */

@@ -6,6 +6,7 @@
  */
 #include "nortavio_sim.h"
 #include <ctype.h>
+#include <limits.h>
 #include <stdlib.h>
 #include <string.h>
 #include <strings.h>
@@ -40,10 +41,11 @@ typedef struct { long no; const char *name; } port;
 static int byNo(const void *a, const void *b)
 {
     long x = ((const port *)a)->no, y = ((const port *)b)->no;
-    return (x > y) - (x < y);
+    return x != y ? (x > y) - (x < y) : strcmp(((const port *)a)->name, ((const port *)b)->name);
 }
 
-/* Lists the com= ports named prefix followed by a number from..to, in the order of their numbers */
+/* Lists the com= ports named prefix followed by a number from..to, in the order of their numbers.
+ * With no prefix it lists every port, the range applying where a name ends in a number. */
 int32_t nortavio_ComManager_comPortList(const char *prefix, int32_t from, int32_t to, void *strings)
 {
     sim_lock();
@@ -53,10 +55,17 @@ int32_t nortavio_ComManager_comPortList(const char *prefix, int32_t from, int32_
     size_t n = 0, plen = prefix ? strlen(prefix) : 0;
     for (size_t i = 0; st == SIM_OK && i < sim_nrecs; i++) {
         const char *name = strcmp(sim_recs[i].kind, "reader") ? NULL : sim_get(&sim_recs[i], "com");
-        if (!name || strncmp(name, prefix ? prefix : "", plen) || !isdigit((unsigned char)name[plen]))
+        if (!name || strncmp(name, prefix ? prefix : "", plen))
+            continue;
+        const char *digits = name + (plen ? plen : strlen(name));
+        while (!plen && digits > name && isdigit((unsigned char)digits[-1]))
+            digits--;
+        if (!plen && !*digits)
+            v[n++] = (port){ LONG_MAX, name };
+        if (!isdigit((unsigned char)*digits))
             continue;
         char *end;
-        long no = strtol(name + plen, &end, 10);
+        long no = strtol(digits, &end, 10);
         if (!*end && no >= from && no <= to)
             v[n++] = (port){ no, name };
     }

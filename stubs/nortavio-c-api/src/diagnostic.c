@@ -10,7 +10,6 @@
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
-#include <time.h>
 
 typedef Native_NORTAVIO_DiagEventItem item;
 typedef Native_NORTAVIO_DiagEventItem_SectorError sector;   /* the alert and warning sectors share its layout */
@@ -153,15 +152,10 @@ static void readSector(const sim_rec *r, int which, void *out)
 }
 
 /* The reader's diagnostic state now: diag-hf=<address>:<state>,... */
-static void readEvent(const sim_rec *r, item *e)
+static void readEvent(sim_rec *r, item *e)
 {
-    struct timespec ts;
-    struct tm tm;
     memset(e, 0, sizeof *e);
-    clock_gettime(CLOCK_REALTIME, &ts);
-    localtime_r(&ts.tv_sec, &tm);
-    e->m_dateTime = (Native_NORTAVIO_DateTime){ tm.tm_year + 1900, tm.tm_mon + 1, tm.tm_mday, tm.tm_hour,
-                                                tm.tm_min, tm.tm_sec, (int32_t)(ts.tv_nsec / 1000000) };
+    mod_clock_now(r, &e->m_dateTime);
     readSector(r, ERR, &e->m_error);
     readSector(r, ALERT, &e->m_alert);
     readSector(r, WARN, &e->m_warning);
@@ -178,7 +172,7 @@ static void readEvent(const sim_rec *r, item *e)
 typedef struct { item last, *sets; size_t n; int seen; } history;
 
 /* Reads the reader's state into e and records it in the buffer when it is new or changed */
-static history *observe(const sim_rec *r, item *e)
+static history *observe(sim_rec *r, item *e)
 {
     history *h = sim_reader_state(r, "diag", sizeof *h);
     size_t from = offsetof(item, m_hfStateSize);

@@ -107,6 +107,7 @@ int32_t nortavio_hm_tagItem(int32_t handle, size_t index, Native_NORTAVIO_TagIte
     int st = !m ? SIM_ERR_READER_HANDLE : index >= m->ntable ? SIM_ERR_INDEX : SIM_OK;
     if (!st)
         fillItem(ti, &m->table[index]);
+    sim_module_status(m, st);
     sim_unlock();
     return st;
 }
@@ -117,6 +118,7 @@ int32_t nortavio_hm_getTagHandlerType(int32_t handle, size_t index, uint32_t *ty
     sim_module *m = sim_module_get(handle);
     int st = !m ? SIM_ERR_READER_HANDLE : index >= m->ntable ? SIM_ERR_INDEX : SIM_OK;
     *type = st ? 0 : m->table[index].tag->thType;
+    sim_module_status(m, st);
     sim_unlock();
     return st;
 }
@@ -128,6 +130,7 @@ int32_t nortavio_hm_setUsageMode(int32_t handle, int32_t mode)
     int st = !m ? SIM_ERR_READER_HANDLE : (mode != USE_TABLE && mode != USE_QUEUE) ? SIM_ERR_COMMAND_PARAMETER : SIM_OK;
     if (!st)
         m->usageMode = mode;
+    sim_module_status(m, st);
     sim_unlock();
     return st;
 }
@@ -184,6 +187,7 @@ int32_t nortavio_hm_createTagHandler(int32_t handle, const Native_NORTAVIO_TagIt
     sim_tag *t = itemTag(ti, &type);
     int st = !m ? SIM_ERR_READER_HANDLE : !t ? SIM_ERR_CREATE_TH : SIM_OK;
     *out = st ? NULL : newTh(handle, SIM_TH_ADDRESSED, type, t);
+    sim_module_status(m, st);
     sim_unlock();
     return st;
 }
@@ -220,6 +224,7 @@ int32_t nortavio_hm_createNonAddressedTagHandler(int32_t handle, uint32_t type, 
     sim_module *m = sim_module_get(handle);
     int st = !m ? SIM_ERR_READER_HANDLE : sim_type_tr(type) < 0 ? SIM_ERR_CREATE_TH : SIM_OK;
     *out = st ? NULL : newTh(handle, SIM_TH_NON_ADDRESSED, type, NULL);
+    sim_module_status(m, st);
     sim_unlock();
     return st;
 }

@@ -78,7 +78,8 @@ void mod_log(int handle, const char *text)
     }
 }
 
-/* Runs body with s, the log state of a ReaderModule handle; -182 for an unknown handle */
+/* Runs body with s, the log state of a ReaderModule handle, and records the status as the
+ * module's last error; -182 for an unknown handle */
 #define WITH_LOG(handle, body)                              \
     sim_lock();                                             \
     int st = SIM_ERR_READER_HANDLE;                         \
@@ -87,6 +88,7 @@ void mod_log(int handle, const char *text)
         st = SIM_OK;                                        \
         body;                                               \
     }                                                       \
+    sim_module_status(sim_module_get(handle), st);          \
     sim_unlock();                                           \
     return st;
 

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the reader vendor's nortavio-c-api (see README.md): texts and lookups. The
  * sections of the reader information report (ReaderInfo), each written from the record's fields,
- * a few chip manufacturer codes (IEC 7816-6) and EPC mask designer ids, and the version of this
+ * the chip manufacturer codes (IEC 7816-6) and EPC mask designer ids, and the version of this
  * stand-in library and of the C library it depends on.
  */
 #include "nortavio_sim.h"
@@ -13,44 +13,157 @@ enum { LIB_MAJOR = 1, LIB_MINOR = 0, LIB_DEVEL = 0 };
 
 int32_t nortavio_ReaderType_toString(uint32_t type, char *buf, size_t size);   /* reader.c */
 
-typedef struct named { int code; const char *name; } named;
-
-static const named mfrCodes[] = {
-    { 0x01, "Motorola" }, { 0x02, "STMicroelectronics" }, { 0x04, "NXP Semiconductors" },
-    { 0x05, "Infineon Technologies" }, { 0x07, "Texas Instruments" }, { 0x08, "Fujitsu" },
-    { 0x16, "EM Microelectronic-Marin" },
-}, mdIds[] = {
-    { 1, "Impinj" }, { 2, "Texas Instruments" }, { 3, "Alien Technology" }, { 6, "NXP Semiconductors" },
-    { 7, "STMicroelectronics" }, { 11, "EM Microelectronic-Marin" },
+/* IC manufacturer codes (ISO/IEC 7816-6): the name and the title of each code that
+ * Iec7816_MfrCode.cs names, as written there */
+static const struct { int code; const char *name, *title; } mfrCodes[] = {
+    { 1, "Motorola", "Motorola, USA / Phoenix, USA" },
+    { 2, "STM Microelectronics", "SGS Thomson Microelectric SA, France" },
+    { 3, "Hitachi", "Hitachi Ltd., Japan" },
+    { 4, "NXP", "NXP B.V. / PHILIPS Semiconductors GmbH, Germany" },
+    { 5, "Infineon", "Infineon Technologies AG, Germany" },
+    { 6, "Cylink", "Cylink Corporation" },
+    { 7, "Texas Instruments", "Texas Instruments Semiconductors Philippines" },
+    { 8, "Fujitsu", "Fujitsu Semiconductors, Japan" },
+    { 9, "Matsushita", "Matsushita Semiconductors, Japan" },
+    { 10, "NEC", "NEC Japan" },
+    { 11, "Oki", "Oki Electric Industry Co. Ltd" },
+    { 12, "Toshiba", "Toshiba Corporation, Japan" },
+    { 13, "Mitsubishi", "Mitsubishi Electric Corporation, Japan" },
+    { 14, "Samsung", "Samsung Electronics Company Ltd, Korea" },
+    { 15, "Hyundai Electronics", "Hyundai Electronics, Korea" },
+    { 16, "LG Semiconductors", "LG Semiconductors Company Limited" },
+    { 17, "EMOSYN-EM", "EM Microelectronic-Marin SA, Switzerland" },
+    { 18, "INSIDE Technologies", "INSIDE Technology, France" },
+    { 19, "ORGA Kartensysteme GmbH", "ORGA Kartensysteme GmbH, Germany" },
+    { 20, "Sharp", "Sharp Corporation, Japan" },
+    { 21, "Microchip", "Atmel Corporation, France" },
+    { 22, "EMARIN", "EM Microelectronic-Marin SA, Switzerland" },
+    { 24, "SMARDTV", "SMARDTV SA, Switzerland. Formerly: SCM Microsystems Inc., USA" },
+    { 25, "Xicor", "Xicor Inc., USA" },
+    { 26, "Sony", "Sony Corporation, Japan" },
+    { 27, "Malaysia Microelectronics Solutions", "Malaysia Microelectronic Solutions Sdn Bhd, Malaysia" },
+    { 28, "EMOSYN", "Emosyn, USA" },
+    { 29, "Shanghai Fudan", "Shanghai Fudan Microelectronics, PR China" },
+    { 30, "Magellan", "Magellan Technology Pty Limited, Australia" },
+    { 31, "Melexis", "Melexis NV., Belgium" },
+    { 32, "Renesas Technology", "Renesas Technology Corp., Japan" },
+    { 33, "Tagsys", "TAGSYS, France" },
+    { 34, "Transcore", "Transcore, USA" },
+    { 35, "Shanghai Belling", "Shanghai belling corp., ltd, PR China" },
+    { 36, "Masktech", "MASKTECH Germany GmbH, Germany" },
+    { 37, "Innovision Research and Technology", "Innovision Research and Technology plc, UK" },
+    { 38, "Hitachi ULSI", "Hitachi ULSI Systems Co., Ltd., Japan" },
+    { 39, "Cypak", "Cypak AB, Sweden" },
+    { 40, "Ricoh", "Ricoh Co Ltd.,Japan" },
+    { 41, "ASK", "ASK, France" },
+    { 42, "Unicore Systems", "Unicore Systems Ltd., Hungary" },
+    { 44, "Impinj", "Impinj, Inc. USA" },
+    { 45, "Right Plug", "RightPlug Alliance USA" },
+    { 46, "Broadcom", "Broadcom, USA" },
+    { 47, "MStar", "MStar Semiconductors, Inc, Taiwan, ROC" },
+    { 48, "EEDAR Microelectronics", "EEDAR Microelectronics Co., Ltd, PRC" },
+    { 49, "RFIDsec", "RFIDSEC, Denmark" },
+    { 50, "Schweizer Electronights", "Schweizer Electronights AG, Switzerland" },
+    { 51, "AMIC", "AMIC Technology, Taiwan (Taiwan ROC)" },
+    { 52, "Mikron JSC", "Mikron JSC, Russia" },
+    { 53, "Fraunhofer IPMS", "Fraunhofer IPMS" },
+    { 55, "Kovio", "Kovio, USA" },
+    { 56, "HMT Microelectronic", "HMT Microelectronic Ltd, Switzerland" },
+    { 57, "Silicon Craft", "SiliconCraft Technology, Taiwan (ROC)" },
+    { 58, "Advanced Film Device", "Advanced Film Device Inc., Japan" },
+    { 59, "Nitecrest", "Nitecrest Ltd., UK" },
+    { 60, "Verayo", "Verayo Inc., USA" },
+    { 61, "HID Global", "HID Global, USA" },
+    { 62, "Productivity Engineering", "Productivity Engineering GmbH, Germany" },
+    { 63, "Austria Microsystems", "austriamicrosystems AG (reserved), Austria" },
+    { 64, "Gemalto", "Gemalto SA, France" },
+    { 65, "Renesas Electronics", "Renesas Electronics Corporation, Japan" },
+    { 66, "3alogics", "3alogics Co., Ltd, Korea" },
+    { 67, "Top Troniq Lianyungang", "Top Troniq Lianyungang Electronic Co., Ltd, PR China" },
+    { 68, "GenTag", "Gentag Inc, USA" },
+    { 69, "Invengo Information Technology", "Invengo Information Technology Co.Ltd, PR China" },
+    { 70, "Guangzhou Sysur Microelectronics", "Guangzhou SYSUR Microelectronics, Inc, PR China" },
+    { 71, "CEITEC", "CEITEC S.A., Brazil" },
+    { 72, "Shanghai Quanray Electronics", "Shanghai Quanray Electronics Co., Ltd., PR China" },
+    { 73, "Media Tek", "MediaTek Inc, Taiwan" },
+    { 74, "Angstrem", "Anangstrem PJSC, Russia" },
+    { 75, "Celisic", "Celisic Semiconductor (Hefei) Co.Ltd, PR China" },
+    { 76, "LEGIC", "Legic Identsystems AG, Switzerland" },
+    { 77, "Balluff", "Balluff GmbH, Germany" },
+    { 78, "Oberthur Technologies", "Oberthur Technologies, France" },
+    { 79, "Silterra", "Silterra Malaysia Sdn,Malaysia" },
+    { 80, "Delta", "DELTA Danish Electronics, Light & Acoustics" },
+    { 81, "Giesecke & Devrient", "Giesecke & Devrient GmbH, Germany" },
+    { 82, "Shenzhen China Resources", "Shenzhen China Resources Semiconductor Co., Ltd, China" },
+    { 83, "Shanghai Feiju", "Shanghai Feiju Microelectronics Co. Ltd, PR China" },
+    { 84, "Intel", "Intel Corporation, USA" },
+    { 85, "Microsensys", "Microsensys GmbH, Germany" },
+    { 86, "Sonix Technology", "Sonix Technology Co., Ltd, Taiwan (ROC)" },
+    { 87, "Qualcomm", "Qualcomm Technologies, Inc, USA" },
+    { 88, "Realtek", "Realtek Semiconductor Corporation, Taiwan" },
+    { 89, "Freevision Technologies", "Freevision Technologies Co., Ltd, PR China" },
+    { 90, "Giantec", "Giantec Semiconductor, Inc., PR" },
+    { 91, "JSC Angstrem-T", "JSC ANGSTREM-T, Russia" },
+    { 92, "Starchip", "Starchip, Seongnam-si, Korea" },
+    { 93, "Spirtech", "SPIRTECH (Reserved), France" },
+    { 94, "Gantner", "Gantner Electronic GmbH, Austria" },
+    { 95, "Nordic", "Nordic Semiconductor, Norway" },
+    { 96, "Verisiti", "Verisiti Microelectronics, USA" },
+    { 97, "Wearlinks", "Wearlinks, United Kingdom" },
+    { 98, "Userstar", "Shanghai Ustar Information Technology Co., Ltd, PR China" },
+    { 99, "Pragmatic Semiconductor", "Pragmatic Semiconductor Ltd (Reserved), Cambridge, UK" },
+    { 100, "LSI-Tec", "LSI-TEC, South Korea" },
+    { 101, "Tendyron", "Tendyron Corporation, PR China" },
+    { 102, "Muto Smart", "Muto Smart Co Ltd, Y ongin, South Korea" },
+    { 103, "ON Semiconductor", "ON Semiconductor, USA" },
+    { 104, "Tübitak BILGEM", "Tübitak BILGEM, Turkey" },
+    { 105, "Huada", "Huada Semiconductor Co., Ltd., PR China" },
+    { 106, "SEVENEY", "SEVENEY Co., Ltd., PR China" },
+    { 107, "ISSM", "ISSM, France" },
+    { 108, "Wise Security", "Wisesec Ltd, Israel" },
+    { 126, "Holtek", "Holtek Semiconductor Inc., Taiwan" },
 };
 
-static const char *lookup(const named *t, size_t n, int code)
+/* EPC mask designer ids: the names of EpcC1G2_MaskDesignerId.cs */
+static const struct { int id; const char *name; } mdIds[] = {
+    { 1, "Impinj" }, { 2, "TI" }, { 3, "Alien" }, { 4, "Intelleflex" }, { 5, "Microchip" }, { 6, "NXP" },
+    { 7, "STM" }, { 8, "EP Micro" }, { 9, "Motorola" }, { 11, "EM" }, { 12, "Renesas" }, { 13, "MStar" },
+    { 14, "Tyco" }, { 15, "Quanray" }, { 16, "Fujitsu" }, { 23, "Tego" },
+};
+
+static int mfrIndex(int code)
 {
-    for (size_t i = 0; i < n; i++)
-        if (t[i].code == code)
-            return t[i].name;
-    return NULL;
+    for (size_t i = 0; i < sizeof mfrCodes / sizeof mfrCodes[0]; i++)
+        if (mfrCodes[i].code == code)
+            return (int)i;
+    return -1;
 }
 
+const char *sim_mfr_name(int code)
+{
+    int i = mfrIndex(code);
+    return i < 0 ? "Unknown manufacturer" : mfrCodes[i].name;
+}
+
+/* The title as <language-code>:<title>, as Iec7816_MfrCode.toString states */
 int32_t nortavio_Iec7816_MfrCode_toString(int32_t code, char *buf, size_t size)
 {
-    char t[64];
-    const char *name = lookup(mfrCodes, sizeof mfrCodes / sizeof mfrCodes[0], code);
-    if (name)
-        snprintf(t, sizeof t, "%s", name);
+    char t[128];
+    int i = mfrIndex(code);
+    if (i >= 0)
+        snprintf(t, sizeof t, "en:%s", mfrCodes[i].title);
     else
-        snprintf(t, sizeof t, "Unknown manufacturer (0x%02X)", (unsigned)code);
+        snprintf(t, sizeof t, "en:Unknown manufacturer (0x%02X)", (unsigned)code);
     return sim_text(buf, size, t);
 }
 
 int32_t nortavio_EpcC1G2_MaskDesignerId_toString(int32_t id, char *buf, size_t size)
 {
     char t[64];
-    const char *name = lookup(mdIds, sizeof mdIds / sizeof mdIds[0], id);
-    if (name)
-        snprintf(t, sizeof t, "%s", name);
-    else
-        snprintf(t, sizeof t, "Unknown mask designer (%d)", id);
+    snprintf(t, sizeof t, "Unknown mask designer (%d)", id);
+    for (size_t i = 0; i < sizeof mdIds / sizeof mdIds[0]; i++)
+        if (mdIds[i].id == id)
+            snprintf(t, sizeof t, "%s", mdIds[i].name);
     return sim_text(buf, size, t);
 }
 

@@ -15,6 +15,7 @@ sim_rec *sim_th_target(sim_th *th, int *status)
     int n = 0;
     sim_sync();
     th->lastIsoError = 0;
+    th->errorBlock = 0;
     reader = sim_module_reader(sim_module_get(th->reader));
     *status = reader ? SIM_ST_NO_TAG : SIM_ERR_READER_HANDLE;
     for (size_t i = 0; reader && i < sim_nrecs; i++) {

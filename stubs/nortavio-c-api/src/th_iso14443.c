@@ -295,13 +295,6 @@ void c14_halt(c14 *c)
     c->auth = c->aesKey = c->hasReg = c->access = c->keyAuth = c->efSelected = 0;
 }
 
-/* IC manufacturer codes (ISO/IEC 7816-6) */
-static const char *const makers[] = { NULL, "Motorola", "STMicroelectronics", "Hitachi", "NXP Semiconductors",
-    "Infineon Technologies", "Cylink", "Texas Instruments", "Fujitsu", "Matsushita", "NEC", "Oki Electric",
-    "Toshiba", "Mitsubishi Electric", "Samsung Electronics", "Hyundai Electronics", "LG Semiconductors",
-    "Emosyn-EM Microelectronics", "INSIDE Technology", "ORGA Kartensysteme", "Sharp", "Atmel",
-    "EM Microelectronic-Marin" };
-
 /* The maker's code is the first UID byte of a 7 or 10 byte UID, the second of an ST UID (D0 ..) */
 int32_t nortavio_TagHandler_ThIso14443_manufacturerName(sim_th *th, char *buf, size_t size)
 {
@@ -310,7 +303,7 @@ int32_t nortavio_TagHandler_ThIso14443_manufacturerName(sim_th *th, char *buf, s
     if (c) {
         const sim_tag *t = c->tag;
         unsigned code = t->uidLen == 8 && t->uid[0] == 0xD0 ? t->uid[1] : t->uidLen >= 7 ? t->uid[0] : 0;
-        st = sim_text(buf, size, code < sizeof makers / sizeof makers[0] && makers[code] ? makers[code] : "Unknown manufacturer");
+        st = sim_text(buf, size, sim_mfr_name(code));
     }
     return c14_end(th, c, st);
 }

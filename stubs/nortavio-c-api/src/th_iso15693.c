@@ -8,8 +8,6 @@
 #include <stdlib.h>
 #include <string.h>
 
-int32_t nortavio_Iec7816_MfrCode_toString(int32_t code, char *buf, size_t size);
-
 typedef Native_NORTAVIO_TagHandler_ThIso15693_SystemInfo SystemInfo;
 
 int32_t nortavio_TagHandler_ThIso15693_getSystemInformation(sim_th *th, SystemInfo *si, int32_t isExtended)
@@ -135,7 +133,10 @@ int32_t nortavio_TagHandler_ThIso15693_resetToReady(sim_th *th) { return setStat
 int32_t nortavio_TagHandler_ThIso15693_manufacturerName(sim_th *th, char *buf, size_t size)
 {
     /* the UID's second byte is its IC manufacturer code (ISO/IEC 7816-6) */
-    return th->uidLen > 1 ? nortavio_Iec7816_MfrCode_toString(th->uid[1], buf, size) : SIM_ERR_NO_DATA;
+    sim_lock();
+    int st = sim_th_done(th, th->uidLen > 1 ? sim_text(buf, size, sim_mfr_name(th->uid[1])) : SIM_ERR_NO_DATA);
+    sim_unlock();
+    return st;
 }
 
 /* The simulated tags answer at once, so every response timeout is met */

@@ -617,5 +617,11 @@ TH(Infineon_write)(sim_th *th, size_t first, size_t n, size_t blockSize, sim_buf
     return nortavio_TagHandler_ThBase_writeMultipleBlocks(th, first, n, blockSize, data);
 }
 /* The call carries no byte to write, so the simulation cannot carry it out */
-TH(Infineon_writeByte)(sim_th *th, size_t first, size_t n) { return SIM_ERR_NOT_SUPPORTED; }
+TH(Infineon_writeByte)(sim_th *th, size_t first, size_t n)
+{
+    sim_lock();
+    int st = sim_th_done(th, SIM_ERR_NOT_SUPPORTED);
+    sim_unlock();
+    return st;
+}
 TH(Infineon_Myd_setAdvancedQuietBit)(sim_th *th, int32_t enabled) { return run(th, setState, enabled, 0, NULL); }

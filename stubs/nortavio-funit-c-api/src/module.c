@@ -44,10 +44,13 @@ fu_module *fu_get(int handle)
     return handle > 0 && handle <= nmods ? mods[handle - 1] : NULL;
 }
 
+/* Records a call's status; the unit statuses stay only when a unit did not answer (fu_unit) */
 int fu_status(fu_module *m, int st)
 {
     if (m)
         m->lastError = st;
+    if (m && st != FU_ST_EXT_DEVICE)
+        m->lastReaderStatus = m->lastUnitStatus = 0;
     return st;
 }
 
