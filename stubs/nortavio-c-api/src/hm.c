@@ -3,7 +3,7 @@
  * simulated reader. An inventory takes the tags of the reader's field from the field file into the
  * item table (and, in queue mode, into the queue); tag handlers are made from its items.
  */
-#include "nortavio_sim.h"
+#include "modules.h"
 #include <stdlib.h>
 #include <string.h>
 
@@ -59,9 +59,8 @@ static int wanted(const Native_NORTAVIO_InventoryParam *p, const sim_item *it)
 int32_t nortavio_hm_inventory(int32_t handle, int32_t all, const Native_NORTAVIO_InventoryParam *p)
 {
     sim_lock();
-    sim_sync();
-    sim_module *m = sim_module_get(handle);
-    sim_rec *r = sim_module_reader(m);
+    sim_module *m;
+    sim_rec *r = mod_reader(handle, &m);
     int st = SIM_ERR_READER_HANDLE;
     if (r) {
         sim_item *found, *tab;
@@ -196,9 +195,8 @@ int32_t nortavio_hm_select(int32_t handle, const Native_NORTAVIO_TagItem *ti, in
 {
     (void)tagDriver;
     sim_lock();
-    sim_sync();
-    sim_module *m = sim_module_get(handle);
-    sim_rec *r = sim_module_reader(m);
+    sim_module *m;
+    sim_rec *r = mod_reader(handle, &m);
     uint32_t type;
     sim_tag *t = itemTag(ti, &type);
     int st = !r ? SIM_ERR_READER_HANDLE : !t ? SIM_ERR_CREATE_TH : SIM_ST_NO_TAG;

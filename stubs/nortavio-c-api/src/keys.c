@@ -5,7 +5,7 @@
  * 0-15, EPC: one). A key written without persistent lasts for the RF session of the reader module
  * that wrote it, so only that module finds it; Mifare Classic keys are never persistent.
  */
-#include "nortavio_sim.h"
+#include "modules.h"
 #include <stdio.h>
 #include <string.h>
 
@@ -22,9 +22,8 @@ typedef struct {
 static int put(int32_t handle, int kind, size_t index, const uint8_t *key, size_t len, int type, int persistent, int ok)
 {
     sim_lock();
-    sim_sync();
-    sim_module *m = sim_module_get(handle);
-    sim_rec *r = sim_module_reader(m);
+    sim_module *m;
+    sim_rec *r = mod_reader(handle, &m);
     int st = !r ? SIM_ERR_READER_HANDLE : index >= PLACES ? SIM_ERR_INDEX : !ok ? SIM_ERR_COMMAND_PARAMETER : SIM_OK;
     if (!st) {
         place *p = &((keys *)sim_reader_state(r, "keys", sizeof(keys)))->mem[kind - 1][index];
@@ -83,9 +82,8 @@ int32_t nortavio_keyMng_writeWpa2NetworkKey(int32_t handle, const char *wpa2Key,
                                             const char *password, nortavio_bool persistent)
 {
     sim_lock();
-    sim_sync();
-    sim_module *m = sim_module_get(handle);
-    sim_rec *r = sim_module_reader(m);
+    sim_module *m;
+    sim_rec *r = mod_reader(handle, &m);
     size_t n = wpa2Key ? strlen(wpa2Key) : 0;
     int st = !r ? SIM_ERR_READER_HANDLE : n < 8 || n > 63 ? SIM_ERR_COMMAND_PARAMETER : SIM_OK;
     for (size_t i = 0; !st && i < n; i++)

@@ -1,9 +1,9 @@
 /*
  * Stand-in for the reader vendor's nortavio-c-api (see README.md): what the simulated reader's
- * other modules (config.c, clock.c, io.c, async.c, brm.c, log.c, diagnostic.c) share. A reader's
- * own state (configuration memory, clock, outputs, buffer) is kept by sim_reader_state, a
- * ReaderModule's (queues, notification, logging) by its handle. Call everything here with
- * sim_lock() held.
+ * other modules (config.c, clock.c, io.c, async.c, brm.c, log.c, diagnostic.c, hm.c, keys.c)
+ * share. A reader's own state (configuration memory, clock, outputs, buffer) is kept by
+ * sim_reader_state, a ReaderModule's (queues, notification, logging) by its handle. Call
+ * everything here with sim_lock() held.
  */
 #ifndef NORTAVIO_MODULES_H
 #define NORTAVIO_MODULES_H

@@ -227,9 +227,8 @@ int32_t nortavio_readerModule_lastErrorStatusText(int32_t handle, char *buf, siz
 int32_t nortavio_readerModule_info(int32_t handle, Native_NORTAVIO_ReaderInfoWithReport *info)
 {
     sim_lock();
-    sim_sync();
-    sim_module *m = sim_module_get(handle);
-    sim_rec *r = sim_module_reader(m);
+    sim_module *m;
+    sim_rec *r = mod_reader(handle, &m);
     int st = SIM_ERR_READER_HANDLE;
     if (r) {
         Native_NORTAVIO_ReaderInfo *ri = &info->readerInfo;
