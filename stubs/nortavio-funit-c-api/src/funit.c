@@ -106,7 +106,6 @@ static fu_hw *reach(fu_module *m, fu_node *n, int *st, sim_rec **line)
         *st = SIM_ERR_READER_HANDLE;
         return NULL;
     }
-    m->lastReaderStatus = m->lastUnitStatus = 0;
     for (size_t j = 0; j < k; j++) {   /* DC power on the reader channel and each output on the way */
         pathText(ch, j, path, sizeof path);
         l = j ? unitLine(r, path) : NULL;
@@ -578,7 +577,6 @@ static int32_t selectAntenna(int32_t h, void *e, int type)
         st = SIM_ERR_READER_HANDLE;
     if (st)
         return end(m, st);
-    m->lastReaderStatus = m->lastUnitStatus = 0;
     for (fu_node *p = n; p; p = p->parent, k++) {
         way[k] = p;
         hw[k] = KIND(p).swType < 0 ? NULL : reach(m, p, &st, NULL);

@@ -101,7 +101,6 @@ static fu_hw *reach(fu_module *m, fu_pdev *d, int *st, sim_rec **line)
         *st = SIM_ERR_READER_HANDLE;
         return NULL;
     }
-    m->lastReaderStatus = m->lastUnitStatus = 0;
     if (!l || kindOf(l->sub) < 0) {
         *st = fu_unit(m, FU_UNIT_NO_ANSWER);
         return NULL;
