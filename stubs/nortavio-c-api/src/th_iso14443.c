@@ -210,6 +210,15 @@ int c14_read(c14 *c, size_t first, size_t n, sim_buffer *out)
     return st;
 }
 
+int c14_readCommand(sim_th *th, size_t first, size_t n, sim_buffer *out)
+{
+    int st;
+    c14 *c = c14_begin(th, &st);
+    if (c)
+        st = c14_read(c, first, n, out);
+    return c14_end(th, c, st);
+}
+
 int c14_write(c14 *c, size_t first, size_t n, const uint8_t *data)
 {
     sim_tag *t = c->tag;

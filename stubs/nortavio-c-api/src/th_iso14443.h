@@ -33,6 +33,7 @@ enum { MFP_AUTH = 0x06, MFP_BLOCK = 0x09, MFP_NOT_ALLOWED = 0x0B, MFP_LENGTH = 0
 c14 *c14_begin(sim_th *th, int *st);
 int c14_end(sim_th *th, c14 *c, int st);        /* records the status (and c's card error code), unlocks */
 int c14_read(c14 *c, size_t first, size_t n, sim_buffer *out);          /* blocks under the chip's rules */
+int c14_readCommand(sim_th *th, size_t first, size_t n, sim_buffer *out);   /* c14_read as a whole command */
 int c14_write(c14 *c, size_t first, size_t n, const uint8_t *data);
 size_t c14_readerKey(sim_th *th, int kind, int index, uint8_t *key);   /* the reader's key (32 bytes room); length, 0: none */
 int c14_perm(c14 *c, size_t block, int what);   /* Crypto1/AES sector rules: status for what on block */

@@ -103,11 +103,7 @@ int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifarePlusSL2_aesAndCrypto1Authenti
 
 int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifarePlusSL2_multiBlockRead(sim_th *th, size_t first, size_t n, sim_buffer *out)
 {
-    int st;
-    c14 *c = c14_begin(th, &st);
-    if (c)
-        st = c14_read(c, first, n, out);
-    return c14_end(th, c, st);
+    return c14_readCommand(th, first, n, out);
 }
 
 int32_t nortavio_TagHandler_ThIso14443_3_NXP_MifarePlusSL2_multiBlockWrite(sim_th *th, size_t first, size_t n, sim_buffer *in)
@@ -173,15 +169,6 @@ int32_t nortavio_TagHandler_ThIso14443_3_Infineon_Myd_authentication(sim_th *th,
 }
 
 /* my-d move: blocks of 4 bytes */
-static int mydRead(sim_th *th, size_t address, size_t n, sim_buffer *out)
-{
-    int st;
-    c14 *c = c14_begin(th, &st);
-    if (c)
-        st = c14_read(c, address, n, out);
-    return c14_end(th, c, st);
-}
-
 static int mydWrite(sim_th *th, size_t address, size_t n, size_t size, const sim_buffer *in)
 {
     int st;
@@ -191,8 +178,8 @@ static int mydWrite(sim_th *th, size_t address, size_t n, size_t size, const sim
     return c14_end(th, c, st);
 }
 
-int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_read4Blocks(sim_th *th, size_t address, sim_buffer *data) { return mydRead(th, address, 4, data); }
-int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_read2Blocks(sim_th *th, size_t address, sim_buffer *data) { return mydRead(th, address, 2, data); }
+int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_read4Blocks(sim_th *th, size_t address, sim_buffer *data) { return c14_readCommand(th, address, 4, data); }
+int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_read2Blocks(sim_th *th, size_t address, sim_buffer *data) { return c14_readCommand(th, address, 2, data); }
 int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_write1Block(sim_th *th, size_t address, sim_buffer *data) { return mydWrite(th, address, 1, 4, data); }
 int32_t nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_write2Blocks(sim_th *th, size_t address, sim_buffer *data) { return mydWrite(th, address, 2, 8, data); }
 /* sends 16 bytes, of which the block takes the first 4 */

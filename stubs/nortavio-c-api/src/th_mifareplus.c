@@ -59,15 +59,6 @@ int32_t nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_resetAuthentication(s
     return c14_end(th, c, st);
 }
 
-static int sl3Read(sim_th *th, size_t first, size_t n, sim_buffer *out)
-{
-    int st;
-    c14 *c = c14_begin(th, &st);
-    if (c)
-        st = c14_read(c, first, n, out);
-    return c14_end(th, c, st);
-}
-
 static int sl3Write(sim_th *th, size_t first, size_t n, const sim_buffer *in)
 {
     int st;
@@ -91,7 +82,7 @@ static int value(sim_th *th, int op, size_t src, size_t dst, uint32_t v)
 }
 
 #define SL3(name) nortavio_TagHandler_ThIso14443_4_NXP_MifarePlusSL3_##name
-#define READ(name) int32_t SL3(name)(sim_th *th, size_t first, size_t n, sim_buffer *out) { return sl3Read(th, first, n, out); }
+#define READ(name) int32_t SL3(name)(sim_th *th, size_t first, size_t n, sim_buffer *out) { return c14_readCommand(th, first, n, out); }
 #define WRITE(name) int32_t SL3(name)(sim_th *th, size_t first, size_t n, sim_buffer *in) { return sl3Write(th, first, n, in); }
 READ(readEncrypted) READ(readEncryptedMaced) READ(readEncryptedUnmaced) READ(readEncryptedUnmacedRespondMaced)
 READ(readPlain) READ(readPlainMaced) READ(readPlainUnmaced) READ(readPlainUnmacedRespondMaced)
