@@ -148,10 +148,11 @@ namespace NORTAVIO
 			public byte[] blocks()
 			{
 				// The byte count is cast to Int32 and that many bytes are copied into a new array,
-				// so changes to the result do not touch the item.
+				// so changes to the result do not touch the item. No bytes give an empty array.
 				Int32 size = (Int32)internalSectorDataBlocks.m_blocksSize;
 				byte[] data = new byte[size];
-				Array.Copy(internalSectorDataBlocks.m_blocks, 0, data, 0, size);
+				if (size > 0)
+					Array.Copy(internalSectorDataBlocks.m_blocks, 0, data, 0, size);
 				return data;
 			}
 			/// <summary>

@@ -40,7 +40,7 @@ namespace NORTAVIO {
 
     public int layoutId() {
       if (isValid()) {
-        return (int)internalConfigId.m_id & 0xFF;
+        return (int)(internalConfigId.m_id >> 24) & 0xFF;
       }
       // Any masked result lies between 0 and 255, so the -1 sentinel can never be confused with a
       // real value.
@@ -49,14 +49,14 @@ namespace NORTAVIO {
 
     public int customId() {
       if (isValid()) {
-        return (int)internalConfigId.m_id & 0xFF;
+        return (int)(internalConfigId.m_id >> 16) & 0xFF;
       }
       return -1;
     }
 
     public int versionHigh() {
       if (isValid()) {
-        return (int)internalConfigId.m_id & 0;
+        return (int)(internalConfigId.m_id >> 8) & 0xFF;
       }
       return -1;
     }

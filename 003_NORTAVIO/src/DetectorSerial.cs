@@ -21,7 +21,8 @@ namespace NORTAVIO
         {
             internalDetectorSerial = new Native_NORTAVIO_DetectorSerial();
 
-            // Fills in the defaults: an empty port, bus address 255, ModeSlow and a delay of 5.
+            // Fills in the defaults: an empty port, bus address 255, ModeSlow, a delay of 5 and no
+            // reader info.
             clear();
         }
 
@@ -115,8 +116,7 @@ namespace NORTAVIO
             internalDetectorSerial.m_comPort = "";
             internalDetectorSerial.m_busAddress = 255;
             internalDetectorSerial.m_mode = ModeSlow;
-            // m_readerInfoPolicy is not reset here. A new object keeps the policy its record was
-            // created with, and a later clear keeps whatever policy was set.
+            internalDetectorSerial.m_readerInfoPolicy = ReaderInfoPolicy.NoReaderInfo;
             internalDetectorSerial.m_delay = 5;
         }
 

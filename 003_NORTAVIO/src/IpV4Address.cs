@@ -30,7 +30,7 @@ namespace NORTAVIO
         /// </summary>
         public IpV4Address()
         {
-            internalIpV4Address = new Native_NORTAVIO_IpV4Address();
+            internalIpV4Address = new Native_NORTAVIO_IpV4Address { m_array = new byte[4] };
         }
 
         /// <summary>

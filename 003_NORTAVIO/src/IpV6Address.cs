@@ -27,7 +27,7 @@ namespace NORTAVIO
 
         public IpV6Address()
         {
-            internalIpV6Address = new Native_NORTAVIO_IpV6Address();
+            internalIpV6Address = new Native_NORTAVIO_IpV6Address { m_array = new byte[16] };
         }
 
         /// <summary>

@@ -125,10 +125,11 @@ namespace NORTAVIO
         /// </summary>
         public void clear()
         {
-            // Defaults are no listener type, port 20002, and keep-alive on with idle 1, count 5
-            // and interval 1. The address and PSK identity are not touched, so they keep any
-            // earlier values.
+            // Defaults are no listener type, port 20002, no address or PSK identity, and
+            // keep-alive on with idle 1, count 5 and interval 1.
             internalListenerParam.m_listenType = ListenNone;
+            internalListenerParam.m_tcpIpAddress = null;
+            internalListenerParam.m_tlsPskIdentity = null;
             internalListenerParam.m_tcpPort = 20002;
             internalListenerParam.m_isTcpKeepAlive = true;
             internalListenerParam.m_tcpKeepIdle = 1;

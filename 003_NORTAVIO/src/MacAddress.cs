@@ -3,7 +3,7 @@
  * colon-separated hex and compares instances by that array. Instances built from native data come
  * through the internal constructor, which copies the struct.
  */
-using System.Collections.Generic;
+using System.Collections;
 using System.Text;
 
 namespace NORTAVIO
@@ -20,7 +20,7 @@ namespace NORTAVIO
         /// </summary>
         public MacAddress()
         {
-            internalMacAddress = new Native_NORTAVIO_MacAddress();
+            internalMacAddress = new Native_NORTAVIO_MacAddress { m_array = new byte[NativeRecordSizes.NORTAVIO_MAC_LEN] };
         }
 
         internal MacAddress(ref Native_NORTAVIO_MacAddress macAddress)
@@ -70,21 +70,21 @@ namespace NORTAVIO
         }
 
         /// <summary>
-        /// A null or non-MacAddress argument returns false; otherwise the result comes from the
-        /// default comparer applied to the two arrays.
+        /// A null or non-MacAddress argument returns false; otherwise the two arrays are compared
+        /// octet by octet.
         /// </summary>
         public override bool Equals(object obj)
         {
             var address = obj as MacAddress;
             return address != null &&
-                   EqualityComparer<byte[]>.Default.Equals(internalMacAddress.m_array, address.internalMacAddress.m_array);
+                   StructuralComparisons.StructuralEqualityComparer.Equals(internalMacAddress.m_array, address.internalMacAddress.m_array);
         }
 
         public override int GetHashCode()
         {
-            // The hash comes from the array through the same default comparer that Equals uses, so
-            // equal objects give equal hashes.
-            return -1436881143 + System.Collections.Generic.EqualityComparer<byte[]>.Default.GetHashCode(internalMacAddress.m_array);
+            // The hash comes from the octets through the same comparer that Equals uses, so equal
+            // objects give equal hashes.
+            return -1436881143 + StructuralComparisons.StructuralEqualityComparer.GetHashCode(internalMacAddress.m_array);
         }
     }
 }

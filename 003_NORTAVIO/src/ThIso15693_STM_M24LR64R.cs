@@ -56,28 +56,29 @@ namespace NORTAVIO
             /// <param name="passwordNumber">Number of password to protect sector with.</param>
             public static byte createSectorSecurityStatus(UInt32 rw, PasswordNumber passwordNumber = PasswordNumber.Password_CFG)
                 {
-                // An rw above 4 returns 0 at once, whatever the password number.
-                if ((rw < 0) || (rw > 4))
+                // An rw above 9 returns 0 at once, whatever the password number.
+                if ((rw < 0) || (rw > 9))
                     {
                     return 0;
                     }
-                // The access value fills the low bits first; the password number is then ORed in.
+                // The access value fills the low four bits; the password number is then ORed in
+                // above them.
                 var securityStatus = (byte)rw;
                 switch (passwordNumber)
                     {
                     case PasswordNumber.Password1:
-                        // Password1 adds 4; for example rw 1 gives 1 | 4 = 5.
-                        securityStatus |= 4;
+                        // Password1 adds 16; for example rw 4 gives 4 | 16 = 20.
+                        securityStatus |= 16;
                         break;
 
                     case PasswordNumber.Password2:
-                        // Password2 adds 8; for example rw 2 gives 2 | 8 = 10.
-                        securityStatus |= 8;
+                        // Password2 adds 32; for example rw 2 gives 2 | 32 = 34.
+                        securityStatus |= 32;
                         break;
 
                     case PasswordNumber.Password3:
-                        // Password3 adds 12, which is 4 | 8; for example rw 1 gives 13.
-                        securityStatus |= 12;
+                        // Password3 adds 48, which is 16 | 32; for example rw 9 gives 57.
+                        securityStatus |= 48;
                         break;
 
                     default:

@@ -1,6 +1,6 @@
 /*
  * Tests of the library's descriptors and conversions that need no native call: hex texts and the
- * connection, listener and detector descriptions.
+ * connection, listener and detector descriptions, the addresses and the configuration id.
  */
 using System;
 using NORTAVIO.Utility;
@@ -42,6 +42,18 @@ namespace NORTAVIO.Tests
             DetectorSerial detector = DetectorSerial.createDetector("COM3", DetectorSerial.ModeFast);
             Assert.True(detector.isValid());
             Assert.Equal("COM:Device=COM3:BusAddress=255:DetectMode=" + DetectorSerial.ModeFast + ":DetectDelay=5", detector.ToString());
+        }
+
+        [Fact]
+        public void AddressesAndConfigIdGiveTheirParts()
+        {
+            Assert.Equal("0.0.0.0", new IpV4Address().toString());
+            Assert.Equal(16, new IpV6Address().size());
+            Assert.Equal("00:00:00:00:00:00", new MacAddress().toString());
+
+            Native_NORTAVIO_ConfigId native = new Native_NORTAVIO_ConfigId { m_id = 0x01020304 };
+            ConfigId id = new ConfigId(ref native);
+            Assert.Equal(new[] { 1, 2, 3, 4 }, new[] { id.layoutId(), id.customId(), id.versionHigh(), id.versionLow() });
         }
     }
 }

@@ -225,6 +225,13 @@ namespace NORTAVIO.Tests
                 Assert.Equal(ReaderStatus.IsoError, th.lockSectorPassword(1, 0x01));
                 Assert.Equal(0x11, th.lastIsoError());
             }
+
+            // each documented access value and password number builds its own status byte
+            var statuses = new System.Collections.Generic.HashSet<byte>();
+            foreach (uint rw in new uint[] { 0, 2, 4, 8, 9 })
+                foreach (ThIso15693_STM.PasswordNumber number in Enum.GetValues<ThIso15693_STM.PasswordNumber>())
+                    statuses.Add(ThIso15693_STM_M24LR64R.createSectorSecurityStatus(rw, number));
+            Assert.Equal(20, statuses.Count);
         }
 
         [Fact]

@@ -48,6 +48,8 @@ namespace NORTAVIO.Tests
                 Assert.Equal("HF USB Reader (simulated)", info.readerTypeToString());
                 Assert.Equal("0001E240", info.deviceIdToHexString());
                 Assert.True(info.rfcFw().isISO15693Reader());
+                // the same MAC read twice compares equal
+                Assert.Equal(info.lanInfo().mac(), reader.info().lanInfo().mac());
             }
             using (ReaderModule reader = new ReaderModule(RequestMode.All))
             {
