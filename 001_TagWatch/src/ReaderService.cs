@@ -36,6 +36,7 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
 
     private NORTAVIO.ReaderModule? _reader;
     private System.Threading.CancellationTokenSource? _inventoryCts;
+    private System.Threading.Tasks.Task? _inventoryTask;
     private static readonly System.TimeSpan InventoryInterval = System.TimeSpan.FromMilliseconds(200);
     private ulong _cycleCount = 0;
     /// <summary>
@@ -169,12 +170,16 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
     {
         _inventoryCts = new System.Threading.CancellationTokenSource();
         var ct = _inventoryCts.Token;
-        System.Threading.Tasks.Task.Run(() => InventoryLoop(ct), ct);
+        _inventoryTask = System.Threading.Tasks.Task.Run(() => InventoryLoop(ct), ct);
     }
 
     private void StopInventoryLoop()
     {
         _inventoryCts?.Cancel();
+        // Off the UI thread (USB events) the loop ends its cycle before the reader is disposed or
+        // the tag sets change. The UI thread does not wait, because the loop's events wait for it.
+        if (_inventoryTask is not null && !System.Windows.Application.Current.Dispatcher.CheckAccess())
+            System.Threading.Tasks.Task.WaitAny(_inventoryTask);
         _inventoryCts?.Dispose();
         _inventoryCts = null;
     }
