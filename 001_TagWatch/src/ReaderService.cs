@@ -255,6 +255,14 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
             bool needAfiWrite = _pendingAfiWrites.TryRemove(idd, out byte pendingAfi);
             bool needPayloadWrite = _pendingPayloadWrites.TryRemove(idd, out var pendingPayload);
             bool needFullRead = _pendingFullReads.TryRemove(idd, out _);
+            // Where no handler can be made, the requests go back for the next sighting unless a
+            // newer one has come in meanwhile.
+            void Requeue()
+            {
+                if (needAfiWrite) _pendingAfiWrites.TryAdd(idd, pendingAfi);
+                if (needPayloadWrite) _pendingPayloadWrites.TryAdd(idd, pendingPayload!);
+                if (needFullRead) _pendingFullReads.TryAdd(idd, 1);
+            }
 
             // New and returned tags get the full path: events, an optional payload write and a
             // decode. An already active tag gets work only when a request is pending. A payload
@@ -267,7 +275,7 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
 
                 // A tag whose handler can't be created is skipped before it is marked seen, so it
                 // counts as new or returned again next cycle.
-                if (handler is null) { item.clear(); continue; }
+                if (handler is null) { Requeue(); item.clear(); continue; }
 
                 // A pending AFI request wins. Otherwise Sensitize or Desensitize mode supplies the
                 // library AFI value, and any other mode passes null.
@@ -290,6 +298,8 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
                 // write.
                 if (handler is not null)
                     reinventoryWrites.Add((idd, handler, pendingPayload!, needAfiWrite ? pendingAfi : null));
+                else
+                    Requeue();
             }
             else if (needAfiWrite)
             {
@@ -298,6 +308,8 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
                 catch { /* handler creation failed */ }
                 if (handler is not null)
                     reinventories.Add((idd, handler, pendingAfi));
+                else
+                    Requeue();
             }
             else if (needFullRead)
             {
@@ -306,6 +318,8 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
                 catch { /* handler creation failed */ }
                 if (handler is not null)
                     doFullReads.Add((idd, handler));
+                else
+                    Requeue();
             }
 
             // Every tag reaching this point is stamped with the current cycle and marked active.
