@@ -107,7 +107,7 @@ namespace NORTAVIO
 			// call leaves it untouched, which is how callers detect an empty queue.
 			EventType eventType = EventType.Unknown;
 			Int32 ret = NativeMethods.nortavio_async_popEvent(readerHandle, ref eventType, ref state, ref command);
-			if (ret != 0)
+			if (ret != ErrorCode.Ok)
 			{
 				throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_async_popEvent");
 			}
@@ -176,7 +176,7 @@ namespace NORTAVIO
 		{
 			UIntPtr max = UIntPtr.Zero;
 			Int32 ret = NativeMethods.nortavio_async_maxEventCount(readerHandle, out max);
-			if (ret != 0)
+			if (ret != ErrorCode.Ok)
 			{
 				throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_async_maxEventCount");
 			}
@@ -195,7 +195,7 @@ namespace NORTAVIO
 		{
 			UIntPtr count = UIntPtr.Zero;
 			Int32 ret = NativeMethods.nortavio_async_eventCount(readerHandle, out count);
-			if (ret != 0)
+			if (ret != ErrorCode.Ok)
 			{
 				throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_async_eventCount");
 			}

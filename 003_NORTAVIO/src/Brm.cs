@@ -109,7 +109,7 @@ namespace NORTAVIO
 		{
 			UIntPtr max = UIntPtr.Zero;
 			Int32 ret = NativeMethods.nortavio_brm_queueMaxItemCount(readerHandle, out max);
-			if (ret != 0)
+			if (ret != ErrorCode.Ok)
 			{
 				throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_brm_queueMaxItemCount");
 			}
@@ -123,7 +123,7 @@ namespace NORTAVIO
 		{
 			UIntPtr count = UIntPtr.Zero;
 			Int32 ret = NativeMethods.nortavio_brm_queueItemCount(readerHandle, out count);
-			if (ret != 0)
+			if (ret != ErrorCode.Ok)
 			{
 				throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_brm_queueItemCount");
 			}
@@ -164,7 +164,7 @@ namespace NORTAVIO
 			// Only the item's tag record is passed; the native side builds the handler into a safe
 			// handle, and any nonzero result throws before the handle is used.
 			Int32 ret = NativeMethods.nortavio_hm_createTagHandler(readerHandle, ref brmItem.internalBrmItem.m_tag, out tagHandlerSafeHandler);
-			if (ret != 0)
+			if (ret != ErrorCode.Ok)
 			{
 				throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_hm_createTagHandler");
 			}

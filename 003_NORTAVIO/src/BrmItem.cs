@@ -365,7 +365,7 @@ namespace NORTAVIO
 			{
 				// Looks only at the first six bytes; any nonzero byte makes the address valid, and
 				// an all-zero address counts as not delivered.
-				for (int i = 0; i < 6; i++)
+				for (int i = 0; i < NativeRecordSizes.NORTAVIO_MAC_LEN; i++)
 				{
 					if (internalSectorMac.m_macAddress[i] != 0)
 						return true;

@@ -96,7 +96,7 @@ namespace NORTAVIO
                 // into the buffer behind buffer.Ptr.
                 int retVal = NativeMethods.nortavio_DiagEventItem_toReport(ref this.internalDiagEventItem, buffer.Ptr);
                 // Any non-zero result counts as failure here, not just negative ones.
-                if (0 != retVal)
+                if (retVal != ErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(retVal, "nortavio_DiagEventItem_toReport");
                 }
@@ -363,7 +363,7 @@ namespace NORTAVIO
                     // The native side formats this sector only; the failure rule and the buffer
                     // lifetime are the same as in the event report.
                     int retVal = NativeMethods.nortavio_DiagEventItem_SectorError_toReport(ref internalSectorError, buffer.Ptr);
-                    if (0 != retVal)
+                    if (retVal != ErrorCode.Ok)
                     {
                         throw new UnexpectedReturnValueFromNativeMethodException(retVal, "nortavio_DiagEventItem_SectorError_toReport");
                     }
@@ -447,7 +447,7 @@ namespace NORTAVIO
                 using (NortavioStringBuffer buffer = new NortavioStringBuffer())
                 {
                     int retVal = NativeMethods.nortavio_DiagEventItem_SectorAlert_toReport(ref internalSectorAlert, buffer.Ptr);
-                    if (0 != retVal)
+                    if (retVal != ErrorCode.Ok)
                     {
                         throw new UnexpectedReturnValueFromNativeMethodException(retVal, "nortavio_DiagEventItem_SectorAlert_toReport");
                     }
@@ -570,7 +570,7 @@ namespace NORTAVIO
                 using (NortavioStringBuffer buffer = new NortavioStringBuffer())
                 {
                     int retVal = NativeMethods.nortavio_DiagEventItem_SectorWarning_toReport(ref internalSectorWarning, buffer.Ptr);
-                    if (0 != retVal)
+                    if (retVal != ErrorCode.Ok)
                     {
                         throw new UnexpectedReturnValueFromNativeMethodException(retVal, "nortavio_DiagEventItem_SectorWarning_toReport");
                     }
@@ -759,7 +759,7 @@ namespace NORTAVIO
                     // The native side formats this one antenna record; allHfStatesToReport calls
                     // this only for entries whose address is non-zero.
                     int retVal = NativeMethods.nortavio_DiagEventItem_AntennaState_toReport(ref this.internalAntennaState, buffer.Ptr);
-                    if (0 != retVal)
+                    if (retVal != ErrorCode.Ok)
                     {
                         throw new UnexpectedReturnValueFromNativeMethodException(retVal, "nortavio_DiagEventItem_AntennaState_toReport");
                     }

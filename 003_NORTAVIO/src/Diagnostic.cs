@@ -135,7 +135,7 @@ namespace NORTAVIO
             // max is written through the out parameter and used only when the result is 0; any
             // other result throws.
             int retVal = NativeMethods.nortavio_diagnostic_queueMaxItemCount(this.readerHandle, out max);
-            if (0 != retVal)
+            if (retVal != ErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(retVal, "nortavio_diagnostic_queueMaxItemCount");
             }
@@ -154,7 +154,7 @@ namespace NORTAVIO
             UIntPtr count = UIntPtr.Zero;
             // Same status rule as queueMaxItemCount: count is used only when the result is 0.
             int retVal = NativeMethods.nortavio_diagnostic_queueItemCount(this.readerHandle, out count);
-            if (0 != retVal)
+            if (retVal != ErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(retVal, "nortavio_diagnostic_queueItemCount");
             }

@@ -183,7 +183,7 @@ namespace NORTAVIO
                 // A status of -187 is turned into IndexOutOfRangeException naming the index. Every
                 // other failure becomes UnexpectedReturnValueFromNativeMethodException carrying
                 // the native function name.
-                if (rc == -187)
+                if (rc == ErrorCode.WrpIndexOutOfRange)
                     throw new System.IndexOutOfRangeException("Invalid index '" + itemIndex.ToString() + "'");
                 else
                     throw new UnexpectedReturnValueFromNativeMethodException(rc, "nortavio_hm_tagItem");

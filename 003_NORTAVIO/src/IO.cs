@@ -30,10 +30,10 @@ namespace NORTAVIO
         public int setOutput(byte mode, IList<OutputSetting> outputSettings)
         {
             var list = NativeMethods.nortavio_createOutputSettingList();
-            // If the native list cannot be created, -123 is returned and no output command is
-            // sent.
+            // If the native list cannot be created, ErrorCode.OutOfMemory is returned and no output
+            // command is sent.
             if (list == IntPtr.Zero)
-                return -123;
+                return ErrorCode.OutOfMemory;
             // The finally block destroys the native list on every path, including when an add or
             // the output call throws.
             try

@@ -96,7 +96,7 @@ namespace NORTAVIO
         {
             // The array must exist before clear() writes both slots, otherwise clear() would throw
             // NullReferenceException.
-            internalInventoryParam.m_trList = new int[2];
+            internalInventoryParam.m_trList = new int[NativeRecordSizes.NORTAVIO_TR_LIST_LEN];
             clear();
         }
 
@@ -106,7 +106,7 @@ namespace NORTAVIO
         /// <param name="mode">The inventory mode.</param>
         public InventoryParam(byte mode)
         {
-            internalInventoryParam.m_trList = new int[2];
+            internalInventoryParam.m_trList = new int[NativeRecordSizes.NORTAVIO_TR_LIST_LEN];
             clear();
             // Set after clear(), because clear() zeroes the mode. For example, new
             // InventoryParam(ModeMore) leaves m_mode at 0x80 with no other field set.
@@ -211,7 +211,7 @@ namespace NORTAVIO
             var actSize = (int)internalInventoryParam.m_trListSize;
             // The native list has two slots. A third call throws IndexOutOfRangeException and
             // leaves the object unchanged.
-            if (actSize >= 2)
+            if (actSize >= NativeRecordSizes.NORTAVIO_TR_LIST_LEN)
                 throw new System.IndexOutOfRangeException();
 
             // The type goes into the next free slot, then the size grows and ModeTrList is set.

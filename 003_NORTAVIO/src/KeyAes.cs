@@ -29,7 +29,7 @@ namespace NORTAVIO
         {
             // The buffer is sized for the largest key, 32 bytes. clear(true) then zeroes it, sets
             // the length to 0 and the type to Aes128Key.
-            internalKeyAes.m_key = new byte[32];
+            internalKeyAes.m_key = new byte[NativeRecordSizes.NORTAVIO_KEY_AES_LEN];
             clear(true);
         }
 
@@ -54,7 +54,7 @@ namespace NORTAVIO
             {
                 // Any length up to 32 is accepted. It is not checked against the key type, which
                 // setType sets separately.
-                if (key.Length > 32)
+                if (key.Length > NativeRecordSizes.NORTAVIO_KEY_AES_LEN)
                     throw new System.ArgumentException("The maximum key length is limited to 32 bytes");
 
                 // A 16-byte key gives a length of 16, copies bytes 0 to 15 and zeroes bytes 16 to

@@ -18,7 +18,7 @@ namespace NORTAVIO
         public KeyEpc()
         {
             // Allocated before clear(), which loops over the array and would throw on null.
-            internalKeyEpc.m_key = new byte[4];
+            internalKeyEpc.m_key = new byte[NativeRecordSizes.NORTAVIO_KEY_EPC_LEN];
             clear();
         }
 
@@ -36,7 +36,7 @@ namespace NORTAVIO
             {
                 // Any length other than 4, including an empty array, throws ArgumentException and
                 // leaves the stored key unchanged.
-                if (key.Length != 4)
+                if (key.Length != NativeRecordSizes.NORTAVIO_KEY_EPC_LEN)
                     throw new System.ArgumentException("The key length must be 4 bytes");
 
                 for (int k = 0; k < key.Length; ++k)

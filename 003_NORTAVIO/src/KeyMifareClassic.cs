@@ -26,7 +26,7 @@ namespace NORTAVIO
         public KeyMifareClassic()
         {
             // Allocated before clear(), which loops over the array and would throw on null.
-            internalKeyMifareClassic.m_key = new byte[6];
+            internalKeyMifareClassic.m_key = new byte[NativeRecordSizes.NORTAVIO_KEY_MIFARE_CLASSIC_LEN];
             clear();
         }
 
@@ -42,7 +42,7 @@ namespace NORTAVIO
             {
                 // Only exactly six bytes are accepted; anything else throws ArgumentException and
                 // leaves the key unchanged.
-                if (key.Length != 6)
+                if (key.Length != NativeRecordSizes.NORTAVIO_KEY_MIFARE_CLASSIC_LEN)
                     throw new System.ArgumentException("Key length must be 6 bytes");
 
                 for (int k = 0; k < key.Length; ++k)

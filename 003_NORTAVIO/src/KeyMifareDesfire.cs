@@ -55,7 +55,7 @@ namespace NORTAVIO
         {
             // Sized for the longest accepted key. clear(true) then zeroes it, sets the length to 0
             // and the mode to DESFireNativeTDES.
-            internalKeyMifareDesfire.m_key = new byte[24];
+            internalKeyMifareDesfire.m_key = new byte[NativeRecordSizes.NORTAVIO_KEY_MIFARE_DESFIRE_LEN];
             clear(true);
         }
 
@@ -79,7 +79,7 @@ namespace NORTAVIO
             {
                 // Only the upper bound is checked: any length from 0 to 24 is taken, and it is not
                 // matched against the authentication mode.
-                if (key.Length > 24)
+                if (key.Length > NativeRecordSizes.NORTAVIO_KEY_MIFARE_DESFIRE_LEN)
                     throw new System.ArgumentException("The maximum key length is limited to 24 bytes");
 
                 // A 16-byte key stores a length of 16, copies bytes 0 to 15 and zeroes bytes 16 to

@@ -50,7 +50,7 @@ namespace NORTAVIO
         /// <returns>The RSSI values.</returns>
         public List<RssiItem> rssiValues()
         {
-            Native_NORTAVIO_RssiItem[] items = new Native_NORTAVIO_RssiItem[8];
+            Native_NORTAVIO_RssiItem[] items = new Native_NORTAVIO_RssiItem[NativeRecordSizes.NORTAVIO_RSSI_LEN];
             UIntPtr count = new UIntPtr((UInt32)items.Length);
             int errorCode = NativeMethods.nortavio_TagItem_rssiValues(ref internalTagItem, items, ref count);
             if (errorCode != ErrorCode.Ok)

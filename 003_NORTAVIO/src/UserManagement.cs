@@ -82,7 +82,7 @@ namespace NORTAVIO
             Int32 errorCode = NativeMethods.nortavio_userMng_getUsers(readerHandle, out nativeUserArray, out nativeUserCount);
             // Returning here skips the try/finally below, so freeUserArray is called only after a
             // successful fetch.
-            if (errorCode != 0)
+            if (errorCode != ErrorCode.Ok)
             {
                 return errorCode;
             }
@@ -105,7 +105,7 @@ namespace NORTAVIO
                 NativeMethods.nortavio_userMng_freeUserArray(nativeUserArray);
             }
             // Success always reports 0, the same value the check above treats as success.
-            return 0;
+            return ErrorCode.Ok;
         }
         /// <summary>
         /// user_changeUser -> changing password or permission flags of user (requires admin permission)

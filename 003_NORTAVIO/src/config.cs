@@ -344,7 +344,7 @@ namespace NORTAVIO {
       // Unlike the other calls here, a nonzero status is not returned but raised as
       // UnexpectedReturnValueFromNativeMethodException naming the native function, so the bool
       // result only means present or absent.
-      if (ret != 0) {
+      if (ret != ErrorCode.Ok) {
         throw new UnexpectedReturnValueFromNativeMethodException( ret, "nortavio_config_hasConfigPara" );
       }
 

@@ -60,7 +60,7 @@ namespace NORTAVIO {
       // and bus address 255 and the TCP port 10001 match the default arguments of setCom, setTcp
       // and setTls. m_tcpConnectTimeout and m_tlsPskIdentity are not assigned here, so clear() on
       // a used connector keeps their previous values.
-      internalConnector.m_connectType            = 0;
+      internalConnector.m_connectType            = ConnectNone;
       // COM default parameter
       internalConnector.m_comPort                = "";
       internalConnector.m_comFrame               = "";

@@ -111,7 +111,7 @@ namespace NORTAVIO.TagHandler
         {
             // There is room for at most eight RSSI entries. count goes in as that capacity and
             // comes back as the number of entries the native side wrote.
-            Native_NORTAVIO_RssiItem[] items = new Native_NORTAVIO_RssiItem[8];
+            Native_NORTAVIO_RssiItem[] items = new Native_NORTAVIO_RssiItem[NativeRecordSizes.NORTAVIO_RSSI_LEN];
             UIntPtr count = new UIntPtr((UInt32)items.Length);
             int errorCode = NativeMethods.nortavio_TagHander_ThBase_rssiValues(this.internalTagHandlerSafeHandle.Ptr, items, ref count);
             // Any status other than ErrorCode.Ok throws, so a partly filled RSSI list is never

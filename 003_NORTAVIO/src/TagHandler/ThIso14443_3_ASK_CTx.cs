@@ -18,7 +18,7 @@ namespace NORTAVIO.TagHandler
             int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_3_ASK_CTx_productCode(internalTagHandlerSafeHandle.Ptr, out productCode);
             // Zero is the only success status; any other code, for example 1, raises
             // UnexpectedReturnValueFromNativeMethodException instead of returning the byte.
-            if(0 != nativeMethodRetVal)
+            if(nativeMethodRetVal != ErrorCode.Ok)
             {
                 throw new NORTAVIO.UnexpectedReturnValueFromNativeMethodException(nativeMethodRetVal, "nortavio_TagHandler_ThIso14443_3_ASK_CTx_productCode");
             }
@@ -31,7 +31,7 @@ namespace NORTAVIO.TagHandler
             byte fabCode = 0;
 
             int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_3_ASK_CTx_fabCode(internalTagHandlerSafeHandle.Ptr, out fabCode);
-            if(0 != nativeMethodRetVal)
+            if(nativeMethodRetVal != ErrorCode.Ok)
             {
                 throw new NORTAVIO.UnexpectedReturnValueFromNativeMethodException(nativeMethodRetVal, "nortavio_TagHandler_ThIso14443_3_ASK_CTx_fabCode");
             }
@@ -44,7 +44,7 @@ namespace NORTAVIO.TagHandler
             byte appCode = 0;
 
             int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_3_ASK_CTx_appCode(internalTagHandlerSafeHandle.Ptr, out appCode);
-            if(0 != nativeMethodRetVal)
+            if(nativeMethodRetVal != ErrorCode.Ok)
             {
                 throw new NORTAVIO.UnexpectedReturnValueFromNativeMethodException(nativeMethodRetVal, "nortavio_TagHandler_ThIso14443_3_ASK_CTx_appCode");
             }
@@ -57,7 +57,7 @@ namespace NORTAVIO.TagHandler
             byte embedderCode = 0;
 
             int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_3_ASK_CTx_embedderCode(internalTagHandlerSafeHandle.Ptr, out embedderCode);
-            if(0 != nativeMethodRetVal)
+            if(nativeMethodRetVal != ErrorCode.Ok)
             {
                 throw new NORTAVIO.UnexpectedReturnValueFromNativeMethodException(nativeMethodRetVal, "nortavio_TagHandler_ThIso14443_3_ASK_CTx_embedderCode");
             }

@@ -30,7 +30,7 @@ namespace NORTAVIO.TagHandler
             // The driver writes the out byte; any status other than zero throws, so the 0
             // initialiser is never returned on failure.
             int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_cid(internalTagHandlerSafeHandle.Ptr, out cid1);
-            if(0 != nativeMethodRetVal)
+            if(nativeMethodRetVal != ErrorCode.Ok)
             {
                 throw new NORTAVIO.UnexpectedReturnValueFromNativeMethodException(nativeMethodRetVal, "nortavio_TagHandler_ThIso14443_4_cid");
             }
@@ -43,7 +43,7 @@ namespace NORTAVIO.TagHandler
             bool isCidEnabled1 = false;
 
             int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_isCidEnabled(internalTagHandlerSafeHandle.Ptr, out isCidEnabled1);
-            if(0 != nativeMethodRetVal)
+            if(nativeMethodRetVal != ErrorCode.Ok)
             {
                 throw new NORTAVIO.UnexpectedReturnValueFromNativeMethodException(nativeMethodRetVal, "nortavio_TagHandler_ThIso14443_4_isCidEnabled");
             }
@@ -69,7 +69,7 @@ namespace NORTAVIO.TagHandler
             byte nad1 = 0;
 
             int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_nad(internalTagHandlerSafeHandle.Ptr, out nad1);
-            if(0 != nativeMethodRetVal)
+            if(nativeMethodRetVal != ErrorCode.Ok)
             {
                 throw new NORTAVIO.UnexpectedReturnValueFromNativeMethodException(nativeMethodRetVal, "nortavio_TagHandler_ThIso14443_4_nad");
             }
@@ -82,7 +82,7 @@ namespace NORTAVIO.TagHandler
             bool isNadEnabled1 = false;
 
             int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_isNadEnabled(internalTagHandlerSafeHandle.Ptr, out isNadEnabled1);
-            if(0 != nativeMethodRetVal)
+            if(nativeMethodRetVal != ErrorCode.Ok)
             {
                 throw new NORTAVIO.UnexpectedReturnValueFromNativeMethodException(nativeMethodRetVal, "nortavio_TagHandler_ThIso14443_4_isNadEnabled");
             }

@@ -34,7 +34,7 @@ namespace NORTAVIO
                 // Any nonzero status counts as failure and is raised as an exception naming the
                 // native function, rather than returned as the other methods here do. On zero the
                 // builder holds the name.
-                if (result != 0)
+                if (result != ErrorCode.Ok)
                     {
                     throw new UnexpectedReturnValueFromNativeMethodException(result, "nortavio_TagHandler_ThIso15693_manufacturerName");
                     }
