@@ -522,7 +522,7 @@ namespace NORTAVIO
 		{
 			// Packs the bytes from first to last, high to low; e.g. 0x13, 0x20 and 0x01 give
 			// 0x132001, and the top eight bits of the result are always zero.
-			return ((((UInt32)0) | internalBrmLayout.m_trData1) << 8 | internalBrmLayout.m_trData2) << 8 | internalBrmLayout.m_trData3;
+			return ((UInt32)internalBrmLayout.m_trData1 << 8 | internalBrmLayout.m_trData2) << 8 | internalBrmLayout.m_trData3;
 		}
 	}
 }

@@ -53,8 +53,7 @@ namespace NORTAVIO
             // empty list leaves the collection empty.
             for (UInt64 i = 0; i < n; i++)
             {
-                String s = strings.getString(i);
-                comPortList.Add(s);
+                comPortList.Add(strings.getString(i));
             }
             // Releases the native list once every name has been copied into managed strings.
             strings.Dispose();

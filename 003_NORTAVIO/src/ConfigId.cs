@@ -35,7 +35,7 @@ namespace NORTAVIO {
     /// accessors return -1.
     /// </summary>
     private bool isValid() {
-      return ((internalConfigId.m_id != 0) ? true : false);
+      return internalConfigId.m_id != 0;
     }
 
     public int layoutId() {

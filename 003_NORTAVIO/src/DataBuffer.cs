@@ -102,11 +102,6 @@ namespace NORTAVIO
         /// <exception cref="System.Exception">System.Exception</exception>
         public byte[] data()
         {
-            // indicates how big the buffer can be at maximum.
-            // of no interest to us right now
-            UIntPtr bufferCapacity_ = NativeMethods.nortavio_Buffer_capacity(handle);
-            UInt32 maxSize = bufferCapacity_.ToUInt32();
-
             // there are two states of the passed buffer that can be expected:
             // not allocated or empty  (give back an empty buffer)
             // allocated and filled
@@ -160,9 +155,8 @@ namespace NORTAVIO
         /// <returns>The buffer size.</returns>
         public System.UInt64 size()
         {
-            UIntPtr s = NativeMethods.nortavio_Buffer_size(handle);
             // UIntPtr widens to UInt64 without loss in both 32-bit and 64-bit processes.
-            return s.ToUInt64();
+            return NativeMethods.nortavio_Buffer_size(handle).ToUInt64();
         }
 
         /// <summary>
@@ -202,10 +196,9 @@ namespace NORTAVIO
         /// <returns></returns>
         public static DataBuffer fromHexString(string hexString)
         {
-            byte[] hexData = HexConvert.fromHexString(hexString);
             // The result owns a newly created native buffer, so the caller should dispose it.
             // Malformed hex text is handled by HexConvert before any native buffer is created.
-            return new DataBuffer(hexData);
+            return new DataBuffer(HexConvert.fromHexString(hexString));
         }
 
         // -------------------------------------------

@@ -116,8 +116,7 @@ namespace NORTAVIO
             // The header is always written, so an event without valid antennas yields just
             // HF-STATE: and a newline.
             System.String report = "HF-STATE:\n";
-            List<AntennaState> states = hfState();
-            foreach (AntennaState state in states)
+            foreach (AntennaState state in hfState())
             {
                 // Entries with address 0 are left out of the report.
                 if (state.isValid())
@@ -148,8 +147,7 @@ namespace NORTAVIO
             {
                 // Each entry goes by reference to the AntennaState constructor, which keeps it in
                 // its own field.
-                AntennaState state = new AntennaState(ref nativeDiagEventItem.m_hfState[i]);
-                returnList.Add(state);
+                returnList.Add(new AntennaState(ref nativeDiagEventItem.m_hfState[i]));
             }
 
             return returnList;
@@ -813,7 +811,7 @@ namespace NORTAVIO
         public bool isNotSupportedByReader()
         {
             // This is the plain negation of isSupportedByReader.
-            return (bool)(false == this.internalFlagState.m_isSupportedByReader);
+            return false == this.internalFlagState.m_isSupportedByReader;
         }
 
         /// <summary>
@@ -823,8 +821,8 @@ namespace NORTAVIO
         {
             // isOff is the negation of supported-and-on. A supported flag that is set gives false,
             // while an unsupported flag gives true whatever m_isOn holds.
-            return (bool)((false == this.internalFlagState.m_isSupportedByReader) ||
-                (false == this.internalFlagState.m_isOn));
+            return (false == this.internalFlagState.m_isSupportedByReader) ||
+                (false == this.internalFlagState.m_isOn);
         }
     }
 }

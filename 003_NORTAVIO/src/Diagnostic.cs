@@ -90,7 +90,7 @@ namespace NORTAVIO
         {
             // The count is converted to UIntPtr; in a 32-bit process a value above UInt32.MaxValue
             // throws OverflowException before any native call.
-            return NativeMethods.nortavio_diagnostic_readDiagnosticBuffer(this.readerHandle, new UIntPtr((ulong)dataSets));
+            return NativeMethods.nortavio_diagnostic_readDiagnosticBuffer(this.readerHandle, new UIntPtr(dataSets));
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace NORTAVIO
         {
             // Same UIntPtr conversion as readDiagnosticBuffer, with the same overflow rule in a
             // 32-bit process.
-            NativeMethods.nortavio_diagnostic_setQueueMaxItemCount(this.readerHandle, new UIntPtr((ulong)max));
+            NativeMethods.nortavio_diagnostic_setQueueMaxItemCount(this.readerHandle, new UIntPtr(max));
         }
 
         /// <summary>

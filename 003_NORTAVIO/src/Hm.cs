@@ -68,8 +68,7 @@ namespace NORTAVIO
         {
             // A fresh InventoryParam has its mode, antenna mask and type list cleared, so the
             // inventory runs with no optional mode flags set.
-            InventoryParam param = new InventoryParam();
-            return inventory(all, param);
+            return inventory(all, new InventoryParam());
         }
 
         /// <summary>
@@ -78,10 +77,9 @@ namespace NORTAVIO
         /// <returns>Error number if failed, otherwise Reader::noError.</returns>
         public int inventory()
         {
-            InventoryParam param = new InventoryParam();
             // Shortcut for inventory(true) with default parameters, so all tags in the field are
             // read.
-            return inventory(true, param);
+            return inventory(true, new InventoryParam());
         }
 
         /// <summary>

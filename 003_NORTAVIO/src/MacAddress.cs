@@ -63,8 +63,7 @@ namespace NORTAVIO
             {
                 if (i > 0)
                     s.Append(":");
-                int h = internalMacAddress.m_array[i];
-                s.Append(h.ToString("X2"));
+                s.Append(internalMacAddress.m_array[i].ToString("X2"));
             }
             return s.ToString();
         }

@@ -14,8 +14,6 @@ namespace NORTAVIO
     {
         // DataBuffer: native byte buffer
         [DllImport("nortavio-c-api")]
-        internal static extern UIntPtr nortavio_Buffer_capacity(DataBufferSafeHandle handle);
-        [DllImport("nortavio-c-api")]
         internal static extern void nortavio_Buffer_clear(DataBufferSafeHandle handle);
         [DllImport("nortavio-c-api")]
         internal static extern void nortavio_Buffer_fill(DataBufferSafeHandle handle, byte[] data, UIntPtr dataLen);

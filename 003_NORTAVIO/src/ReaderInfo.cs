@@ -961,7 +961,7 @@ namespace NORTAVIO {
         // A size larger than the stored buffer makes Array.Copy throw ArgumentException.
         uint dataSize = (uint)internalRfDecoder().m_dataSize;
         byte[] data = new byte[dataSize];
-        System.Array.Copy((System.Array)internalRfDecoder().m_data, 0, (System.Array)data, 0, (int)dataSize);
+        System.Array.Copy(internalRfDecoder().m_data, 0, data, 0, (int)dataSize);
         return data;
       }
 
@@ -1022,7 +1022,7 @@ namespace NORTAVIO {
         // the bitmask. A zero size yields an empty array.
         uint dataSize = (uint)internalFwFunction().m_dataSize;
         byte[] data = new byte[dataSize];
-        System.Array.Copy((System.Array)internalFwFunction().m_data, 0, (System.Array)data, 0, (int)dataSize);
+        System.Array.Copy(internalFwFunction().m_data, 0, data, 0, (int)dataSize);
         return data;
       }
 
@@ -1384,7 +1384,7 @@ namespace NORTAVIO {
         // makes Array.Copy throw ArgumentException.
         uint supportedTagDriverSize = (uint)internalCprTrDriver().m_supportedTagDriverSize;
         byte[] supportedTagDriver = new byte[supportedTagDriverSize];
-        System.Array.Copy((System.Array)internalCprTrDriver().m_supportedTagDriver, 0, (System.Array)supportedTagDriver, 0, (int)supportedTagDriverSize);
+        System.Array.Copy(internalCprTrDriver().m_supportedTagDriver, 0, supportedTagDriver, 0, (int)supportedTagDriverSize);
         return supportedTagDriver;
       }
 
@@ -1443,7 +1443,7 @@ namespace NORTAVIO {
         // Copies m_dataSize bytes into a fresh array; a zero size yields an empty array.
         uint dataSize = (uint)internalWifiFw().m_dataSize;
         byte[] data = new byte[dataSize];
-        System.Array.Copy((System.Array)internalWifiFw().m_data, 0, (System.Array)data, 0, (int)dataSize);
+        System.Array.Copy(internalWifiFw().m_data, 0, data, 0, (int)dataSize);
         return data;
       }
 
@@ -1503,7 +1503,7 @@ namespace NORTAVIO {
         // stored bytes.
         uint dataSize = (uint)internalBluetooth().m_dataSize;
         byte[] data = new byte[dataSize];
-        System.Array.Copy((System.Array)internalBluetooth().m_data, 0, (System.Array)data, 0, (int)dataSize);
+        System.Array.Copy(internalBluetooth().m_data, 0, data, 0, (int)dataSize);
         return data;
       }
 
@@ -1562,7 +1562,7 @@ namespace NORTAVIO {
         // Returns a fresh copy of the first m_dataSize bytes, so callers may modify it freely.
         uint dataSize = (uint)internalBarcodeFw().m_dataSize;
         byte[] data = new byte[dataSize];
-        System.Array.Copy((System.Array)internalBarcodeFw().m_data, 0, (System.Array)data, 0, (int)dataSize);
+        System.Array.Copy(internalBarcodeFw().m_data, 0, data, 0, (int)dataSize);
         return data;
       }
 
@@ -1735,7 +1735,7 @@ namespace NORTAVIO {
         // byte per slot and is a new copy on every call.
         uint slotInfo = (uint)internalSamInfo().m_slotInfoSize;
         byte[] samInfo = new byte[slotInfo];
-        System.Array.Copy((System.Array)internalSamInfo().m_slotInfo, 0, (System.Array)samInfo, 0, (int)slotInfo);
+        System.Array.Copy(internalSamInfo().m_slotInfo, 0, samInfo, 0, (int)slotInfo);
         return samInfo;
       }
 
@@ -2155,7 +2155,7 @@ namespace NORTAVIO {
         // inside isPagePermitted, allocates a fresh copy.
         uint info_size = (uint)internalCfgInfo().m_permissionsSize;
         byte[] info = new byte[info_size];
-        System.Array.Copy((System.Array)internalCfgInfo().m_permissions, 0, (System.Array)info, 0, (int)info_size);
+        System.Array.Copy(internalCfgInfo().m_permissions, 0, info, 0, (int)info_size);
         return info;
       }
 

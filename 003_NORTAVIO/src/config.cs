@@ -43,8 +43,7 @@ namespace NORTAVIO {
       // The status is returned as is and the persistent flag is forwarded untouched; use the value
       // in data only when the status is ErrorCode.Ok (0), since after a failure it holds whatever
       // the native call left.
-      int ret = NativeMethods.nortavio_config_getBooleanConfigPara(readerHandle, param, out data, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_getBooleanConfigPara(readerHandle, param, out data, persistent);
     }
 
     public int getConfigPara( string param, out bool data ) {
@@ -55,8 +54,7 @@ namespace NORTAVIO {
     }
 
     public int getConfigPara( string param, out byte data, bool persistent ) {
-      int ret = NativeMethods.nortavio_config_getUint8ConfigPara(readerHandle, param, out data, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_getUint8ConfigPara(readerHandle, param, out data, persistent);
     }
 
     public int getConfigPara( string param, out byte data ) {
@@ -79,8 +77,7 @@ namespace NORTAVIO {
     public int getConfigPara( string param, DataBuffer data, bool persistent ) {
       // The native side works on the buffer behind data.handle; a null data throws
       // NullReferenceException here, before the native call is made.
-      int ret = NativeMethods.nortavio_config_getByteArrayConfigPara(readerHandle, param, data.handle, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_getByteArrayConfigPara(readerHandle, param, data.handle, persistent);
     }
 
     public int getConfigPara( string param, DataBuffer data ) {
@@ -107,8 +104,7 @@ namespace NORTAVIO {
       // Set and change use separate native entry points for each value type; this wrapper only
       // picks the entry point, so any difference between setting and changing lies in the native
       // function.
-      int ret = NativeMethods.nortavio_config_setBooleanConfigPara( readerHandle, param, data, persistent );
-      return ret;
+      return NativeMethods.nortavio_config_setBooleanConfigPara( readerHandle, param, data, persistent );
     }
 
     public int setConfigPara( string param, bool data ) {
@@ -116,8 +112,7 @@ namespace NORTAVIO {
     }
 
     public int setConfigPara( string param, byte data, bool persistent ) {
-      int ret = NativeMethods.nortavio_config_setUint8ConfigPara(readerHandle, param, data, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_setUint8ConfigPara(readerHandle, param, data, persistent);
     }
 
     public int setConfigPara( string param, byte data ) {
@@ -125,8 +120,7 @@ namespace NORTAVIO {
     }
 
     public int setConfigPara( string param, uint data, bool persistent ) {
-      int ret = NativeMethods.nortavio_config_setUint32ConfigPara(readerHandle, param, data, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_setUint32ConfigPara(readerHandle, param, data, persistent);
     }
 
     public int setConfigPara( string param, uint data ) {
@@ -134,8 +128,7 @@ namespace NORTAVIO {
     }
 
     public int setConfigPara( string param, DataBuffer data, bool persistent ) {
-      int ret = NativeMethods.nortavio_config_setByteArrayConfigPara( readerHandle, param, data.handle, persistent );
-      return ret;
+      return NativeMethods.nortavio_config_setByteArrayConfigPara( readerHandle, param, data.handle, persistent );
     }
 
     public int setConfigPara( string param, DataBuffer data ) {
@@ -146,8 +139,7 @@ namespace NORTAVIO {
       // A string value goes to the native hex-string setter, while getConfigPara(string, out
       // string) reads through the plain string getter, so text that is read and written back
       // passes through two different native entry points.
-      int ret = NativeMethods.nortavio_config_setHexStringConfigPara(readerHandle, param, data, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_setHexStringConfigPara(readerHandle, param, data, persistent);
     }
 
     public int setConfigPara( string param, string data ) {
@@ -158,8 +150,7 @@ namespace NORTAVIO {
     // Change configuration parameter
 
     public int changeConfigPara( string param, bool data, bool persistent ) {
-      int ret = NativeMethods.nortavio_config_changeBooleanConfigPara(readerHandle, param, data, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_changeBooleanConfigPara(readerHandle, param, data, persistent);
     }
 
     public int changeConfigPara( string param, bool data ) {
@@ -167,8 +158,7 @@ namespace NORTAVIO {
     }
 
     public int changeConfigPara( string param, byte data, bool persistent ) {
-      int ret = NativeMethods.nortavio_config_changeUint8ConfigPara(readerHandle, param, data, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_changeUint8ConfigPara(readerHandle, param, data, persistent);
     }
 
     public int changeConfigPara( string param, byte data ) {
@@ -176,8 +166,7 @@ namespace NORTAVIO {
     }
 
     public int changeConfigPara( string param, uint data, bool persistent ) {
-      int ret = NativeMethods.nortavio_config_changeUint32ConfigPara(readerHandle, param, data, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_changeUint32ConfigPara(readerHandle, param, data, persistent);
     }
 
     public int changeConfigPara( string param, uint data ) {
@@ -185,8 +174,7 @@ namespace NORTAVIO {
     }
 
     public int changeConfigPara( string param, DataBuffer data, bool persistent ) {
-      int ret = NativeMethods.nortavio_config_changeByteArrayConfigPara(readerHandle, param, data.handle, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_changeByteArrayConfigPara(readerHandle, param, data.handle, persistent);
     }
 
     public int changeConfigPara( string param, DataBuffer data ) {
@@ -195,8 +183,7 @@ namespace NORTAVIO {
 
     public int changeConfigPara( string param, string data, bool persistent ) {
       // As in setConfigPara, string values use the hex-string entry point.
-      int ret = NativeMethods.nortavio_config_changeHexStringConfigPara(readerHandle, param, data, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_changeHexStringConfigPara(readerHandle, param, data, persistent);
     }
 
     public int changeConfigPara( string param, string data ) {
@@ -207,8 +194,7 @@ namespace NORTAVIO {
     // Configuration I/O
 
     public int readCompleteConfiguration( bool persistent ) {
-      int ret = NativeMethods.nortavio_config_readCompleteConfiguration(readerHandle, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_readCompleteConfiguration(readerHandle, persistent);
     }
 
     public int readCompleteConfiguration() {
@@ -218,8 +204,7 @@ namespace NORTAVIO {
     public int readConfigurationPage( ulong page, bool persistent ) {
       // The ulong page number is converted to UIntPtr to match the native size parameter; the
       // write and reset page calls use the same conversion.
-      int ret = NativeMethods.nortavio_config_readConfigurationPage(readerHandle, (UIntPtr)page, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_readConfigurationPage(readerHandle, (UIntPtr)page, persistent);
     }
 
     public int readConfigurationPage( ulong page ) {
@@ -227,8 +212,7 @@ namespace NORTAVIO {
     }
 
     public int writeCompleteConfiguration( bool persistent ) {
-      int ret = NativeMethods.nortavio_config_writeCompleteConfiguration(readerHandle, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_writeCompleteConfiguration(readerHandle, persistent);
     }
 
     public int writeCompleteConfiguration() {
@@ -236,8 +220,7 @@ namespace NORTAVIO {
     }
 
     public int writeConfigurationPage( ulong page, bool persistent ) {
-      int ret = NativeMethods.nortavio_config_writeConfigurationPage(readerHandle, (UIntPtr)page, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_writeConfigurationPage(readerHandle, (UIntPtr)page, persistent);
     }
 
     public int writeConfigurationPage( ulong page ) {
@@ -245,8 +228,7 @@ namespace NORTAVIO {
     }
 
     public int applyConfiguration( bool persistent ) {
-      int ret = NativeMethods.nortavio_config_applyConfiguration(readerHandle, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_applyConfiguration(readerHandle, persistent);
     }
 
     public int applyConfiguration() {
@@ -256,13 +238,11 @@ namespace NORTAVIO {
     public int resetCompleteConfiguration( ReaderResetMode resetMode ) {
       // This overload selects a different native entry point, which takes a ReaderResetMode
       // instead of the persistent flag.
-      int ret = NativeMethods.nortavio_config_resetCompleteConfigurationWithMode(readerHandle, resetMode);
-      return ret;
+      return NativeMethods.nortavio_config_resetCompleteConfigurationWithMode(readerHandle, resetMode);
     }
 
     public int resetCompleteConfiguration( bool persistent ) {
-      int ret = NativeMethods.nortavio_config_resetCompleteConfiguration(readerHandle, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_resetCompleteConfiguration(readerHandle, persistent);
     }
 
     public int resetCompleteConfiguration() {
@@ -272,8 +252,7 @@ namespace NORTAVIO {
     }
 
     public int resetConfigurationPage( ulong page, bool persistent ) {
-      int ret = NativeMethods.nortavio_config_resetConfigurationPage(readerHandle, (UIntPtr)page, persistent);
-      return ret;
+      return NativeMethods.nortavio_config_resetConfigurationPage(readerHandle, (UIntPtr)page, persistent);
     }
 
     public int resetConfigurationPage( ulong page ) {
@@ -284,8 +263,7 @@ namespace NORTAVIO {
     // UHF Reader: SRR 3.x and higher
 
     public int readerLogin( string password ) {
-      int ret = NativeMethods.nortavio_config_readerLoginA0(readerHandle, password);
-      return ret;
+      return NativeMethods.nortavio_config_readerLoginA0(readerHandle, password);
     }
 
 
@@ -295,38 +273,32 @@ namespace NORTAVIO {
       // The internal struct of customXmlData is passed by ref so the native call can read and
       // update it in place; a null customXmlData throws NullReferenceException before the call,
       // and the other XML calls follow the same pattern.
-      int ret = NativeMethods.nortavio_config_serializeToFile(readerHandle, fileName, ref customXmlData.internalCustomXmlData);
-      return ret;
+      return NativeMethods.nortavio_config_serializeToFile(readerHandle, fileName, ref customXmlData.internalCustomXmlData);
     }
 
     public int deserializeFromFile( string fileName, CustomXmlData customXmlData ) {
-      int ret = NativeMethods.nortavio_config_deserializeFromFile(readerHandle, fileName, ref customXmlData.internalCustomXmlData);
-      return ret;
+      return NativeMethods.nortavio_config_deserializeFromFile(readerHandle, fileName, ref customXmlData.internalCustomXmlData);
     }
 
     public int transferXmlFileToReaderCfg( string fileName ) {
-      int ret = NativeMethods.nortavio_config_transferXmlFileToReaderCfg(readerHandle, fileName);
-      return ret;
+      return NativeMethods.nortavio_config_transferXmlFileToReaderCfg(readerHandle, fileName);
     }
 
     public int transferReaderCfgToXmlFile( string fileName, CustomXmlData customXmlData ) {
-      int ret = NativeMethods.nortavio_config_transferReaderCfgToXmlFile(readerHandle, fileName, ref customXmlData.internalCustomXmlData);
-      return ret;
+      return NativeMethods.nortavio_config_transferReaderCfgToXmlFile(readerHandle, fileName, ref customXmlData.internalCustomXmlData);
     }
 
     public int transferReaderCfgToXmlFile( string fileName ) {
       // Supplies a fresh CustomXmlData for callers without custom data; it lives only for this
       // call, so anything the native side writes into it is not returned.
-      CustomXmlData customXmlData = new CustomXmlData();
-      return transferReaderCfgToXmlFile(fileName, customXmlData);
+      return transferReaderCfgToXmlFile(fileName, new CustomXmlData());
     }
 
 
     // Extended Configuration
 
     public int setConfigurationProfile( int profileId ) {
-      int ret = NativeMethods.nortavio_config_setConfigurationProfile(readerHandle, profileId);
-      return ret;
+      return NativeMethods.nortavio_config_setConfigurationProfile(readerHandle, profileId);
     }
 
 

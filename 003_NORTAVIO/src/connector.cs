@@ -89,7 +89,7 @@ namespace NORTAVIO {
     public bool isValid() {
       // Only the type is checked, so a connector set to ConnectTcp with an empty IP address still
       // counts as valid.
-      return ((internalConnector.m_connectType == ConnectNone) ? false : true);
+      return internalConnector.m_connectType != ConnectNone;
     }
 
 
@@ -447,7 +447,7 @@ namespace NORTAVIO {
         result += "BTHSPP:MacAddress=\"" + internalConnector.m_bluetoothSppMacAddress + "\"";
         // The flag is written as lower-case true or false, so a default SPP connector ends with
         // :Secure=true.
-        result += ":Secure=" + ((internalConnector.m_bluetoothSppSecure == true) ? "true" : "false");
+        result += ":Secure=" + (internalConnector.m_bluetoothSppSecure ? "true" : "false");
         break;
       }
       return result;

@@ -33,7 +33,6 @@ void nortavio_destroyBuffer(void *h)
     free(h);
 }
 
-size_t nortavio_Buffer_capacity(void *h) { return h ? ((sim_buffer *)h)->cap : 0; }
 size_t nortavio_Buffer_size(void *h) { return h ? ((sim_buffer *)h)->size : 0; }
 
 void nortavio_Buffer_clear(void *h)
