@@ -160,16 +160,16 @@ namespace NORTAVIO
 		/// <returns>The read transponder</returns>
 		public TagHandler.ThBase createTagHandler(BrmItem brmItem)
 		{
-			TagHandlerSafeHandle tagHandlerSafeHandler;
+			TagHandlerSafeHandle handle;
 			// Only the item's tag record is passed; the native side builds the handler into a safe
 			// handle, and any nonzero result throws before the handle is used.
-			Int32 ret = NativeMethods.nortavio_hm_createTagHandler(readerHandle, ref brmItem.internalBrmItem.m_tag, out tagHandlerSafeHandler);
+			Int32 ret = NativeMethods.nortavio_hm_createTagHandler(readerHandle, ref brmItem.internalBrmItem.m_tag, out handle);
 			if (ret != ErrorCode.Ok)
 			{
 				throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_hm_createTagHandler");
 			}
 			// The safe handle is turned into the matching managed tag handler type.
-			return Internal.TagHandlerHelper.createTagHandler(tagHandlerSafeHandler);
+			return Internal.TagHandlerHelper.createTagHandler(handle);
 		}
 	}
 }

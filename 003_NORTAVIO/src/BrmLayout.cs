@@ -27,9 +27,8 @@ namespace NORTAVIO
 		/// </summary>
 		private static Boolean isBit(byte b, Int32 bit)
 		{
-			byte bitnum = 0x01;
-			bitnum = (byte)(bitnum << bit);
-			return (b & bitnum) != 0;
+			byte mask = (byte)(0x01 << bit);
+			return (b & mask) != 0;
 		}
 		/// <summary>
 		/// Sets or clears one bit in place through ref; e.g. b 0x05 with bit 1 on becomes 0x07, and
@@ -37,12 +36,11 @@ namespace NORTAVIO
 		/// </summary>
 		private static void setBit(ref byte b, Int32 bit, Boolean on)
 		{
-			byte bitnum = 0x01;
-			bitnum = (byte)(bitnum << bit);
+			byte mask = (byte)(0x01 << bit);
 			if (on)
-				b = (byte)(b | bitnum);
+				b = (byte)(b | mask);
 			else
-				b = (byte)(b & ~bitnum);
+				b = (byte)(b & ~mask);
 		}
 		/// <summary>
 		/// Clear all settings.

@@ -176,11 +176,11 @@ namespace NORTAVIO
         {
             internal Native_NORTAVIO_DiagEventItem_SectorError internalSectorError;
 
-            internal SectorError(ref Native_NORTAVIO_DiagEventItem_SectorError sectorDataBlocks)
+            internal SectorError(ref Native_NORTAVIO_DiagEventItem_SectorError sectorError)
             {
                 // Every accessor of this sector reads this field, either directly or by passing it
                 // by reference to a native function.
-                internalSectorError = sectorDataBlocks;
+                internalSectorError = sectorError;
             }
 
             public System.Byte[]/*std::vector<uint8_t>*/ errors()
@@ -402,11 +402,11 @@ namespace NORTAVIO
         {
             internal Native_NORTAVIO_DiagEventItem_SectorAlert internalSectorAlert;
 
-            internal SectorAlert(ref Native_NORTAVIO_DiagEventItem_SectorAlert sectorAntennas)
+            internal SectorAlert(ref Native_NORTAVIO_DiagEventItem_SectorAlert sectorAlert)
             {
                 // Every accessor of this sector reads this field, either directly or by passing it
                 // by reference to a native function.
-                internalSectorAlert = sectorAntennas;
+                internalSectorAlert = sectorAlert;
             }
 
             /// <summary>
@@ -526,11 +526,11 @@ namespace NORTAVIO
         {
             internal Native_NORTAVIO_DiagEventItem_SectorWarning internalSectorWarning;
 
-            internal SectorWarning(ref Native_NORTAVIO_DiagEventItem_SectorWarning sectorInput)
+            internal SectorWarning(ref Native_NORTAVIO_DiagEventItem_SectorWarning sectorWarning)
             {
                 // Every accessor of this sector reads this field, either directly or by passing it
                 // by reference to a native function.
-                internalSectorWarning = sectorInput;
+                internalSectorWarning = sectorWarning;
             }
 
             /// <summary>

@@ -717,9 +717,9 @@ namespace NORTAVIO
         public const int On = 103;
 
         /// <summary>
-        /// TÃ¼bitak BILGEM.
+        /// Tübitak BILGEM.
         /// <para />
-        /// TÃ¼bitak BILGEM, Turkey.
+        /// Tübitak BILGEM, Turkey.
         /// </summary>
         public const int Tuebitak_bilge = 104;
 

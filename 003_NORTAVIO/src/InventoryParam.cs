@@ -208,18 +208,18 @@ namespace NORTAVIO
             if (trType > 0xFF)
                 throw new System.ArgumentOutOfRangeException();
 
-            var actSize = (int)internalInventoryParam.m_trListSize;
+            var size = (int)internalInventoryParam.m_trListSize;
             // The native list has two slots. A third call throws IndexOutOfRangeException and
             // leaves the object unchanged.
-            if (actSize >= NativeRecordSizes.NORTAVIO_TR_LIST_LEN)
+            if (size >= NativeRecordSizes.NORTAVIO_TR_LIST_LEN)
                 throw new System.IndexOutOfRangeException();
 
             // The type goes into the next free slot, then the size grows and ModeTrList is set.
             // For example, addTransponderType(0x62) on a cleared object puts 0x62 in slot 0, sets
             // the size to 1 and m_mode to 0x08.
-            internalInventoryParam.m_trList[actSize] = (ushort)trType;
-            ++actSize;
-            internalInventoryParam.m_trListSize = (System.UIntPtr)actSize;
+            internalInventoryParam.m_trList[size] = (ushort)trType;
+            ++size;
+            internalInventoryParam.m_trListSize = (System.UIntPtr)size;
             internalInventoryParam.m_mode |= ModeTrList;
         }
 

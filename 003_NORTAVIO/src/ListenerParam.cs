@@ -112,7 +112,7 @@ namespace NORTAVIO
         }
 
         /// <summary>
-        /// Gets the TLS-PSK Identitiy.
+        /// Gets the TLS-PSK Identity.
         /// </summary>
         /// <returns></returns>
         public string tlsPskIdentity()
@@ -157,9 +157,9 @@ namespace NORTAVIO
         /// <returns></returns>
         public static ListenerParam createTcpListenerParam(int port, string ipAddr = "0.0.0.0", bool keepAlive = true)
         {
-            var b = new ListenerParam();
-            b.setTcp(port, ipAddr, keepAlive);
-            return b;
+            var listenerParam = new ListenerParam();
+            listenerParam.setTcp(port, ipAddr, keepAlive);
+            return listenerParam;
         }
 
         /// <summary>
@@ -173,9 +173,9 @@ namespace NORTAVIO
         {
             // Same as createTcpListenerParam but with type ListenTls. The PSK identity stays unset
             // until setTlsPskIdentity is called.
-            var b = new ListenerParam();
-            b.setTls(port, ipAddr, keepAlive);
-            return b;
+            var listenerParam = new ListenerParam();
+            listenerParam.setTls(port, ipAddr, keepAlive);
+            return listenerParam;
         }
 
         /// <summary>
@@ -212,14 +212,14 @@ namespace NORTAVIO
         }
 
         /// <summary>
-        /// Sets the TLS-PSK Identitiy object.
+        /// Sets the TLS-PSK Identity object.
         /// </summary>
-        /// <param name="identitiy">Optional TLS-PSK identity, only valid when listener is of type Reader::ListenTls. If not set, ANY identity is accepted by the TLS-PSK callback.</param>
-        public void setTlsPskIdentity(string identitiy)
+        /// <param name="identity">Optional TLS-PSK identity, only valid when listener is of type Reader::ListenTls. If not set, ANY identity is accepted by the TLS-PSK callback.</param>
+        public void setTlsPskIdentity(string identity)
         {
             // Stored for any listener type, but toString prints it only for ListenTls. A null or
             // empty identity is not shown.
-            internalListenerParam.m_tlsPskIdentity = identitiy;
+            internalListenerParam.m_tlsPskIdentity = identity;
         }
 
         /// <summary>

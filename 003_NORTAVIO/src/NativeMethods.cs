@@ -392,7 +392,7 @@ namespace NORTAVIO
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_Iec7816_MfrCode_toString(Int32 mfrCode, StringBuilder title, UIntPtr bufferSize);
         [DllImport("nortavio-c-api")]
-        internal static extern Int32 nortavio_ReaderStatus_toString(Int32 errorCode, StringBuilder str, UIntPtr bufferSize);
+        internal static extern Int32 nortavio_ReaderStatus_toString(Int32 status, StringBuilder str, UIntPtr bufferSize);
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TransponderType_toString(UInt32 transponderType, StringBuilder str, UIntPtr bufferSize);
 
@@ -402,7 +402,7 @@ namespace NORTAVIO
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_Utility_LibInfo_getDependentLibVersions(StringBuilder depLibVersionsData, UIntPtr bufferSize);
         [DllImport("nortavio-c-api")]
-        internal static extern Int32 nortavio_Utility_LibInfo_libVersion(StringBuilder libNameData, UIntPtr bufferSize);
+        internal static extern Int32 nortavio_Utility_LibInfo_libVersion(StringBuilder libVersionData, UIntPtr bufferSize);
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_Utility_LibInfo_libVersionDevel();
         [DllImport("nortavio-c-api")]
@@ -430,7 +430,7 @@ namespace NORTAVIO
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThBase_lastIsoError(IntPtr tagHandler);
         [DllImport("nortavio-c-api")]
-        internal static extern Int32 nortavio_TagHandler_ThBase_readMultipleBlocks(IntPtr tagHandler, UIntPtr firstDataBlock, UIntPtr noOfDataBlocks, out UIntPtr blockSizeNative, DataBufferSafeHandle data);
+        internal static extern Int32 nortavio_TagHandler_ThBase_readMultipleBlocks(IntPtr tagHandler, UIntPtr firstDataBlock, UIntPtr noOfDataBlocks, out UIntPtr blockSize, DataBufferSafeHandle data);
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThBase_tagHandlerType(IntPtr tagHandler, out UInt32 tagHandlerType);
         [DllImport("nortavio-c-api")]
@@ -516,7 +516,7 @@ namespace NORTAVIO
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_compatibilityWriteCmd(IntPtr tagHandler, UIntPtr address, DataBufferSafeHandle data);
         [DllImport("nortavio-c-api")]
-        internal static extern Int32 nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_decrement(IntPtr tagHandler, out UIntPtr counterValuePtr);
+        internal static extern Int32 nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_decrement(IntPtr tagHandler, out UIntPtr counterValue);
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_read2Blocks(IntPtr tagHandler, UIntPtr address, DataBufferSafeHandle data);
         [DllImport("nortavio-c-api")]
@@ -646,7 +646,7 @@ namespace NORTAVIO
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getKeyVersion(IntPtr tagHandler, byte desFireKeyNo, DataBufferSafeHandle responseData);
         [DllImport("nortavio-c-api")]
-        internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getValue(IntPtr tagHandler, byte dataManipulationFlags, byte fileNo, byte fileCommSettings, out UInt32 valuePtr);
+        internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getValue(IntPtr tagHandler, byte dataManipulationFlags, byte fileNo, byte fileCommSettings, out UInt32 value);
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getVersion(IntPtr tagHandler, byte piccLevelFlags, DataBufferSafeHandle responseData);
         [DllImport("nortavio-c-api")]
@@ -666,7 +666,7 @@ namespace NORTAVIO
 
         // ThIso14443_4_NXP_MifareDesfire_SamCrypto tag handler
         [DllImport("nortavio-c-api")]
-        internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_abortTransaction(IntPtr tagHandler, byte samSlotNo, byte ucDataManipulationFlags);
+        internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_abortTransaction(IntPtr tagHandler, byte samSlotNo, byte dataManipulationFlags);
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_authenticate(IntPtr tagHandler, byte samSlotNo, byte desFireAuthMode, byte desFireKeyNo, byte samAuthMode, byte samKeyNo, byte samKeyVersion, DataBufferSafeHandle divInput);
         [DllImport("nortavio-c-api")]
@@ -678,7 +678,7 @@ namespace NORTAVIO
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_clearRecordFile(IntPtr tagHandler, byte samSlotNo, byte dataManipulationFlags, byte fileNo, byte fileCommSettings);
         [DllImport("nortavio-c-api")]
-        internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_commitTransaction(IntPtr tagHandler, byte samSlotNo, byte ucDataManipulationFlags);
+        internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_commitTransaction(IntPtr tagHandler, byte samSlotNo, byte dataManipulationFlags);
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_createApplication(IntPtr tagHandler, byte samSlotNo, byte piccLevelFlags, UInt32 applicationId, byte keySetting1, byte keySetting2, UInt16 isoFileId, [MarshalAs(UnmanagedType.LPStr)] string dfName);
         [DllImport("nortavio-c-api")]
@@ -718,9 +718,9 @@ namespace NORTAVIO
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getKeySettings(IntPtr tagHandler, byte samSlotNo, DataBufferSafeHandle responseData);
         [DllImport("nortavio-c-api")]
-        internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getKeyVersion(IntPtr tagHandler, byte samSlotNo, byte desFireKeyNo, DataBufferSafeHandle pucResponseData);
+        internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getKeyVersion(IntPtr tagHandler, byte samSlotNo, byte desFireKeyNo, DataBufferSafeHandle responseData);
         [DllImport("nortavio-c-api")]
-        internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getValue(IntPtr tagHandler, byte samSlotNo, byte dataManipulationFlags, byte fileNo, byte fileCommSettings, out UInt32 val_tmp);
+        internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getValue(IntPtr tagHandler, byte samSlotNo, byte dataManipulationFlags, byte fileNo, byte fileCommSettings, out UInt32 value);
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getVersion(IntPtr tagHandler, byte samSlotNo, byte piccLevelFlags, DataBufferSafeHandle responseData);
         [DllImport("nortavio-c-api")]
@@ -798,7 +798,7 @@ namespace NORTAVIO
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getKeyVersion(IntPtr tagHandler, byte desFireKeyNo, DataBufferSafeHandle responseData);
         [DllImport("nortavio-c-api")]
-        internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getValue(IntPtr tagHandler, UInt32 applicationId, byte readerKeyIndex, byte desFireKeyNo, byte fileNo, byte fileCommSettings, out UInt32 valueTmp);
+        internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getValue(IntPtr tagHandler, UInt32 applicationId, byte readerKeyIndex, byte desFireKeyNo, byte fileNo, byte fileCommSettings, out UInt32 value);
         [DllImport("nortavio-c-api")]
         internal static extern Int32 nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SoftCrypto_getVersion(IntPtr tagHandler, DataBufferSafeHandle responseData);
         [DllImport("nortavio-c-api")]

@@ -1731,12 +1731,11 @@ namespace NORTAVIO {
       /// </summary>
       /// <returns>Slot information.</returns>
       public byte[] slotInfo() {
-        // The local named slotInfo holds the byte count, not the data. The returned array has one
-        // byte per slot and is a new copy on every call.
-        uint slotInfo = (uint)internalSamInfo().m_slotInfoSize;
-        byte[] samInfo = new byte[slotInfo];
-        System.Array.Copy(internalSamInfo().m_slotInfo, 0, samInfo, 0, (int)slotInfo);
-        return samInfo;
+        // The returned array has one byte per slot and is a new copy on every call.
+        uint slotInfoSize = (uint)internalSamInfo().m_slotInfoSize;
+        byte[] slotInfo = new byte[slotInfoSize];
+        System.Array.Copy(internalSamInfo().m_slotInfo, 0, slotInfo, 0, (int)slotInfoSize);
+        return slotInfo;
       }
 
       /// <summary>
@@ -2153,10 +2152,10 @@ namespace NORTAVIO {
       public byte[] permissions() {
         // Copies m_permissionsSize bytes into a new array, so every call, including each one made
         // inside isPagePermitted, allocates a fresh copy.
-        uint info_size = (uint)internalCfgInfo().m_permissionsSize;
-        byte[] info = new byte[info_size];
-        System.Array.Copy(internalCfgInfo().m_permissions, 0, info, 0, (int)info_size);
-        return info;
+        uint permissionsSize = (uint)internalCfgInfo().m_permissionsSize;
+        byte[] permissions = new byte[permissionsSize];
+        System.Array.Copy(internalCfgInfo().m_permissions, 0, permissions, 0, (int)permissionsSize);
+        return permissions;
       }
 
       /// <summary>

@@ -105,12 +105,12 @@ namespace NORTAVIO {
     //    Static member Functions
     // ----------------------------------------------------------------------
 
-    static public string toString(int errorCode) {
+    static public string toString(int status) {
       // Uses a 256-character buffer whose capacity is passed as its size; a negative native return
       // throws UnexpectedReturnValueFromNativeMethodException, so toString(ReaderStatus.NoTag)
       // passes 1 and returns whatever text comes back.
       StringBuilder str = new StringBuilder(256);
-      int ret = NativeMethods.nortavio_ReaderStatus_toString(errorCode, str, (UIntPtr)str.Capacity);
+      int ret = NativeMethods.nortavio_ReaderStatus_toString(status, str, (UIntPtr)str.Capacity);
       if (ret < 0) {
         throw new UnexpectedReturnValueFromNativeMethodException( ret, "nortavio_ReaderStatus_toString" );
       }

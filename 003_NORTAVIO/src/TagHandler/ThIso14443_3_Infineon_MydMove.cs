@@ -48,12 +48,12 @@ namespace NORTAVIO.TagHandler
     
         public int decrement(out ulong counterValue)
         {
-            System.UIntPtr counterValuePtr = System.UIntPtr.Zero;
+            System.UIntPtr counterValueNative = System.UIntPtr.Zero;
 
-            int retVal = NativeMethods.nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_decrement(internalTagHandlerSafeHandle.Ptr, out counterValuePtr);
+            int retVal = NativeMethods.nortavio_TagHandler_ThIso14443_3_Infineon_MydMove_decrement(internalTagHandlerSafeHandle.Ptr, out counterValueNative);
             // counterValue is assigned whether or not the call succeeded, so callers check retVal
             // before trusting it.
-            counterValue = (ulong)counterValuePtr;
+            counterValue = (ulong)counterValueNative;
             return retVal;
         }
     

@@ -25,30 +25,30 @@ namespace NORTAVIO.TagHandler
     
         public byte cid()
         {
-            byte cid1 = 0;
+            byte cid = 0;
 
             // The driver writes the out byte; any status other than zero throws, so the 0
             // initialiser is never returned on failure.
-            int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_cid(internalTagHandlerSafeHandle.Ptr, out cid1);
+            int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_cid(internalTagHandlerSafeHandle.Ptr, out cid);
             if(nativeMethodRetVal != ErrorCode.Ok)
             {
                 throw new NORTAVIO.UnexpectedReturnValueFromNativeMethodException(nativeMethodRetVal, "nortavio_TagHandler_ThIso14443_4_cid");
             }
 
-            return cid1;
+            return cid;
         }
     
         public bool isCidEnabled()
         {
-            bool isCidEnabled1 = false;
+            bool isCidEnabled = false;
 
-            int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_isCidEnabled(internalTagHandlerSafeHandle.Ptr, out isCidEnabled1);
+            int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_isCidEnabled(internalTagHandlerSafeHandle.Ptr, out isCidEnabled);
             if(nativeMethodRetVal != ErrorCode.Ok)
             {
                 throw new NORTAVIO.UnexpectedReturnValueFromNativeMethodException(nativeMethodRetVal, "nortavio_TagHandler_ThIso14443_4_isCidEnabled");
             }
 
-            return isCidEnabled1;
+            return isCidEnabled;
         }
     
         /// <summary>
@@ -66,28 +66,28 @@ namespace NORTAVIO.TagHandler
     
         public byte nad()
         {
-            byte nad1 = 0;
+            byte nad = 0;
 
-            int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_nad(internalTagHandlerSafeHandle.Ptr, out nad1);
+            int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_nad(internalTagHandlerSafeHandle.Ptr, out nad);
             if(nativeMethodRetVal != ErrorCode.Ok)
             {
                 throw new NORTAVIO.UnexpectedReturnValueFromNativeMethodException(nativeMethodRetVal, "nortavio_TagHandler_ThIso14443_4_nad");
             }
 
-            return nad1;
+            return nad;
         }
     
         public bool isNadEnabled()
         {
-            bool isNadEnabled1 = false;
+            bool isNadEnabled = false;
 
-            int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_isNadEnabled(internalTagHandlerSafeHandle.Ptr, out isNadEnabled1);
+            int nativeMethodRetVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_isNadEnabled(internalTagHandlerSafeHandle.Ptr, out isNadEnabled);
             if(nativeMethodRetVal != ErrorCode.Ok)
             {
                 throw new NORTAVIO.UnexpectedReturnValueFromNativeMethodException(nativeMethodRetVal, "nortavio_TagHandler_ThIso14443_4_isNadEnabled");
             }
 
-            return isNadEnabled1;
+            return isNadEnabled;
         }
     
         public int apdu(NORTAVIO.DataBuffer requestData, NORTAVIO.DataBuffer responseData)

@@ -240,12 +240,12 @@ namespace NORTAVIO.TagHandler
     
         public int getValue(byte dataManipulationFlags, byte fileNo, byte fileCommSettings, out uint value)
         {
-            uint valuePtr = 0;
+            uint valueTmp = 0;
 
-            int retVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getValue(m_desfireTh.internalTagHandlerSafeHandle.Ptr, dataManipulationFlags, fileNo, fileCommSettings, out valuePtr);
+            int retVal = NativeMethods.nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_FlexSoftCrypto_getValue(m_desfireTh.internalTagHandlerSafeHandle.Ptr, dataManipulationFlags, fileNo, fileCommSettings, out valueTmp);
             // value is set from the driver's output even when retVal is nonzero, so callers test
             // retVal first; its type is uint, although createValueFile takes signed limits.
-            value = valuePtr;
+            value = valueTmp;
             return retVal;
         }
     

@@ -94,12 +94,12 @@ namespace NORTAVIO.TagHandler
         }
 
         /// <summary>
-        /// The result lands in pucResponseData's buffer, as with the other query methods, rather
+        /// The result lands in responseData's buffer, as with the other query methods, rather
         /// than in the return value, which stays a status code.
         /// </summary>
-        public int getKeyVersion(byte samSlotNo, byte desFireKeyNo, DataBuffer pucResponseData)
+        public int getKeyVersion(byte samSlotNo, byte desFireKeyNo, DataBuffer responseData)
         {
-            return NativeMethods.nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getKeyVersion(m_desfireTh.internalTagHandlerSafeHandle.Ptr, samSlotNo, desFireKeyNo, pucResponseData.handle);
+            return NativeMethods.nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getKeyVersion(m_desfireTh.internalTagHandlerSafeHandle.Ptr, samSlotNo, desFireKeyNo, responseData.handle);
         }
 
         /// <summary>
@@ -285,12 +285,12 @@ namespace NORTAVIO.TagHandler
         {
             // Starts at zero so value is defined even if the native call leaves the out slot
             // unchanged.
-            uint val_tmp = 0;
+            uint valueTmp = 0;
             int result = NativeMethods.nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_getValue(m_desfireTh.internalTagHandlerSafeHandle.Ptr, samSlotNo, dataManipulationFlags, fileNo,
-                                                                fileCommSettings, out val_tmp);
+                                                                fileCommSettings, out valueTmp);
             // The copy happens whatever the status, so callers must check the returned result
             // before trusting value.
-            value = val_tmp;
+            value = valueTmp;
             return result;
         }
 
@@ -349,18 +349,18 @@ namespace NORTAVIO.TagHandler
         /// Takes only the slot and flags; which preceding writes or value changes it covers is
         /// decided by the native side, not tracked here.
         /// </summary>
-        public int commitTransaction(byte samSlotNo, byte ucDataManipulationFlags)
+        public int commitTransaction(byte samSlotNo, byte dataManipulationFlags)
         {
-            return NativeMethods.nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_commitTransaction(m_desfireTh.internalTagHandlerSafeHandle.Ptr, samSlotNo, ucDataManipulationFlags);
+            return NativeMethods.nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_commitTransaction(m_desfireTh.internalTagHandlerSafeHandle.Ptr, samSlotNo, dataManipulationFlags);
         }
 
         /// <summary>
         /// Mirrors commitTransaction exactly in arguments; the two differ only in the native
         /// function they reach.
         /// </summary>
-        public int abortTransaction(byte samSlotNo, byte ucDataManipulationFlags)
+        public int abortTransaction(byte samSlotNo, byte dataManipulationFlags)
         {
-            return NativeMethods.nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_abortTransaction(m_desfireTh.internalTagHandlerSafeHandle.Ptr, samSlotNo, ucDataManipulationFlags);
+            return NativeMethods.nortavio_TagHandler_ThIso14443_4_NXP_MifareDesfire_SamCrypto_abortTransaction(m_desfireTh.internalTagHandlerSafeHandle.Ptr, samSlotNo, dataManipulationFlags);
         }
     }
 }

@@ -210,9 +210,9 @@ namespace NORTAVIO
                     // Copies m_iddSize bytes into a new array so the caller cannot change the
                     // stored struct. After clear() m_idd is null and Array.Copy throws
                     // ArgumentNullException, so call this after getSystemInformation.
-                    var size_ = (int)internalSystemInfo.m_iddSize;
-                    var buff  = new byte[size_];
-                    Array.Copy(internalSystemInfo.m_idd, buff, size_);
+                    var size = (int)internalSystemInfo.m_iddSize;
+                    var buff  = new byte[size];
+                    Array.Copy(internalSystemInfo.m_idd, buff, size);
                     return buff;
                     }
 
@@ -274,9 +274,9 @@ namespace NORTAVIO
                     // Same copy pattern as idd(): m_commandListSize bytes go into a fresh array,
                     // and a null m_commandList makes Array.Copy throw. Check isValidCommandList()
                     // first.
-                    var size_ = (int)internalSystemInfo.m_commandListSize;
-                    var buff  = new byte[size_];
-                    Array.Copy(internalSystemInfo.m_commandList, buff, size_);
+                    var size = (int)internalSystemInfo.m_commandListSize;
+                    var buff  = new byte[size];
+                    Array.Copy(internalSystemInfo.m_commandList, buff, size);
                     return buff;
                     }
 
@@ -289,9 +289,9 @@ namespace NORTAVIO
                     // Copies m_cryptoSuiteIdsSize bytes into a fresh array; check
                     // isValidCryptoSuiteIDs() first, since a null source array makes Array.Copy
                     // throw.
-                    var size_ = (int)internalSystemInfo.m_cryptoSuiteIdsSize;
-                    var buff  = new byte[size_];
-                    Array.Copy(internalSystemInfo.m_cryptoSuiteIds, buff, size_);
+                    var size = (int)internalSystemInfo.m_cryptoSuiteIdsSize;
+                    var buff  = new byte[size];
+                    Array.Copy(internalSystemInfo.m_cryptoSuiteIds, buff, size);
                     return buff;
                     }
 

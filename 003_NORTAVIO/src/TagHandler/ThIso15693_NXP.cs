@@ -79,9 +79,9 @@ namespace NORTAVIO
                     // Copies m_featureFlagsSize entries, widening each to UInt64. A size of 0
                     // yields an empty list, and the returned list does not share storage with the
                     // struct.
-                    var size_ = (int)internalSystemInfo.m_featureFlagsSize;
+                    var size = (int)internalSystemInfo.m_featureFlagsSize;
                     var buff  = new List<UInt64>();
-                    for (var i = 0; i < size_; ++i)
+                    for (var i = 0; i < size; ++i)
                         {
                         buff.Add((UInt64)internalSystemInfo.m_featureFlags[i]);
                         }

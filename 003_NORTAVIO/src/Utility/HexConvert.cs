@@ -60,7 +60,7 @@ namespace NORTAVIO.Utility
             byte[] byteArray = new byte[numChars / 2];
 
             int byteArrIndex = 0;
-            bool lowerHalf = true;
+            bool upperHalf = true;
             byte currentByte = 0;
             foreach (char c in hexString)
             {
@@ -68,11 +68,11 @@ namespace NORTAVIO.Utility
                 if (hexCharVal.Item1 == false)
                 {
                     byte currentVal = hexCharVal.Item2;
-                    // While lowerHalf is true, the digit becomes the upper nibble of a new byte;
+                    // While upperHalf is true, the digit becomes the upper nibble of a new byte;
                     // the next digit is ORed in and the byte is stored. For example, "1A 2b" has
                     // four digits and gives {0x1A, 0x2B}. A space may even split a pair, so "1 A"
                     // also gives {0x1A}.
-                    if (lowerHalf == true)
+                    if (upperHalf)
                     {
                         currentByte = currentVal;
                         currentByte <<= 4;
@@ -81,7 +81,7 @@ namespace NORTAVIO.Utility
                     {
                         byteArray[byteArrIndex++] = (byte)(currentByte | currentVal);
                     }
-                    lowerHalf = !lowerHalf;
+                    upperHalf = !upperHalf;
                 }
             }
             return byteArray;

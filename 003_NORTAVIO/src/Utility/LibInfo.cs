@@ -20,8 +20,8 @@ namespace NORTAVIO.Utility
 
         public static String libVersion()
         {
-            StringBuilder libNameData = new StringBuilder(1024);
-            int errorCode = NativeMethods.nortavio_Utility_LibInfo_libVersion(libNameData, (UIntPtr)libNameData.Capacity);
+            StringBuilder libVersionData = new StringBuilder(1024);
+            int errorCode = NativeMethods.nortavio_Utility_LibInfo_libVersion(libVersionData, (UIntPtr)libVersionData.Capacity);
             // Only negative values count as failure here, so zero and all positive results return
             // the buffer text.
             if (errorCode < 0)
@@ -29,7 +29,7 @@ namespace NORTAVIO.Utility
                 // Unexpected return value from stub method
                 throw new UnexpectedReturnValueFromNativeMethodException(errorCode, "nortavio_Utility_LibInfo_libVersion");
             }
-            return libNameData.ToString();
+            return libVersionData.ToString();
         }
 
         public static int libVersionMajor()
