@@ -9,6 +9,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
+using NORTAVIO.Core;
 namespace NORTAVIO
 {
     public class UserManagement
@@ -131,25 +132,25 @@ namespace NORTAVIO
             /// Every import loads nortavio-c-api. A C# bool such as forceLogin is marshaled by
             /// default as a 4-byte Win32 BOOL, and getUsers treats an Int32 result of 0 as success.
             /// </summary>
-            [DllImport("nortavio-c-api")]
+            [DllImport(NativeLib.Name)]
             internal static extern Int32 nortavio_userMng_readerLogin(Int32 handle, [MarshalAs(UnmanagedType.LPStr)]string username, [MarshalAs(UnmanagedType.LPStr)]string password, bool forceLogin);
 
-            [DllImport("nortavio-c-api")]
+            [DllImport(NativeLib.Name)]
             internal static extern Int32 nortavio_userMng_readerLogout(Int32 handle);
 
-            [DllImport("nortavio-c-api")]
+            [DllImport(NativeLib.Name)]
             internal static extern Int32 nortavio_userMng_addUser(Int32 handle, ref Native_NORTAVIO_User user);
 
-            [DllImport("nortavio-c-api")]
+            [DllImport(NativeLib.Name)]
             internal static extern Int32 nortavio_userMng_removeUser(Int32 handle, [MarshalAs(UnmanagedType.LPStr)]string username);
 
-            [DllImport("nortavio-c-api")]
+            [DllImport(NativeLib.Name)]
             internal static extern Int32 nortavio_userMng_getUsers(Int32 handle, out IntPtr userArray, out Int32 userCount);
 
-            [DllImport("nortavio-c-api")]
+            [DllImport(NativeLib.Name)]
             internal static extern Int32 nortavio_userMng_changeUser(Int32 handle, [MarshalAs(UnmanagedType.LPStr)]string username, [MarshalAs(UnmanagedType.LPStr)]string password, uint permissionFlags);
 
-            [DllImport("nortavio-c-api")]
+            [DllImport(NativeLib.Name)]
             internal static extern void nortavio_userMng_freeUserArray(IntPtr userArray);
         }
     }

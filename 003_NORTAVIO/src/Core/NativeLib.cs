@@ -1,6 +1,6 @@
 /*
- * Names the native library that the reader, USB, string and tag item imports of
- * NativeMethodsReader.cs load.
+ * Names the native library that every nortavio-c-api import of NativeMethods and UserManagement
+ * loads.
  */
 
 namespace NORTAVIO.Core
