@@ -45,7 +45,7 @@ namespace NORTAVIO.FunctionUnit
         public static String libVersion() {
             using (NortavioStringBuffer s = new NortavioStringBuffer()) {
                 int status = NativeMethods.nortavio_FunctionUnit_libVersion(s.Ptr);
-                if (status != 0) {
+                if (status != FunitErrorCode.Ok) {
                     throw new UnexpectedReturnValueFromNativeMethodException(
                         status,
                         "nortavio_FunctionUnit_libVersion"
@@ -58,7 +58,7 @@ namespace NORTAVIO.FunctionUnit
         public String lastErrorStatusText() {
             using (NortavioStringBuffer s = new NortavioStringBuffer()) {
                 int status = NativeMethods.nortavio_FunctionUnit_lastErrorStatusText(m_extModuleHandle, s.Ptr);
-                if (status != 0) {
+                if (status != FunitErrorCode.Ok) {
                     throw new UnexpectedReturnValueFromNativeMethodException(
                         status,
                         "nortavio_FunctionUnit_lastErrorStatusText"

@@ -43,7 +43,7 @@ namespace NORTAVIO.FunctionUnit
             using (NortavioStringBuffer s = new NortavioStringBuffer())
             {
                 int status = NativeMethods.nortavio_FunctionUnit_funit_summary(m_extModuleHandle, s.Ptr);
-                if (status != 0)
+                if (status != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(
                         status,
@@ -250,7 +250,7 @@ namespace NORTAVIO.FunctionUnit
 		{
             int status = NativeMethods.nortavio_FunctionUnit_Funit_removeAllUnits(m_extModuleHandle);
             // Any nonzero status throws, unlike the list queries, which accept positive values.
-            if (status != 0) {
+            if (status != FunitErrorCode.Ok) {
                 throw new UnexpectedReturnValueFromNativeMethodException(
                     status,
                     "nortavio_FunctionUnit_Funit_removeAllUnits"

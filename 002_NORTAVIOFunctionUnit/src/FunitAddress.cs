@@ -66,7 +66,7 @@ namespace NORTAVIO.FunctionUnit
             using (NortavioStringBuffer s = new NortavioStringBuffer())
             {
                 int status = NativeMethods.nortavio_FunctionUnit_FunitAddress_toString(ref internalFunitAddress, s.Ptr);
-                if (status != 0)
+                if (status != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(
                         status,

@@ -51,7 +51,7 @@ namespace NORTAVIO.FunctionUnit
                 internalFunitElementSafeHandle.Ptr,
                 ref ret.internalFunitAddress
             ); 
-            if (status != 0)
+            if (status != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(
                     status,
@@ -141,7 +141,7 @@ namespace NORTAVIO.FunctionUnit
                 (UIntPtr)sb.Capacity
             );
 
-            if (status != 0)
+            if (status != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(
                     status,

@@ -66,7 +66,7 @@ namespace NORTAVIO.FunctionUnit
                     ref internalFunitFirmwareVersion,
                     s.Ptr
                 );
-                if (status != 0)
+                if (status != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(
                         status,
@@ -89,7 +89,7 @@ namespace NORTAVIO.FunctionUnit
                     ref internalFunitFirmwareVersion,
                     s.Ptr
                 );
-                if (status != 0)
+                if (status != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(
                         status,

@@ -24,7 +24,7 @@ namespace NORTAVIO.FunctionUnit
                 internalFunitElementSafeHandle.Ptr,
                 ref ret.internalFunitFirmwareVersion
             );
-            if (status != 0)
+            if (status != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(
                     status,
@@ -55,7 +55,7 @@ namespace NORTAVIO.FunctionUnit
                 internalFunitElementSafeHandle.Ptr,
                 out tunerAddr
             );
-            if (status != 0)
+            if (status != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(
                     status,

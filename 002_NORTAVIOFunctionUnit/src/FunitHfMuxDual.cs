@@ -25,7 +25,7 @@ namespace NORTAVIO.FunctionUnit
                 internalFunitElementSafeHandle.Ptr,
                 ref ret.internalFunitFirmwareVersion
             ); 
-            if (status != 0)
+            if (status != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(
                     status,
@@ -58,7 +58,7 @@ namespace NORTAVIO.FunctionUnit
                 internalFunitElementSafeHandle.Ptr,
                 out cnt
             ); 
-            if (status != 0)
+            if (status != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(
                     status,
@@ -79,7 +79,7 @@ namespace NORTAVIO.FunctionUnit
                 internalFunitElementSafeHandle.Ptr,
                 out channel
             ); 
-            if (status != 0)
+            if (status != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(
                     status,
@@ -99,7 +99,7 @@ namespace NORTAVIO.FunctionUnit
                 internalFunitElementSafeHandle.Ptr,
                 out channel
             ); 
-            if (status != 0)
+            if (status != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(
                     status,

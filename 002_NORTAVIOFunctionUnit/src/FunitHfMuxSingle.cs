@@ -33,7 +33,7 @@ namespace NORTAVIO.FunctionUnit
             // returned only when the status is zero.
             FunitFirmwareVersion fwVersion = new FunitFirmwareVersion();
             int ret = NativeMethods.nortavio_FunctionUnit_FunitHfMuxSingle_firmwareVersion(m_extModuleHandle, internalFunitElementSafeHandle.Ptr, ref fwVersion.internalFunitFirmwareVersion);
-            if (ret != 0)
+            if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_FunitHfMuxSingle_firmwareVersion");
             }
@@ -58,7 +58,7 @@ namespace NORTAVIO.FunctionUnit
         {
             UIntPtr outputChannelCount = UIntPtr.Zero;
             int ret = NativeMethods.nortavio_FunctionUnit_FunitHfMuxSingle_outChannelCount(m_extModuleHandle, internalFunitElementSafeHandle.Ptr, out outputChannelCount);
-            if (ret != 0)
+            if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_FunitHfMuxSingle_outChannelCount");
             }
@@ -74,7 +74,7 @@ namespace NORTAVIO.FunctionUnit
         {
             UIntPtr outputChannel = UIntPtr.Zero;
             int ret = NativeMethods.nortavio_FunctionUnit_FunitHfMuxSingle_currentOutChannel(m_extModuleHandle, internalFunitElementSafeHandle.Ptr, out outputChannel);
-            if (ret != 0)
+            if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_FunitHfMuxSingle_currentOutChannel");
             }

@@ -28,7 +28,7 @@ namespace NORTAVIO.FunctionUnit
             // object is dropped and an exception is thrown instead.
             FunitFirmwareVersion fwVersion = new FunitFirmwareVersion();
             int ret = NativeMethods.nortavio_FunctionUnit_FunitUhfMuxSingle_firmwareVersion(m_extModuleHandle, internalFunitElementSafeHandle.Ptr, ref fwVersion.internalFunitFirmwareVersion);
-            if (ret != 0)
+            if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_FunitUHfMuxSingle_firmwareVersion");
             }
@@ -53,7 +53,7 @@ namespace NORTAVIO.FunctionUnit
         {
             UIntPtr outputChannelCount = UIntPtr.Zero;
             int ret = NativeMethods.nortavio_FunctionUnit_FunitUhfMuxSingle_outChannelCount(m_extModuleHandle, internalFunitElementSafeHandle.Ptr, out outputChannelCount);
-            if (ret != 0)
+            if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_FunitUhfMuxSingle_outChannelCount");
             }
@@ -67,7 +67,7 @@ namespace NORTAVIO.FunctionUnit
         {
             UIntPtr outputChannelCount = UIntPtr.Zero;
             int ret = NativeMethods.nortavio_FunctionUnit_FunitUhfMuxSingle_currentOutChannel(m_extModuleHandle, internalFunitElementSafeHandle.Ptr, out outputChannelCount);
-            if (ret != 0)
+            if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_FunitUhfMuxSingle_currentOutChannel");
             }

@@ -57,7 +57,7 @@ namespace NORTAVIO.FunctionUnit
             // The handle object is created only after a zero status. A failed creation therefore
             // throws without leaving behind a SafeHandle that would try to destroy the pointer.
             int ret = NativeFunitMethods.nortavio_FunctionUnit_createFunitElementList(out ptr);
-            if (ret != 0)
+            if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_createFunitElementList");
             }

@@ -49,7 +49,7 @@ namespace NORTAVIO.FunctionUnit
             using (NortavioStringBuffer string_outputSummary = new NortavioStringBuffer())
             {
                 int ret = NativeMethods.nortavio_FunctionUnit_pdevice_summary(m_extModuleHandle, string_outputSummary.Ptr);
-                if (ret != 0)
+                if (ret != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_pdevice_summary");
                 }
@@ -63,7 +63,7 @@ namespace NORTAVIO.FunctionUnit
         public void removeAllDevices()
         {
             int ret = NativeMethods.nortavio_FunctionUnit_pdevice_removeAllDevices(m_extModuleHandle);
-            if (ret != 0)
+            if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_pdevice_removeAllDevices");
             }
@@ -178,7 +178,7 @@ namespace NORTAVIO.FunctionUnit
         {
             UIntPtr max = UIntPtr.Zero;
             int ret = NativeMethods.nortavio_FunctionUnit_pdevice_maxPeopleCounterQueueCount(m_extModuleHandle, out max);
-            if (ret != 0)
+            if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_pdevice_maxPeopleCounterQueueCount");
             }
@@ -200,7 +200,7 @@ namespace NORTAVIO.FunctionUnit
         {
             UIntPtr count = UIntPtr.Zero;
             int ret = NativeMethods.nortavio_FunctionUnit_pdevice_peopleCounterQueueCount(m_extModuleHandle, out count);
-            if (ret != 0)
+            if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_pdevice_peopleCounterQueueCount");
             }

@@ -73,7 +73,7 @@ namespace NORTAVIO.FunctionUnit
             using (NortavioStringBuffer sb = new NortavioStringBuffer())
             {
                 int ret = NativeMethods.nortavio_FunctionUnit_PdeviceAddress_toString(ref internalPdeviceAddress, sb.Ptr);
-                if (ret != 0)
+                if (ret != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_PdeviceAddress_toString");
                 }

@@ -62,7 +62,7 @@ namespace NORTAVIO.FunctionUnit
         {
             PdeviceAddress pdeviceAddress = new PdeviceAddress();
             int ret = NativeMethods.nortavio_FunctionUnit_PdeviceElement_address(m_extModuleHandle, internalPdeviceElementSafeHandle.Ptr, ref pdeviceAddress.internalPdeviceAddress);
-            if (ret != 0)
+            if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_PdeviceElement_address");
             }
@@ -94,7 +94,7 @@ namespace NORTAVIO.FunctionUnit
             // side how much it may write.
             var stringBuilder = new System.Text.StringBuilder(1024);
             int ret = NativeMethods.nortavio_FunctionUnit_PdeviceElement_typeToString(m_extModuleHandle, internalPdeviceElementSafeHandle.Ptr, stringBuilder, (UIntPtr)stringBuilder.Capacity);
-            if (ret != 0)
+            if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_PdeviceElement_typeToString");
             }

@@ -47,7 +47,7 @@ namespace NORTAVIO.FunctionUnit
             using (NortavioStringBuffer string_output = new NortavioStringBuffer())
             {
                 int ret = NativeMethods.nortavio_FunctionUnit_PdeviceHfPcDiag_toString(ref internalPdeviceHfPcDiag, string_output.Ptr);
-                if (ret != 0)
+                if (ret != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_PdeviceHfPcDiag_toString");
                 }

@@ -107,7 +107,7 @@ namespace NORTAVIO.FunctionUnit
             using (NortavioStringBuffer string_output = new NortavioStringBuffer())
             {
                 int ret = NativeMethods.nortavio_FunctionUnit_PdeviceInfo_swTypeToString(ref internalPdeviceInfo, string_output.Ptr);
-                if (ret != 0)
+                if (ret != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_PdeviceInfo_swTypeToString");
                 }
@@ -122,7 +122,7 @@ namespace NORTAVIO.FunctionUnit
                 // Lets the native side format the whole info record. The same status check and
                 // buffer lifetime apply as in swTypeToString.
                 int ret = NativeMethods.nortavio_FunctionUnit_PdeviceInfo_toString(ref internalPdeviceInfo, string_output.Ptr);
-                if (ret != 0)
+                if (ret != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_PdeviceInfo_toString");
                 }
