@@ -37,7 +37,7 @@ namespace NORTAVIO.FunctionUnit
             // Uses a 512-character buffer. Only a negative native status throws, so zero and
             // positive results both return the text.
             StringBuilder sb = new StringBuilder(512);
-            int status = NortavioFunitNativeMethods.nortavio_FunctionUnit_FunitErrorCode_toString(errorCode, sb, (UIntPtr)sb.Capacity);
+            int status = NativeMethods.nortavio_FunctionUnit_FunitErrorCode_toString(errorCode, sb, (UIntPtr)sb.Capacity);
             if (status < 0)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(

@@ -1,8 +1,9 @@
 /*
  * P/Invoke declarations of the nortavio-funit-c-api entry points that the function unit and
  * pdevice classes call through NativeMethods (the element list and error text ones sit in
- * NativeFunitMethods.cs and NortavioFunitNativeMethods.cs). Status results are Int32 (0 == Ok);
- * text comes back through a native string buffer (IntPtr) or a StringBuilder and its size.
+ * NativeMethodsElementList.cs and NativeMethodsErrorCode.cs). Status results are Int32
+ * (0 == FunitErrorCode.Ok); text comes back through a native string buffer (IntPtr) or a
+ * StringBuilder and its size.
  */
 using System;
 using System.Runtime.InteropServices;

@@ -31,7 +31,7 @@ namespace NORTAVIO.FunctionUnit
         /// </summary>
         protected override bool ReleaseHandle()
         {
-            NativeFunitMethods.nortavio_FunctionUnit_destroyFunitElementList(this.handle);
+            NativeMethods.nortavio_FunctionUnit_destroyFunitElementList(this.handle);
             this.handle = IntPtr.Zero;
             return true;
         }
@@ -56,7 +56,7 @@ namespace NORTAVIO.FunctionUnit
             IntPtr ptr;
             // The handle object is created only after a zero status. A failed creation therefore
             // throws without leaving behind a SafeHandle that would try to destroy the pointer.
-            int ret = NativeFunitMethods.nortavio_FunctionUnit_createFunitElementList(out ptr);
+            int ret = NativeMethods.nortavio_FunctionUnit_createFunitElementList(out ptr);
             if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_createFunitElementList");
@@ -94,7 +94,7 @@ namespace NORTAVIO.FunctionUnit
             IntPtr outputElementPtr;
             // Any negative status becomes IndexOutOfRangeException. Zero and positive statuses
             // both return the pointer the native call wrote.
-            if (NativeFunitMethods.nortavio_FunctionUnit_FunitElementList_get(handle.Ptr, (UIntPtr)index, out outputElementPtr) < 0)
+            if (NativeMethods.nortavio_FunctionUnit_FunitElementList_get(handle.Ptr, (UIntPtr)index, out outputElementPtr) < 0)
             {
                 throw new IndexOutOfRangeException();
             }
@@ -107,7 +107,7 @@ namespace NORTAVIO.FunctionUnit
         public uint size()
         {
             // The native size is narrowed to uint with a plain cast.
-            return (uint)NativeFunitMethods.nortavio_FunctionUnit_FunitElementList_size(handle.Ptr).ToUInt64();
+            return (uint)NativeMethods.nortavio_FunctionUnit_FunitElementList_size(handle.Ptr).ToUInt64();
 
         }
 

@@ -8,7 +8,7 @@ namespace NORTAVIO.FunctionUnit
     /// <summary>
     /// Low-level component for C API bindings of the funit module.
     /// </summary>
-    internal static class NortavioFunitNativeMethods
+    internal static partial class NativeMethods
     {
         /// <summary>
         /// Writes the text for an error code into the buffer.

@@ -8,15 +8,15 @@ namespace NORTAVIO.FunctionUnit
     /// <summary>
     /// Low-level component for C API bindings.
     /// </summary>
-    internal static class NativeFunitMethods
+    internal static partial class NativeMethods
     {
         /// <summary>
         /// Creates an empty element list.
         /// </summary>
-        /// <param name="safeHandle">only set if the return value is zero</param>
+        /// <param name="list">only set if the return value is zero</param>
         /// <returns>error code or zero</returns>
         [DllImport(NortavioFunit.LibNortavioFunitCApiName, EntryPoint = "nortavio_FunctionUnit_createFunitElementList")]
-        internal static extern int nortavio_FunctionUnit_createFunitElementList(out IntPtr safeHandle);
+        internal static extern int nortavio_FunctionUnit_createFunitElementList(out IntPtr list);
 
         /// <summary>
         /// Destroys a list.
