@@ -15,12 +15,9 @@ namespace NORTAVIO.FunctionUnit
         internal Native_NORTAVIO_FunctionUnit_FunitAddress internalFunitAddress;
         public FunitAddress()
         {
-            // Decrementing zero wraps to UInt64.MaxValue, so a fresh cursor sits one step before
-            // index 0. A first nextFunitOutput call wraps it back to 0 and returns the first
-            // channel.
-            UInt64 nUnknownChannel = 0;
-            nUnknownChannel--;
-            internalFunitAddress.m_idx = (UIntPtr)nUnknownChannel;
+            // A fresh cursor sits at the largest index, one step before index 0. A first
+            // nextFunitOutput call wraps it back to 0 and returns the first channel.
+            internalFunitAddress.m_idx = UIntPtr.MaxValue;
             internalFunitAddress.m_channelsSize = UIntPtr.Zero;
             internalFunitAddress.m_description = "";
         }

@@ -40,13 +40,13 @@ namespace NORTAVIO.FunctionUnit
 		/// </summary>
 		public FunitElement child(int outChannel)
 		{
-            IntPtr ret = NativeMethods.nortavio_FunctionUnit_FunitHfMuxDual_child(
+            IntPtr ptr = NativeMethods.nortavio_FunctionUnit_FunitHfMuxDual_child(
                 m_extModuleHandle,
                 internalFunitElementSafeHandle.Ptr,
                 (UIntPtr)outChannel
             );
 
-            return createFunitElement(m_extModuleHandle, new FunitElementSafeHandle(ret));
+            return createFunitElement(m_extModuleHandle, new FunitElementSafeHandle(ptr));
         }
 		public UInt64 outChannelPairCount()
 		{

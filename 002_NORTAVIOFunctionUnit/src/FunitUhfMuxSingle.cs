@@ -36,7 +36,7 @@ namespace NORTAVIO.FunctionUnit
         }
 
         /// <summary>
-        /// Returns the child on the current channel.
+        /// Returns the child on the given output channel.
         /// </summary>
         public FunitElement child(int outChannel)
         {
@@ -65,14 +65,14 @@ namespace NORTAVIO.FunctionUnit
         /// </summary>
         public ulong currentOutChannel()
         {
-            UIntPtr outputChannelCount = UIntPtr.Zero;
-            int ret = NativeMethods.nortavio_FunctionUnit_FunitUhfMuxSingle_currentOutChannel(m_extModuleHandle, internalFunitElementSafeHandle.Ptr, out outputChannelCount);
+            UIntPtr outputChannel = UIntPtr.Zero;
+            int ret = NativeMethods.nortavio_FunctionUnit_FunitUhfMuxSingle_currentOutChannel(m_extModuleHandle, internalFunitElementSafeHandle.Ptr, out outputChannel);
             if (ret != FunitErrorCode.Ok)
             {
                 throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_FunitUhfMuxSingle_currentOutChannel");
             }
             // Widened to ulong, like outChannelCount, so the two results can be compared directly.
-            return outputChannelCount.ToUInt64();
+            return outputChannel.ToUInt64();
         }
 
         /// <summary>

@@ -46,14 +46,14 @@ namespace NORTAVIO.FunctionUnit
         {
             // The buffer lives until the using block ends, which is after getString has produced
             // the returned string.
-            using (NortavioStringBuffer string_outputSummary = new NortavioStringBuffer())
+            using (NortavioStringBuffer buffer = new NortavioStringBuffer())
             {
-                int ret = NativeMethods.nortavio_FunctionUnit_pdevice_summary(m_extModuleHandle, string_outputSummary.Ptr);
+                int ret = NativeMethods.nortavio_FunctionUnit_pdevice_summary(m_extModuleHandle, buffer.Ptr);
                 if (ret != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_pdevice_summary");
                 }
-                return string_outputSummary.getString();
+                return buffer.getString();
             }
         }
 
@@ -76,8 +76,8 @@ namespace NORTAVIO.FunctionUnit
         {
             // The address struct is passed by reference. If the native side returns a zero
             // pointer, the result is null rather than an exception.
-            var ptrDevice = NativeMethods.nortavio_FunctionUnit_pdevice_deviceByAddress(m_extModuleHandle, ref address.internalPdeviceAddress);
-            return PdeviceElement.createPdeviceElement(m_extModuleHandle, ptrDevice);
+            var nativeHandle = NativeMethods.nortavio_FunctionUnit_pdevice_deviceByAddress(m_extModuleHandle, ref address.internalPdeviceAddress);
+            return PdeviceElement.createPdeviceElement(m_extModuleHandle, nativeHandle);
         }
 
         /// <summary>
@@ -87,8 +87,8 @@ namespace NORTAVIO.FunctionUnit
         {
             // A zero pointer from the native side becomes null, which lets a loop over firstDevice
             // and nextDevice stop.
-            var ptrDevice = NativeMethods.nortavio_FunctionUnit_pdevice_firstDevice(m_extModuleHandle);
-            return PdeviceElement.createPdeviceElement(m_extModuleHandle, ptrDevice);
+            var nativeHandle = NativeMethods.nortavio_FunctionUnit_pdevice_firstDevice(m_extModuleHandle);
+            return PdeviceElement.createPdeviceElement(m_extModuleHandle, nativeHandle);
         }
 
         /// <summary>
@@ -98,8 +98,8 @@ namespace NORTAVIO.FunctionUnit
         {
             // Takes no argument, so the position it advances lives natively. The element goes
             // through the same typing and null rules as firstDevice.
-            var ptrDevice = NativeMethods.nortavio_FunctionUnit_pdevice_nextDevice(m_extModuleHandle);
-            return PdeviceElement.createPdeviceElement(m_extModuleHandle, ptrDevice);
+            var nativeHandle = NativeMethods.nortavio_FunctionUnit_pdevice_nextDevice(m_extModuleHandle);
+            return PdeviceElement.createPdeviceElement(m_extModuleHandle, nativeHandle);
         }
 
         /// <summary>

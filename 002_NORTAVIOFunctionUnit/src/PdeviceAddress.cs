@@ -46,9 +46,9 @@ namespace NORTAVIO.FunctionUnit
         /// Wraps an address embedded in another struct. The diagnostic, info, counter and event
         /// classes use it in their address() accessors.
         /// </summary>
-        internal PdeviceAddress(ref Native_NORTAVIO_FunctionUnit_PdeviceAddress pDeviceAddress)
+        internal PdeviceAddress(ref Native_NORTAVIO_FunctionUnit_PdeviceAddress address)
         {
-            internalPdeviceAddress = pDeviceAddress;
+            internalPdeviceAddress = address;
         }
 
         public int portType()
@@ -70,14 +70,14 @@ namespace NORTAVIO.FunctionUnit
 
         public string toString()
         {
-            using (NortavioStringBuffer sb = new NortavioStringBuffer())
+            using (NortavioStringBuffer buffer = new NortavioStringBuffer())
             {
-                int ret = NativeMethods.nortavio_FunctionUnit_PdeviceAddress_toString(ref internalPdeviceAddress, sb.Ptr);
+                int ret = NativeMethods.nortavio_FunctionUnit_PdeviceAddress_toString(ref internalPdeviceAddress, buffer.Ptr);
                 if (ret != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_PdeviceAddress_toString");
                 }
-                return sb.getString();
+                return buffer.getString();
             }
         }
 
@@ -92,9 +92,9 @@ namespace NORTAVIO.FunctionUnit
         {
             // Starts from the cleared state, so the bus address stays -1 and only the port type
             // changes.
-            PdeviceAddress pAddress = new PdeviceAddress();
-            pAddress.internalPdeviceAddress.m_portType = PdeviceAddress.PortTypeRs232;
-            return pAddress;
+            PdeviceAddress address = new PdeviceAddress();
+            address.internalPdeviceAddress.m_portType = PdeviceAddress.PortTypeRs232;
+            return address;
         }
 
         /// <summary>
@@ -106,11 +106,11 @@ namespace NORTAVIO.FunctionUnit
         /// </summary>
         public static PdeviceAddress createRs485Address(int busAddress)
         {
-            PdeviceAddress pAddress = new PdeviceAddress();
-            pAddress.internalPdeviceAddress.m_portType = PdeviceAddress.PortTypeRs4xx;
+            PdeviceAddress address = new PdeviceAddress();
+            address.internalPdeviceAddress.m_portType = PdeviceAddress.PortTypeRs4xx;
             // The bus address is stored without any range check.
-            pAddress.internalPdeviceAddress.m_busAddress = busAddress;
-            return pAddress;
+            address.internalPdeviceAddress.m_busAddress = busAddress;
+            return address;
 
         }
 

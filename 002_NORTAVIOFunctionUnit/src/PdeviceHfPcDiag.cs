@@ -44,14 +44,14 @@ namespace NORTAVIO.FunctionUnit
 
         public string toString()
         {
-            using (NortavioStringBuffer string_output = new NortavioStringBuffer())
+            using (NortavioStringBuffer buffer = new NortavioStringBuffer())
             {
-                int ret = NativeMethods.nortavio_FunctionUnit_PdeviceHfPcDiag_toString(ref internalPdeviceHfPcDiag, string_output.Ptr);
+                int ret = NativeMethods.nortavio_FunctionUnit_PdeviceHfPcDiag_toString(ref internalPdeviceHfPcDiag, buffer.Ptr);
                 if (ret != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_PdeviceHfPcDiag_toString");
                 }
-                return string_output.getString();
+                return buffer.getString();
             }
         }
 

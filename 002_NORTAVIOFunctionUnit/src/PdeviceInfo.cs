@@ -104,29 +104,29 @@ namespace NORTAVIO.FunctionUnit
         {
             // The native call formats the software type into the buffer, and a nonzero status
             // throws. The buffer is disposed only after the string has been produced.
-            using (NortavioStringBuffer string_output = new NortavioStringBuffer())
+            using (NortavioStringBuffer buffer = new NortavioStringBuffer())
             {
-                int ret = NativeMethods.nortavio_FunctionUnit_PdeviceInfo_swTypeToString(ref internalPdeviceInfo, string_output.Ptr);
+                int ret = NativeMethods.nortavio_FunctionUnit_PdeviceInfo_swTypeToString(ref internalPdeviceInfo, buffer.Ptr);
                 if (ret != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_PdeviceInfo_swTypeToString");
                 }
-                return string_output.getString();
+                return buffer.getString();
             }
         }
 
         public string toString()
         {
-            using (NortavioStringBuffer string_output = new NortavioStringBuffer())
+            using (NortavioStringBuffer buffer = new NortavioStringBuffer())
             {
                 // Lets the native side format the whole info record. The same status check and
                 // buffer lifetime apply as in swTypeToString.
-                int ret = NativeMethods.nortavio_FunctionUnit_PdeviceInfo_toString(ref internalPdeviceInfo, string_output.Ptr);
+                int ret = NativeMethods.nortavio_FunctionUnit_PdeviceInfo_toString(ref internalPdeviceInfo, buffer.Ptr);
                 if (ret != FunitErrorCode.Ok)
                 {
                     throw new UnexpectedReturnValueFromNativeMethodException(ret, "nortavio_FunctionUnit_PdeviceInfo_toString");
                 }
-                return string_output.getString();
+                return buffer.getString();
             }
         }
     }
