@@ -28,31 +28,31 @@ public class NisoTagParser : ITagFormatParser
         while (offset < bytes.Length)
         {
             if (bytes[offset] == 0x00) break;
-            byte b1 = bytes[offset++];
+            byte header = bytes[offset++];
             // In the header byte, bit 7 flags an extra length byte, bits 4–6 are the compaction
             // code and bits 0–3 the OID. An OID of 15 means the real OID is in the next byte.
-            bool secUse = (b1 & 0x80) != 0;
-            int secInfo = (b1 >> 4) & 0x07;
-            int secId = b1 & 0x0F;
+            bool hasExtraLength = (header & 0x80) != 0;
+            int compaction = (header >> 4) & 0x07;
+            int oidBits = header & 0x0F;
             int oid;
-            if (secId == 0x0F)
+            if (oidBits == 0x0F)
             {
                 if (offset >= bytes.Length) break;
                 oid = bytes[offset++];
             }
             else
             {
-                oid = secId;
+                oid = oidBits;
             }
-            int secLen;
-            if (secUse)
+            int extraLength;
+            if (hasExtraLength)
             {
                 if (offset >= bytes.Length) break;
-                secLen = bytes[offset++];
+                extraLength = bytes[offset++];
             }
             else
             {
-                secLen = 0;
+                extraLength = 0;
             }
             // Each truncation check breaks out of the loop and keeps what was parsed so far. An
             // element whose stated length runs past the end is dropped.
@@ -62,11 +62,11 @@ public class NisoTagParser : ITagFormatParser
             var elemBytes = bytes[offset..(offset + elemLen)];
             // The bytes counted by the extra length byte are skipped after the element data
             // without being read. If this moves past the end, the loop simply stops.
-            offset += elemLen + secLen;
+            offset += elemLen + extraLength;
             // Elements with OIDs outside 1–26 are stepped over. For a repeated OID, the first
             // occurrence wins.
             if (oid >= 1 && oid <= 26 && !rawElements.ContainsKey(oid))
-                rawElements[oid] = new NisoRawElement(oid, secInfo, elemBytes);
+                rawElements[oid] = new NisoRawElement(oid, compaction, elemBytes);
         }
     }
 

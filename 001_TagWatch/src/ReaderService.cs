@@ -110,7 +110,7 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
         _reader = new NORTAVIO.ReaderModule(NORTAVIO.RequestMode.Iso15693Mode);
         _reader.connect(connector);
 
-        if (_reader.lastError() == (int)NORTAVIO.ErrorCode.Ok)
+        if (_reader.lastError() == NORTAVIO.ErrorCode.Ok)
         {
             DeviceSerial = deviceSerial;
             _readerName = _reader.info().readerTypeToString();
@@ -218,10 +218,10 @@ public class ReaderService : NORTAVIO.IUsbListener, System.IDisposable
 
         // While the reader answers busy, up to ten more inventories are tried with an
         // InventoryParam. The queue is then read whatever rc holds.
-        for (int busyRetry = 0; rc == (int)NORTAVIO.ReaderStatus.Busy && busyRetry < 10; busyRetry++)
+        for (int busyRetry = 0; rc == NORTAVIO.ReaderStatus.Busy && busyRetry < 10; busyRetry++)
         {
             var p = new NORTAVIO.InventoryParam();
-            p.setMode(0x80, true);
+            p.setMode(NORTAVIO.InventoryParam.ModeMore, true);
             rc = reader.hm().inventory(true, p);
         }
 
